@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class CutSceneState_enablePostProcess : CutSceneState {
+
+	private bool _enable;
+	private float _threashhold;
+	private float _lensthreashhold;
+
+
+	public CutSceneState_enablePostProcess (string name, float startingTime, float totalTime, bool enable, float threashhold=0.5f, float lensthreashhold=0.1f):
+	base(name,startingTime,totalTime){
+		_enable = enable;
+		_threashhold = threashhold;
+		_lensthreashhold = lensthreashhold;
+	}
+	/// <summary>
+	/// Needs BloomAndLensFlares on the main camera. Thresholds are set even when disabling, and
+	/// intensity is always reset to 1.
+	/// </summary>
+	public override void Execute() {
+		BloomAndLensFlares b = Camera.mainCamera.GetComponent<BloomAndLensFlares>();
+		b.bloomIntensity = 1;
+		b.bloomThreshhold = _threashhold;
+		b.enabled = _enable;
+		b.lensflareThreshhold = _lensthreashhold;
+
+	}
+
+}

@@ -1,0 +1,224 @@
+using UnityEngine;
+
+/// <summary>
+/// Fades the alpha or colour of the tk2dSprite on this object; that component is required.
+/// </summary>
+public class FadeObject : MonoBehaviour {
+	
+	// demo so far :
+	// fadein
+	// fadeout
+	// fadein && callback
+	// fadeout && callback
+	// fadeoutColors
+	
+	public delegate void onFadeCompletedDelegate();
+	
+	private onFadeCompletedDelegate _fadeCompletedDel;
+	
+	private bool _fadeOut;
+	private bool _fadeIn;
+	private bool _fadeColor;
+	private bool _fadeHierarchy;
+	private float _fadeSpeed;
+	private float _fadeStartTime;
+	private Color _tempColor;
+	private Color _goalColor;
+	private Color _tempGoalColor;
+	
+	void Start () {
+		// The no-op handler keeps the delegate non-null so completion can invoke it without a
+		// check.
+		_fadeCompletedDel += OnFadeCompleted;
+	}
+	
+	void OnFadeCompleted() {}
+	
+	
+	
+	public void FadeOut(float time, bool fadeHierarchy) {
+		
+		_fadeIn = false;
+		_fadeOut = true;
+		_fadeColor = false;
+		_tempColor = gameObject.GetComponent<tk2dSprite>().color;
+		
+		if(time > 0) {
+			// Whatever is computed here, the speed is finally reset to 1/time, so time 0 gives an
+			// infinite speed.
+			_fadeSpeed = 1.0f / time;
+		}
+		else {
+			_fadeSpeed = 100;
+		}
+		
+		_fadeStartTime = time;
+		
+		_fadeSpeed *= 0.025f;
+		// Example: time 2 gives 0.5 alpha per second, so a full fade lasts about two seconds.
+		_fadeSpeed = 1.0f / _fadeStartTime;
+	}
+	
+	public void FadeIn(float time) {
+		
+		_fadeIn = true;
+		_fadeOut = false;
+		_fadeColor = false;
+		
+		if(time > 0) {
+			_fadeSpeed = 1.0f / time;
+		}
+		else {
+			_fadeSpeed = 100;
+		}
+		
+		_tempColor = gameObject.GetComponent<tk2dSprite>().color;
+		// Starts from fully transparent and turns the renderer on so the fade is visible.
+		_tempColor.a = 0.0f;
+		gameObject.GetComponent<tk2dSprite>().color = _tempColor;
+		
+		gameObject.renderer.enabled = true;
+		
+		_fadeStartTime = time;
+		
+		_fadeSpeed *= 0.025f;
+		_fadeSpeed = 1.0f / _fadeStartTime;
+	}
+	
+	
+	
+	
+	public void FadeOut(float time, bool fadeHierarchy, onFadeCompletedDelegate del) {
+		
+		_fadeIn = false;
+		_fadeOut = true;
+		// Callbacks accumulate with +=; they are all cleared only after a fade completes.
+		_fadeCompletedDel += del;
+		
+		_tempColor = gameObject.GetComponent<tk2dSprite>().color;
+		
+		if(time > 0) {
+			_fadeSpeed = 1.0f / time;
+		}
+		else {
+			_fadeSpeed = 100;
+		}
+		
+		_fadeStartTime = time;
+		
+		_fadeSpeed *= 0.025f;
+		_fadeSpeed = 1.0f / _fadeStartTime;
+		
+	}
+
+	
+	public void FadeIn(float time, onFadeCompletedDelegate del) {
+		
+		_fadeIn = true;
+		_fadeOut = false;
+		_fadeCompletedDel += del;
+		
+		if(time > 0) {
+			_fadeSpeed = 1.0f / time;
+		}
+		else {
+			_fadeSpeed = 100;
+		}
+		
+		_tempColor = gameObject.GetComponent<tk2dSprite>().color;
+		
+		_fadeStartTime = time;
+		_fadeSpeed = 1.0f / _fadeStartTime;
+	}
+	
+	
+	
+	public void FadeColor(float time, Color goalColor) {
+	
+		_fadeIn = false;
+		_fadeOut = false;
+		_fadeColor = true;
+		
+		if(time > 0) {
+			_fadeSpeed = 1.0f / time;
+		}
+		else {
+			_fadeSpeed = 100;
+		}
+		
+		_goalColor = goalColor;
+		
+		_tempColor = gameObject.GetComponent<tk2dSprite>().color;
+		// Stores the per-channel difference; each frame adds a share of it, about one full
+		// difference per time seconds.
+		_tempGoalColor = _goalColor - _tempColor;
+		
+		_fadeStartTime = time;
+		_fadeSpeed *= 0.025f;
+		_fadeSpeed = 1.0f / _fadeStartTime;
+		
+	}
+	
+	
+	
+	
+	void Update () {
+		
+		if(_fadeOut) {
+			
+			if(_tempColor.a <= 0) {
+				
+				_fadeOut = false;
+				
+				// Runs all registered callbacks, then resets to just the no-op handler.
+				_fadeCompletedDel();
+				_fadeCompletedDel = null;
+				_fadeCompletedDel += OnFadeCompleted;
+			}
+			else {
+				_tempColor = gameObject.GetComponent<tk2dSprite>().color;
+				_tempColor.a -= (_fadeSpeed * Time.deltaTime);
+				gameObject.GetComponent<tk2dSprite>().color = _tempColor;
+			}
+			
+		}
+		
+		else if(_fadeIn) {
+			
+			if(_tempColor.a >= 1.0f) {
+				
+				_fadeIn = false;
+				
+				_fadeCompletedDel();
+				_fadeCompletedDel = null;
+				_fadeCompletedDel += OnFadeCompleted;
+			}
+			else {
+				_tempColor = gameObject.GetComponent<tk2dSprite>().color;
+				_tempColor.a += (_fadeSpeed * Time.deltaTime);
+				gameObject.GetComponent<tk2dSprite>().color = _tempColor;
+			}
+			
+		}
+		
+		else if(_fadeColor) {
+			
+			// Completion is tested on the green channel only, within ±0.02 of the goal.
+			if(_tempColor.g <= _goalColor.g + 0.02f && _tempColor.g >= _goalColor.g - 0.02f) {
+				
+				_fadeColor = false;
+				
+				_fadeCompletedDel();
+				_fadeCompletedDel = null;
+				_fadeCompletedDel += OnFadeCompleted;
+			}
+			else {
+				_tempColor = gameObject.GetComponent<tk2dSprite>().color;
+				_tempColor += (_tempGoalColor * _fadeSpeed * Time.deltaTime);
+				gameObject.GetComponent<tk2dSprite>().color = _tempColor;
+			}
+			
+		}
+		
+	}
+}

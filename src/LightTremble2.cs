@@ -1,0 +1,269 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Drives the light's color, range, intensity and position toward random targets, each on its own
+/// timer that is jittered by its TimeRange.
+/// </summary>
+public class LightTremble2 : MonoBehaviour
+{
+	Light luce;
+	
+	public bool useColorTremble = true;
+	
+	float color_time = 0f;
+	float color_max_time;
+	
+	public Color startColor = Color.white;
+	public Color endColor = Color.blue;
+	
+	Color sColor;
+	Color eColor;
+	
+	public float colorChangeTime = 1f;
+	public float colorChangeTimeRange = 0.5f;
+	
+	public bool useRangeTremble = true;
+	
+	float range_time = 0f;
+	float range_max_time;
+	
+	public float startRange = 1.5f;
+	public float rangeVariation = 1f;
+	
+	float sRange;
+	float eRange;
+	
+	public float rangeChangeTime = 1f;
+	public float rangeChangeTimeRange = 0.5f;
+	
+	public bool useIntensityTremble = true;
+	
+	float intensity_time = 0f;
+	float intensity_max_time;
+	
+	public float startIntensity = 1.5f;
+	public float intensityVariation = 1f;
+	
+	float sIntensity;
+	float eIntensity;
+	
+	public float intensityChangeTime = 1f;
+	public float intensityChangeTimeRange = 0.5f;
+	
+	public bool usePositionTremble = true;
+	Vector3 startPosition;
+	public Vector3 positionVariation;
+	
+	float position_time = 0f;
+	float position_max_time;
+	
+	public float positionChangeTime = 1f;
+	public float positionChangeTimeRange = 0.5f;
+	
+	Vector3 sPosition;
+	Vector3 ePosition;
+	
+	Hashtable hashPos;
+
+	// Use this for initialization
+	void Start ()
+	{
+		luce = this.gameObject.GetComponent<Light>();
+		
+		if(useColorTremble == true)
+			initColorTremble(true);
+		
+		if(useRangeTremble == true)
+			initRangeTremble(true);
+		
+		if(useIntensityTremble == true)
+			initIntensityTremble(true);
+		
+		if(usePositionTremble == true)
+			initPositionTremble(true);
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		if(useColorTremble == true)
+			colorTremble();
+		
+		if(useRangeTremble == true)
+			rangeTremble();
+		
+		if(useIntensityTremble == true)
+			intensityTremble();
+		
+		if(usePositionTremble == true)
+			positionTremble();
+	}
+	
+	void colorTremble ()
+	{
+		color_time += Time.deltaTime;
+		
+		if(color_time >= color_max_time)
+		{
+			initColorTremble(false);
+		}
+		
+		// At the frame the timer rolls over, color_time is 0 again, so the lerp restarts from the
+		// previous end color.
+		luce.color = Color.Lerp(sColor, eColor, color_time / color_max_time);
+	} 
+	
+	void initColorTremble (bool first)
+	{
+		color_time = 0;
+		
+		// With the defaults the duration falls between 0.5 and 1.5 seconds; if the Range is equal
+		// to or larger than the ChangeTime, the duration can reach 0 or below.
+		color_max_time = colorChangeTime + (UnityEngine.Random.Range(-colorChangeTimeRange , colorChangeTimeRange));
+		
+		
+		
+		if(first == true)
+		{
+			sColor = startColor;
+			eColor = endColor;
+		}
+		else
+		{
+			
+			float rG = UnityEngine.Random.Range( 0f, 1f);
+			
+			sColor = eColor;
+			
+			// The new end color is always startColor plus a random fraction of the gap to
+			// endColor, on each channel, clamped to 0..1.
+			float danglaluce = Mathf.Abs(endColor.r - startColor.r) * rG;
+			float distanglaluce = Mathf.Abs(endColor.g - startColor.g) * rG;
+			float erdistanglaluce = Mathf.Abs(endColor.b - startColor.b) * rG;
+			
+			danglaluce = Mathf.Clamp(startColor.r + danglaluce, 0, 1);
+			distanglaluce = Mathf.Clamp(startColor.g + distanglaluce, 0, 1);
+			erdistanglaluce = Mathf.Clamp(startColor.b + erdistanglaluce, 0, 1);
+			
+			eColor = new Color(danglaluce, distanglaluce, erdistanglaluce);
+		}
+	}
+	
+	void rangeTremble ()
+	{
+		range_time += Time.deltaTime;
+		
+		if(range_time >= range_max_time)
+		{
+			initRangeTremble(false);
+		}
+		
+		// Range moves linearly by (eRange - sRange) over range_max_time, and init resets it to
+		// sRange at every rollover.
+		luce.range += ((eRange - sRange) / range_max_time) * Time.deltaTime;
+	}
+	
+	void initRangeTremble (bool first)
+	{
+		range_time = 0;
+		
+		range_max_time = rangeChangeTime + (UnityEngine.Random.Range(-rangeChangeTimeRange , rangeChangeTimeRange));
+		
+		if(first == true)
+		{
+			sRange = startRange;
+			
+			// On the first cycle the start and end are equal, so range holds still at startRange
+			// until the first rollover.
+			eRange = startRange;
+		}
+		else
+		{
+			float rangeZ = UnityEngine.Random.Range(-rangeVariation , rangeVariation);
+			
+			sRange = eRange;
+			
+			// The lower bound stops the range from going negative. For example startRange 1.5 plus
+			// rangeZ -1.7 gives 0.
+			eRange = Mathf.Clamp(startRange + rangeZ, 0, startRange + rangeZ);
+		}
+
+		luce.range = sRange;
+	}
+	
+	void intensityTremble ()
+	{
+		intensity_time += Time.deltaTime;
+		
+		if(intensity_time >= intensity_max_time)
+		{
+			initIntensityTremble(false);
+		}
+		
+		luce.intensity += ((eIntensity - sIntensity) / intensity_max_time) * Time.deltaTime;
+	}
+	
+	void initIntensityTremble (bool first)
+	{
+		intensity_time = 0;
+		
+		intensity_max_time = intensityChangeTime + (UnityEngine.Random.Range(-intensityChangeTimeRange , intensityChangeTimeRange));
+		
+		if(first == true)
+		{
+			sIntensity = startIntensity;
+			
+			eIntensity = startIntensity;
+		}
+		else
+		{
+			float intensityZ = UnityEngine.Random.Range(-intensityVariation , intensityVariation);
+			
+			sIntensity = eIntensity;
+			
+			// Works like the range clamp: intensity is never less than 0.
+			eIntensity = Mathf.Clamp(startIntensity + intensityZ, 0, startIntensity + intensityZ);
+		}
+		
+		luce.intensity = sIntensity;
+	}
+	
+	void positionTremble ()
+	{
+		position_time += Time.deltaTime;
+		if(position_time >= position_max_time)
+		{
+			initPositionTremble(false);
+		}
+	} 
+	
+	void initPositionTremble (bool first)
+	{
+		position_time = 0;
+		
+		position_max_time = positionChangeTime + (UnityEngine.Random.Range(-positionChangeTimeRange , positionChangeTimeRange));
+		
+		if(first == true)
+		{
+			// The base position is captured once, so each random target stays within
+			// positionVariation of the spawn point instead of drifting over time.
+			startPosition = transform.position;
+			
+			sPosition = transform.position;
+		}
+		else
+			sPosition = ePosition;
+		
+		float lpx = startPosition.x + UnityEngine.Random.Range(-positionVariation.x , positionVariation.x);
+		float lpy = startPosition.y + UnityEngine.Random.Range(-positionVariation.y , positionVariation.y);
+		float lpz = startPosition.z + UnityEngine.Random.Range(-positionVariation.z , positionVariation.z);
+		
+		ePosition = new Vector3(lpx, lpy, lpz);
+		
+		// The tween time equals the cycle length, so each move ends as the next one is scheduled.
+		hashPos = iTween.Hash("name", "movelight2", "position", ePosition, "easetype", iTween.EaseType.easeInOutSine, "time", position_max_time);
+		
+		iTween.MoveTo(gameObject, hashPos);
+	}
+}
