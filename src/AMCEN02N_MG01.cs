@@ -256,3 +256,12 @@ public void Start ()
     {
     }
 }
+
+/// <summary>
+/// A button and the colour it shows. A struct, so the array items are usable without new.
+/// </summary>
+public struct ButtonColor
+{
+    public Color _color;
+    public tk2dSprite _button;
+}

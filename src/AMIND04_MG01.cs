@@ -170,6 +170,12 @@ public class AMIND04_MG01Board
 				match |= CheckStep(ir, ic, 1);	
 			}
 		}
+		
+		// Cleared only after both passes, so a cell shared by a row and a column run counts in both.
+		foreach(AMIND04_MG01Tile tile in lastExploded)
+		{
+			SetTile(tile.r, tile.c, 0);
+		}
 	
 		return match;
 	}
@@ -197,7 +203,7 @@ public class AMIND04_MG01Board
 		{
 			if(dir == 0)
 			{
-				for(int ix=c;ix<nTilesC;ix++)
+				for(int ix=c+1;ix<nTilesC;ix++)
 				{
 					if(GetTile(r,ix) == _lastVal) {
 						_candidates.Add(new AMIND04_MG01Tile(r,ix,_lastVal));
@@ -209,7 +215,7 @@ public class AMIND04_MG01Board
 			}
 			else
 			{
-				for(int ix=r;ix<nTilesR;ix++)
+				for(int ix=r+1;ix<nTilesR;ix++)
 				{
 					if(GetTile(ix,c) == _lastVal) {
 						_candidates.Add(new AMIND04_MG01Tile(ix,c,_lastVal));
@@ -221,13 +227,6 @@ public class AMIND04_MG01Board
 			}
 			
 			lastExploded.AddRange(new List<AMIND04_MG01Tile>(_candidates.ToArray()));
-			
-			foreach(AMIND04_MG01Tile tile in _candidates)
-			{
-				// Cleared cells become 0, and 0 cells can then form their own runs in the column
-				// pass.
-				SetTile(tile.r, tile.c, 0);
-			}
 			
 			_candidates = new List<AMIND04_MG01Tile>();
 			match = true;

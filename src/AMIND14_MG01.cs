@@ -231,3 +231,11 @@ public class AMIND14_MG01 : MonoBehaviour {
 		Interface.DragComplete -= OnDragEnd;
 	}
 }
+
+/// <summary>
+/// Values run from 0 with the empty entry first; the names are the sprite names after
+/// "AMIND14_MG01_".
+/// </summary>
+public enum MustachesTypes {NoMustache, Mustache01, Mustache02, Mustache03}
+public enum BeardTypes {NoBeard, beard01, beard02, beard03}
+public enum EyesTypes {NoEyes, Eyes01, Eyes02, Eyes03}

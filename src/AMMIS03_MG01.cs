@@ -687,3 +687,15 @@ public class Statue
 	public StatueComponents Leg {get; set;}
 	public String Name {get; set;}
 }
+
+/// <summary>
+/// Each name is the name of the scene object of that part; None (0) means nothing is selected.
+/// </summary>
+public enum StatueComponents
+{
+	None,
+	bt_Head1, bt_Head2, bt_Head3, bt_Head4,
+	bt_Arms1, bt_Arms2, bt_Arms3, bt_Arms4,
+	bt_Body1, bt_Body2, bt_Body3, bt_Body4,
+	bt_Leg1, bt_Leg2, bt_Leg3, bt_Leg4
+}

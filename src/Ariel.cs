@@ -130,6 +130,12 @@ public class Ariel : MonoBehaviour {
         return clip;
     }
 
+    // Short form: a one-shot effect on "OneshotSound", as most callers pass it.
+    public static void Play(string clipName)
+    {
+        Play(clipName, SoundType.SFX, "OneshotSound", false, true);
+    }
+
     public static void Play(string clipName, SoundType type, string go, bool loop = false, bool oneshoot = false)
     {
         GameObject sound = GameObject.Find(go);

@@ -22,6 +22,11 @@ public class CutSceneState_movecamera : CutSceneState {
 		
 	}
 
+	// Move only, as the other callers pass it: no zoom (ortho 1), no path.
+	public CutSceneState_movecamera (string name, float startingTime, float totalTime, bool move, Vector3 pos):
+	this(name,startingTime,totalTime,move,pos,false,1){
+	}
+
 	public override void Execute() {
 			if(_move){
             Debug.Log("Move Camera");

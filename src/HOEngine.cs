@@ -785,3 +785,16 @@ public class HOEngine : MonoBehaviour
 		SaveGame();
 	}
 }
+
+public enum Difficulty {EASY, NORMAL, HARD}
+
+/// <summary>
+/// Kind of the current hidden-object scene: "object", "profile" or "mask".
+/// </summary>
+public enum HiddenObjectType {HO, HP, HM}
+
+/// <summary>
+/// The first six values index six-entry tables, widest first and narrowest last; Aspect_iPads is
+/// never assigned.
+/// </summary>
+public enum AspectRatioType {Aspect_16_9, Aspect_iPhone5, Aspect_16_10, Aspect_3_2, Aspect_4_3, Aspect_5_4, Aspect_iPads}
