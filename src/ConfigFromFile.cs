@@ -10,8 +10,8 @@ public class ConfigFromFile : MonoBehaviour
     public string filePath;
     void Awake()
     {
-        // Moves on to the next scene in build order as soon as this one loads.
-        Application.LoadLevel(Application.loadedLevel + 1);
+        // Reads the config file, then moves on to the next scene in build order.
+        StartCoroutine(Load());
     }
 
     IEnumerator Load()
@@ -119,5 +119,6 @@ public class ConfigFromFile : MonoBehaviour
             //close the stringreader
             sr.Close();
         }
+        Application.LoadLevel(Application.loadedLevel + 1);
     }
 }

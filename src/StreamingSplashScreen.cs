@@ -39,7 +39,7 @@ public class StreamingSplashScreen : MonoBehaviour {
 	
 	
 	void Start (){
-		Application.LoadLevel(Application.loadedLevel+1);
+		StartCoroutine(Load());
 		
 	}
 	

@@ -82,6 +82,7 @@ namespace UnityEngine
 			loadedLevelName = "";
 			quitRequested = false;
 			openedUrls.Clear();
+			systemLanguage = SystemLanguage.English;
 		}
 
 		public static void OpenURL(string url) { openedUrls.Add(url); }

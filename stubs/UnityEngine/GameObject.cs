@@ -94,6 +94,7 @@ namespace UnityEngine
 				if (GetComponent(need.type) == null) AddComponent(need.type);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObjectRef = this;
+			if (type.Assembly != typeof(Component).Assembly) Serialize(c);
 			components.Add(c);
 			if (c is Behaviour && activeInHierarchy)
 			{
@@ -102,6 +103,26 @@ namespace UnityEngine
 				if (b.isLive && !b.destroyed) b.SendEnable();
 			}
 			return c;
+		}
+
+		// As Unity's serializer leaves them: a serialized string, array, list or plain class field is never null.
+		static void Serialize(object o)
+		{
+			for (Type t = o.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetCustomAttribute<NonSerializedAttribute>() != null || f.GetValue(o) != null) continue;
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(o, "");
+					else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
+					else if (ft.IsClass && (ft.Attributes & TypeAttributes.Serializable) != 0 && !typeof(Object).IsAssignableFrom(ft) && ft.Assembly != typeof(object).Assembly && ft.GetConstructor(Type.EmptyTypes) != null)
+					{
+						object value = Activator.CreateInstance(ft);
+						f.SetValue(o, value);
+						Serialize(value);
+					}
+				}
 		}
 
 		internal static Type FindType(string className)
