@@ -28,17 +28,10 @@ public static class Boot
 	// Starts at the config scene and runs frames until the menu is loaded (or the frames run out).
 	public static bool Run(string configPath, int maxFrames)
 	{
+		Application.sceneContent = scene => Build(scene, configPath);
 		Application.StartAt("_Config");
-		string scene = null;
 		for (int frame = 0; frame < maxFrames && Application.loadedLevelName != "MENU"; frame++)
-		{
-			if (scene != Application.loadedLevelName)
-			{
-				scene = Application.loadedLevelName;
-				Build(scene, configPath);
-			}
 			PlayerLoop.Frame();
-		}
 		return Application.loadedLevelName == "MENU";
 	}
 
@@ -58,7 +51,7 @@ public static class Boot
 	}
 
 	// The engine object and what lives with it from scene to scene (HOEngine keeps its whole hierarchy).
-	static void Engine(GameObject root)
+	public static void Engine(GameObject root)
 	{
 		root.AddComponent<HOEngine>();
 		XMLReader reader = Spawn("XMLReader", root, go => go.AddComponent<XMLReader>()).GetComponent<XMLReader>();
@@ -66,16 +59,30 @@ public static class Boot
 		Spawn("Ariel", root, go => go.AddComponent<Ariel>());
 		foreach (string sound in new[] { "OneshotSound", "VoiceSound", "BackgroundSound" })
 			Spawn(sound, root, go => go.AddComponent<AudioSource>());
-		Spawn("Main Camera", root, go => { go.tag = "MainCamera"; go.AddComponent<Camera>(); go.AddComponent<BlurEffect>().enabled = false; });
-		Spawn("_GUI_camera", root, go => go.AddComponent<Camera>());
+		Spawn("Main Camera", root, go =>
+		{
+			go.tag = "MainCamera";
+			go.transform.position = new Vector3(0, 1, -10);
+			go.AddComponent<Camera>().orthographicSize = 1;
+			go.AddComponent<BlurEffect>().enabled = false;
+		});
+		Spawn("_GUI_camera", root, go => { go.transform.position = new Vector3(0, 0, -10); go.AddComponent<Camera>().orthographicSize = 1; });
 		Spawn("Cursor", root, go => { go.AddComponent<tk2dSprite>(); go.AddComponent<Cursor>(); });
 		GameObject gui = Spawn("_GUI", root, go => go.AddComponent<Interface>());
+		DialogueManager dialogues = Spawn("DialogueManager", root, go =>
+		{
+			DialogueManager d = go.AddComponent<DialogueManager>();
+			d._interface = gui.GetComponent<Interface>();
+			d.GuiText_text = Spawn("GuiText", go, t => { t.AddComponent<MeshRenderer>(); t.AddComponent<TextMesh>(); }).GetComponent<TextMesh>();
+		}).GetComponent<DialogueManager>();
+		reader._dialogueManager = dialogues;
 		Spawn("InputManager", root, go => go.AddComponent<InputManager>()._gui = gui.GetComponent<Interface>());
 		Spawn("LogicManager", root, go =>
 		{
 			LogicManager logic = go.AddComponent<LogicManager>();
 			logic.xmlReader = reader;
 			logic._interface = gui.GetComponent<Interface>();
+			logic._dialogueManager = dialogues;
 		});
 	}
 

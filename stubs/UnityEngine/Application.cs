@@ -20,6 +20,8 @@ namespace UnityEngine
 		public static int targetFrameRate;
 		public static bool quitRequested;
 		public static readonly List<string> openedUrls = new List<string>();
+		// The host's part of a load: builds the objects the named scene holds, before OnLevelWasLoaded.
+		public static Action<string> sceneContent;
 
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
 		public static string persistentDataPath
@@ -66,6 +68,7 @@ namespace UnityEngine
 			loadedLevelName = name;
 			Time.timeSinceLevelLoad = 0f;
 			Debug.Log("Loaded scene " + name);
+			if (sceneContent != null) sceneContent(name);
 			foreach (GameObject go in GameObject.all.ToArray())
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components.ToArray())
@@ -73,7 +76,12 @@ namespace UnityEngine
 		}
 
 		// Starts the game at a scene as if the engine had just loaded it (the host's part), or at the first one.
-		public static void StartAt(string name) { loadedLevel = Scenes.IndexOf(name); loadedLevelName = name; }
+		public static void StartAt(string name)
+		{
+			loadedLevel = Scenes.IndexOf(name);
+			loadedLevelName = name;
+			if (sceneContent != null) sceneContent(name);
+		}
 
 		internal static void ResetState()
 		{
@@ -82,6 +90,7 @@ namespace UnityEngine
 			loadedLevelName = "";
 			quitRequested = false;
 			openedUrls.Clear();
+			sceneContent = null;
 			systemLanguage = SystemLanguage.English;
 		}
 
@@ -91,6 +100,8 @@ namespace UnityEngine
 
 	public sealed class TextAsset : Object
 	{
+		public TextAsset() { }
+		public TextAsset(string text) { this.text = text; }
 		public string text { get; internal set; }
 		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 	}
@@ -124,6 +135,7 @@ namespace UnityEngine
 				foreach (string file in Directory.GetFiles(dir, Path.GetFileName(path) + ".*"))
 					if (Path.GetFileNameWithoutExtension(file) == Path.GetFileName(path))
 						return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
+			if (type == typeof(Object) && path.StartsWith("Audio/")) type = typeof(AudioClip);
 			if (type == typeof(AudioClip) || type == typeof(Texture2D) || type == typeof(Texture))
 				return Placeholder(path, type);
 			return null;
