@@ -1528,8 +1528,8 @@ public class Interface : MonoBehaviour {
                 }
                 // Menu and data screen are treated as one region: leaving one for the other does
                 // not close the menu.
-                if ((over_args.prev_over_obj == menuGo && over_args.new_over_item != dataGo) || 
-                    (over_args.prev_over_obj == dataGo && over_args.new_over_item != menuGo)) {
+                if ((over_args.prev_over_obj == menuGo && over_args.new_over_obj != dataGo) || 
+                    (over_args.prev_over_obj == dataGo && over_args.new_over_obj != menuGo)) {
 
                     CloseMenu();
                 }
@@ -1680,7 +1680,7 @@ public class Interface : MonoBehaviour {
         // swiftDrag stays set and the next release (with swiftDragClick) drops the item.
         Invoke("ConfirmSwiftDrag",0.2f);
         draggedObj = draggy;
-        var hashy2 = iTween.Hash("nameOut", "itemtextend", 
+        var hashy2 = iTween.Hash("name", "itemtextend", 
                                  "color", new Color(1, 1, 1, 0),
                                  "time", 0.5f,
                                  "delay", .1f
@@ -1965,7 +1965,7 @@ public class Interface : MonoBehaviour {
         tempItem.transform.position = new Vector3(0,1,-5f);
 
         var hashy = iTween.Hash("name", "giveItem",
-                                "position", GetItemPosInInventory(InventoryItemsObjs.Count),
+                                "position", GetItemPosInInventory(InventoryItemsObjs.Count - (1+firstItemIndex)),
                                 "delay", 0.0f, 
                                 "time", 1.2f,
                                 "easetype", iTween.EaseType.easeInBack);

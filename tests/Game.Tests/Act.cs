@@ -23,8 +23,9 @@ public static class Act
 		Scene.Prefab("Prefabs/GUI/InventoryItem", go =>
 		{
 			go.AddComponent<tk2dSprite>();
-			go.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 0.1f);
+			go.AddComponent<BoxCollider>().size = new Vector3(0.6f, 0.6f, 0.1f);
 			go.layer = LayerMask.NameToLayer("GUI");
+			go.tag = "InventoryItem";
 			Scene.Child(go, "Name", typeof(MeshRenderer), typeof(TextMesh));
 		});
 		Scene.Prefab("Prefabs/GUI/_GUI_itemList", go =>

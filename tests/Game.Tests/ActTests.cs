@@ -23,4 +23,121 @@ public class ActTests : GameTest
 		// The act's start is saved for the profile.
 		Assert.Equal("ACT01", PlayerPrefs.GetString("profile01Act"));
 	}
+
+	[Fact]
+	public void J09_Locations_AnExitClickMovesThere_AndUnlockTokensDriveTheLogicToTheActEnd()
+	{
+		Act.Start();
+		Click(GameObject.Find("AMCEN01NToAMCEN02N"));
+		Assert.Equal("AMCEN02N", LogicManager.currentEnvironmentName);
+		Assert.NotNull(GameObject.Find("AMCEN02NToAMCEN01N"));
+		Assert.Null(GameObject.Find("ITEM_CHIAVE"));
+
+		LogicManager logic = LogicManager.InstanceLogicManager();
+		logic.UnlockLogic("GOTO_AMCEN01N");
+		Assert.Equal("AMCEN01N", LogicManager.currentEnvironmentName);
+		LogicElement exit = LogicManager.FindLeInLogic("AMCEN01NToAMCEN02N");
+		logic.UnlockLogic("LOCK_AMCEN01NToAMCEN02N");
+		Assert.False(exit.active);
+		logic.StartByLogicPriority();
+		Assert.False(GameObject.Find("AMCEN01NToAMCEN02N").collider.enabled);
+
+		logic.UnlockLogic("ActEnd");
+		Seconds(3.5f);
+		Assert.Equal("CS02", Application.loadedLevelName);
+		Assert.Null(LogicManager.currentAct);
+	}
+
+	[Fact]
+	public void J11_Items_PickingUpAnItemPutsItInTheInventory_AndUnlocksItsLogic()
+	{
+		Act.Start();
+		Click(GameObject.Find("ITEM_CHIAVE"));
+		Seconds(1.5f);
+		Assert.True(LogicManager.FindItemInLogic("ITEM_CHIAVE").active);
+		GameObject item = Interface.InventoryItemsObjs.Single();
+		Assert.Equal("ITEM_CHIAVE", item.name);
+		Assert.Equal("Key", item.GetComponentInChildren<TextMesh>().text);
+		Assert.True(LogicManager.FindLeInLogic("AMCEN02N_HO01").active);
+	}
+
+	static Camera GuiCamera { get { return GameObject.Find("_GUI_camera").camera; } }
+
+	// Picks up an inventory item with the pointer, holds it while moving onto a scene object, and lets go there.
+	static void Drag(GameObject item, GameObject target)
+	{
+		Point(item, GuiCamera);
+		Input.Press(0);
+		Seconds(0.3f);
+		Point(target, Camera.main);
+		Frames(3);
+		Input.Release(0);
+		Frames(1);
+	}
+
+	[Fact]
+	public void J11_Items_TheNameShowsOnHover_AndAnItemDroppedOnNothingGoesBack()
+	{
+		Act.Start();
+		LogicManager.InstanceLogicManager().GiveItem("ITEM_FOTO");
+		Seconds(1.5f);
+		GameObject photo = Interface.InventoryItemsObjs.Single();
+		TextMesh name = photo.GetComponentInChildren<TextMesh>();
+		Assert.Equal("Photo", name.text);
+
+		// With the button held the pointer comes over the item: its name fades in, and out when the pointer leaves.
+		Input.mousePosition = new Vector3(100, 100, 0);
+		Input.Press(0);
+		Seconds(1f);
+		Point(photo, GuiCamera);
+		Seconds(1f);
+		Assert.Equal(1f, name.renderer.material.color.a);
+		Input.mousePosition = new Vector3(100, 100, 0);
+		Seconds(1f);
+		Assert.Equal(0f, name.renderer.material.color.a);
+		Input.Release(0);
+		Frames(1);
+
+		Drag(photo, GameObject.Find("ITEM_CHIAVE"));
+		Assert.Null(Interface.draggedObj);
+		Assert.Contains(photo, Interface.InventoryItemsObjs);
+		Assert.False(LogicManager.FindItemInLogic("ITEM_FOTO").done);
+	}
+
+	[Fact]
+	public void J12_Triggers_TheDoorOpensOnlyWithItsItem_AndCombiningItemsRunsATrigger()
+	{
+		Act.Start();
+		LogicElement door = LogicManager.FindLeInLogic("Trigger_AMCEN01N_porta");
+		Click(GameObject.Find("Trigger_AMCEN01N_porta"));
+		Assert.False(door.done);
+
+		LogicManager.InstanceLogicManager().GiveItem("ITEM_FOTO");
+		Seconds(1.5f);
+		Drag(Interface.InventoryItemsObjs.Single(), GameObject.Find("Trigger_AMCEN01N_porta"));
+		Assert.True(door.done);
+		Assert.True(LogicManager.FindItemInLogic("ITEM_FOTO").done);
+		Assert.Empty(Interface.InventoryItemsObjs);
+		Seconds(3.5f);
+		Assert.Equal("CS02", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void J12_Triggers_HoldingEveryItemOfACombinationRunsIt()
+	{
+		Act.Start();
+		LE_Trigger safe = new LE_Trigger { id = "Trigger_cassaforte", unlockLogic = new[] { "AMCEN02N_HO01" } };
+		LogicManager.AddLeInLogic(safe);
+		LogicManager.currentAct.currentAmbiente.triggers.Add(safe);
+		Boot.Spawn("Trigger_cassaforte", GameObject.Find("AMCEN01N"), go => go.AddComponent<Trigger_AM>().combineObjects = new System.Collections.Generic.List<string> { "ITEM_CHIAVE", "ITEM_FOTO" });
+		LogicManager.InstanceLogicManager().GiveItem("ITEM_FOTO");
+		Seconds(1.5f);
+		Assert.False(safe.done);
+		Click(GameObject.Find("ITEM_CHIAVE"));
+		Seconds(1.5f);
+		Assert.True(safe.done);
+		Assert.Empty(Interface.InventoryItemsObjs);
+		Assert.True(LogicManager.FindItemInLogic("ITEM_CHIAVE").done);
+		Assert.True(LogicManager.FindLeInLogic("AMCEN02N_HO01").active);
+	}
 }

@@ -75,6 +75,9 @@ public abstract class GameTest : IDisposable
 	protected static void Frames(int n) { PlayerLoop.Frames(n); }
 	protected static void Seconds(float s) { PlayerLoop.Seconds(s); }
 
+	// The pointer over an object as a camera shows it.
+	protected static void Point(GameObject go, Camera camera) { Input.mousePosition = camera.WorldToScreenPoint(go.transform.position); }
+
 	// A click on an object as the player makes it: the pointer over it, the button down for a frame, then up.
 	protected static void Click(GameObject go) { Click(go, Camera.main); }
 	protected static void Click(GameObject go, Camera camera)
