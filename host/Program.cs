@@ -66,7 +66,12 @@ public static class Boot
 			go.AddComponent<Camera>().orthographicSize = 1;
 			go.AddComponent<BlurEffect>().enabled = false;
 		});
-		Spawn("_GUI_camera", root, go => { go.transform.position = new Vector3(0, 0, -10); go.AddComponent<Camera>().orthographicSize = 1; });
+		Spawn("_GUI_camera", root, go =>
+		{
+			go.transform.position = new Vector3(0, 0, -10);
+			go.AddComponent<Camera>().orthographicSize = 1;
+			go.AddComponent<MotionBlur>().enabled = false;
+		});
 		Spawn("Cursor", root, go => { go.AddComponent<tk2dSprite>(); go.AddComponent<Cursor>(); });
 		GameObject gui = Spawn("_GUI", root, go => go.AddComponent<Interface>());
 		DialogueManager dialogues = Spawn("DialogueManager", root, go =>

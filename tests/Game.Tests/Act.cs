@@ -13,6 +13,10 @@ public static class Act
 		{
 			Boot.Engine(root);
 			root.GetComponent<HOEngine>().StartingSceneName = "ACT01";
+			root.GetComponent<HOEngine>().helpParticle = Resources.Load("Prefabs/Particles/_Day_helpParticle") as GameObject;
+			Interface gui = root.GetComponentsInChildren<Interface>(true)[0];
+			gui.hoParticleContainer = Resources.Load("Prefabs/Particles/HOParticle") as GameObject;
+			root.GetComponentsInChildren<InputManager>(true)[0].zoomTemplate = Resources.Load("Prefabs/GUI/Zoom") as GameObject;
 		});
 		PlayerLoop.Frames(3);
 	}
@@ -36,7 +40,7 @@ public static class Act
 		Scene.Prefab("Prefabs/GUI/_GUI_profileList", go =>
 		{
 			go.AddComponent<BoxCollider>().size = new Vector3(2, 0.2f, 0.1f);
-			for (int i = 0; i < 12; i++) Scene.Child(go, "Profile" + i, typeof(tk2dSprite));
+			for (int i = 0; i < 12; i++) Scene.Child(go, "Profile" + i, typeof(tk2dSprite), typeof(FadeObject));
 		});
 		Scene.Prefab("Prefabs/GUI/_GUI_maskList", go =>
 			Scene.Child(go, "Text", typeof(MeshRenderer), typeof(TextMesh), typeof(TranslatedText)).GetComponent<TranslatedText>().MUST_BE_FORCED = true);
@@ -46,7 +50,8 @@ public static class Act
 			go.AddComponent<Window_GiveItems>().item_template = Scene.Prefab("Prefabs/GUI/GiveItem", i => i.AddComponent<tk2dSprite>());
 			Scene.Child(go, "GiveItem_text", typeof(MeshRenderer), typeof(TextMesh));
 		});
-		foreach (string particle in new[] { "RechargeParticle", "_Day_helpParticle", "_Night_helpParticle", "SpamCounter01" })
+		Scene.Prefab("Prefabs/GUI/Zoom", go => go.AddComponent<MeshRenderer>());
+		foreach (string particle in new[] { "HOParticle", "RechargeParticle", "_Day_helpParticle", "_Night_helpParticle", "SpamCounter01", "SpamCounter02", "SpamCounter03", "SpamCounter04", "SpamCounter05", "ExplosionSimple" })
 			Scene.Prefab("Prefabs/Particles/" + particle, go => go.AddComponent<ParticleSystem>());
 	}
 
@@ -72,7 +77,7 @@ public static class Act
 		Part(archive, "Pistola", "HO", "HO", -0.6f, 0.6f);
 		Part(archive, "Orologio", "HO", "HO", -0.2f, 0.6f);
 		Part(archive, "Impronta", "HO", "HO", 0.2f, 0.6f);
-		Scene.Child(archive, "MaskCamera", typeof(Camera));
+		Scene.Child(archive, "MaskCamera", typeof(Camera), typeof(MaskCamera));
 		archive.SetActiveRecursively(false);
 		archive.SetActive(true);
 	}

@@ -140,4 +140,72 @@ public class ActTests : GameTest
 		Assert.True(LogicManager.FindItemInLogic("ITEM_CHIAVE").done);
 		Assert.True(LogicManager.FindLeInLogic("AMCEN02N_HO01").active);
 	}
+
+	// Every object of the search, clicked as the player finds it (the cup twice: it is listed x2).
+	static void FindAll(params string[] names)
+	{
+		foreach (string name in names) { Click(GameObject.Find(name)); Frames(5); }
+		Seconds(7f);
+	}
+
+	[Fact]
+	public void J10_HiddenObjects_ObjectProfileAndMaskSearchesRunInTurn_ThenGiveTheirReward()
+	{
+		Act.Start();
+		LogicManager logic = LogicManager.InstanceLogicManager();
+		logic.UnlockLogic("AMCEN02N_HO01");
+		Click(GameObject.Find("AMCEN01NToAMCEN02N"));
+		Seconds(1.5f);
+		LE_HiddenObject list = (LE_HiddenObject)LogicManager.currentActiveLogicElement;
+		Assert.Equal("object", list.type);
+		Assert.Equal(HiddenObjectType.HO, HOEngine.currentHiddenObjectType);
+		Assert.Equal("Find 2", GameObject.Find("Inventory_text").GetComponent<TextMesh>().text);
+		Assert.Contains("Cup x2", Interface.itemListInstance.GetComponentsInChildren<TextMesh>().Select(t => t.text));
+
+		// The zoom lens opens on the wheel and closes on the way back.
+		Input.scrollWheel = 1f;
+		Frames(1);
+		Assert.NotNull(InputManager._instance.zoomInstance);
+		Input.scrollWheel = -1f;
+		Frames(2);
+		Assert.True(InputManager._instance.zoomInstance == null);
+
+		FindAll("Penna", "Tazza", "Tazza");
+		Assert.True(list.done);
+		LE_HiddenObject profiles = (LE_HiddenObject)LogicManager.currentActiveLogicElement;
+		Assert.Equal("AMCEN02N_HO02", profiles.id);
+		Assert.Equal(HiddenObjectType.HP, HOEngine.currentHiddenObjectType);
+
+		FindAll("Pistola", "Orologio");
+		Assert.True(profiles.done);
+		Assert.Equal(HiddenObjectType.HM, HOEngine.currentHiddenObjectType);
+
+		FindAll("Impronta");
+		Assert.True(LogicManager.FindLeInLogic("AMCEN02N_HO03").done);
+		// The reward window hands the photo over on a click.
+		Click(GameObject.Find("Inventory_gui"));
+		Seconds(1.5f);
+		Assert.True(LogicManager.FindItemInLogic("ITEM_FOTO").active);
+		Assert.Equal("ITEM_FOTO", Interface.InventoryItemsObjs.Single().name);
+	}
+
+	[Fact]
+	public void J10_HiddenObjects_ClicksOnNothingInQuickSuccessionArePenalised()
+	{
+		Act.Start();
+		LogicManager.InstanceLogicManager().UnlockLogic("AMCEN02N_HO01");
+		Click(GameObject.Find("AMCEN01NToAMCEN02N"));
+		Seconds(2f);
+		Input.mousePosition = new Vector3(100, 100, 0);
+		for (int i = 0; i < 5; i++) { Input.Press(0); Frames(1); Input.Release(0); Frames(1); }
+		Assert.True(InputManager._instance.isSpamCounterActive);
+		Assert.False(InputManager.raycastEnabled);
+		Click(GameObject.Find("Penna"));
+		Assert.NotNull(GameObject.Find("Penna"));
+		Seconds(3.5f);
+		Assert.False(InputManager._instance.isSpamCounterActive);
+		Click(GameObject.Find("Penna"));
+		Frames(2);
+		Assert.True(GameObject.Find("Penna") == null);
+	}
 }
