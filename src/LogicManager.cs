@@ -599,7 +599,7 @@ public class LogicManager : MonoBehaviour
 		{
 			if(!currentAct.currentAmbiente.actions[i].done && currentAct.currentAmbiente.actions[i].active)
 			{
-				currentAct.currentAmbiente.actions[i].done = false;
+				currentAct.currentAmbiente.actions[i].active = false;
 				InputManager.currentLayer = LayerMask.NameToLayer("DL");
 				_interface.ShowGui(false);
 				GameObject.Find("LogicManager").GetComponent<LogicManager>().LoadAction();

@@ -4,7 +4,9 @@ using UnityEngine;
 // started the way the engine starts it: the engine boots with ACT01 as its starting scene.
 public static class Act
 {
-	public static void Start()
+	public static void Start() { Start("ACT01"); }
+
+	public static void Start(string startingScene)
 	{
 		Prefabs();
 		Application.sceneContent = Locations;
@@ -12,7 +14,7 @@ public static class Act
 		Boot.Spawn("HOEngine", null, root =>
 		{
 			Boot.Engine(root);
-			root.GetComponent<HOEngine>().StartingSceneName = "ACT01";
+			root.GetComponent<HOEngine>().StartingSceneName = startingScene;
 			root.GetComponent<HOEngine>().helpParticle = Resources.Load("Prefabs/Particles/_Day_helpParticle") as GameObject;
 			Interface gui = root.GetComponentsInChildren<Interface>(true)[0];
 			gui.hoParticleContainer = Resources.Load("Prefabs/Particles/HOParticle") as GameObject;

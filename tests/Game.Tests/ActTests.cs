@@ -208,4 +208,71 @@ public class ActTests : GameTest
 		Frames(2);
 		Assert.True(GameObject.Find("Penna") == null);
 	}
+
+	[Fact]
+	public void J19_SaveAndContinue_AFreshStartContinuesTheSavedAct()
+	{
+		PlayerPrefs.SetString("profile01Name", "Anna");
+		PlayerPrefs.Save();
+		Act.Start();
+		Click(GameObject.Find("ITEM_CHIAVE"));
+		Seconds(1.5f);
+		LogicManager.InstanceLogicManager().UnlockLogic("LOCK_AMCEN01NToAMCEN02N");
+		HOEngine.SaveGame();
+		Assert.True(System.IO.File.Exists(System.IO.Path.Combine(saveDir, "Anna.xml")));
+		Assert.True(System.IO.File.Exists(System.IO.Path.Combine(saveDir, "Anna_items.xml")));
+
+		// The game is closed and started again, then continued from the menu.
+		PlayerLoop.Reset();
+		ResetGameStatics();
+		Application.persistentDataPath = saveDir;
+		Act.Start("MENU");
+		Assert.Equal("ACT01", HOEngine.profileList[0].profileAct);
+		HOEngine.LoadGame();
+		Frames(2);
+
+		Assert.Equal("ACT01", Application.loadedLevelName);
+		Assert.Equal("AMCEN01N", LogicManager.currentEnvironmentName);
+		Assert.True(LogicManager.FindItemInLogic("ITEM_CHIAVE").active);
+		Assert.Equal("ITEM_CHIAVE", Interface.InventoryItemsObjs.Single().name);
+		Assert.True(GameObject.Find("ITEM_CHIAVE") == null || GameObject.Find("ITEM_CHIAVE").tag != "Item");
+		Assert.True(LogicManager.FindLeInLogic("AMCEN02N_HO01").active);
+		Assert.False(LogicManager.FindLeInLogic("AMCEN01NToAMCEN02N").active);
+		Assert.False(HOEngine.isLoadingAct);
+
+		// Reaching the act's end clears the saved game.
+		HOEngine.SaveEndGame();
+		Assert.Equal("null", PlayerPrefs.GetString("profile01Act"));
+	}
+
+	// A scene's action script that counts how often the logic starts it.
+	class CountedAction : Action
+	{
+		public int executed;
+		public override void Execute() { executed++; }
+	}
+
+	[Fact]
+	public void J09_Logic_AnActionStartedOnceIsNotStartedAgainByTheNextPass()
+	{
+		Act.Start();
+		CountedAction action = Boot.Spawn("AMCEN01N_AC01", GameObject.Find("AMCEN01N"), go => go.AddComponent<CountedAction>()).GetComponent<CountedAction>();
+		LogicManager logic = LogicManager.InstanceLogicManager();
+		logic.UnlockLogic("AMCEN01N_AC01");
+		logic.StartByLogicPriority();
+		Seconds(1.5f);
+		logic.StartByLogicPriority();
+		Seconds(1.5f);
+		Assert.Equal(1, action.executed);
+	}
+
+	[Fact]
+	public void J08_StartAct_AnUnknownElementInTheActFileIsSkipped()
+	{
+		Resources.Add("Data/Act/ACT01", new TextAsset("<atto starting=\"AMCEN01N\" time=\"night\"><scene id=\"AMCEN01N\"><exit id=\"AMCEN01NToAMCEN02N\" active=\"true\"/><lamp id=\"x\"/></scene><scene id=\"AMCEN02N\"/></atto>"));
+		Act.Start();
+		Assert.Single(LogicManager.currentAct.Ambienti[0].exits);
+		Assert.Equal(1 + 1 + 1, LogicManager.ActLogicElemetsList.Count);
+		Assert.False(LogicManager.daytime);
+	}
 }

@@ -37,7 +37,7 @@ public abstract class GameTest : IDisposable
 	// The game keeps its state in statics: each is set back to what it held when the game started.
 	static List<KeyValuePair<FieldInfo, object>> initialStatics;
 
-	static void ResetGameStatics()
+	protected static void ResetGameStatics()
 	{
 		if (initialStatics == null)
 		{
