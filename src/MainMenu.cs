@@ -394,10 +394,7 @@ void Awake()
 		GameObject.Find("Play_text").GetComponent<TextMesh>().text = TranslationManager.GetTranslatedName("Play_text");
 		
 		windowHashScale2 = iTween.Hash("name", "windowMove", "scale", new Vector3(0.1f, 0.1f, 1), "time", 0.15f);
-		// This hash passes lastButtonPos itself as the key followed by the target, unlike the
-		// close hashes in OnWindowClickUp that use "position"; OnCloseWindowComplete still
-		// deactivates the window when the move finishes.
-		windowHashMove2 = iTween.Hash("name", "windowMove", lastButtonPos, new Vector3(0, 1, 0), "time", 0.15f, "islocal", true, "oncomplete", "OnCloseWindowComplete", "oncompletetarget", gameObject, "oncompleteparams", new object());
+		windowHashMove2 = iTween.Hash("name", "windowMove", "position", (lastButtonPos), "time", 0.15f, "islocal", true, "oncomplete", "OnCloseWindowComplete", "oncompletetarget", gameObject, "oncompleteparams", new object());
 		iTween.ValueTo(gameObject, blurHash2); 
 		iTween.ScaleTo(activeWindow, windowHashScale2);
 		iTween.MoveTo(activeWindow, windowHashMove2);
@@ -535,11 +532,11 @@ void Awake()
 				Application.LoadLevel(Application.loadedLevel + 1);
 				LogicManager.LoadNextLogicScene();
 			}
-			else if(e.hit_obj == bFacebook)
+			else if(e.hit_obj == bFacebook && HOEngine.enableWeblinks)
 			{
 				Application.OpenURL("https://www.facebook.com/lorvevik");
 			}
-			else if(e.hit_obj == bTwitter)
+			else if(e.hit_obj == bTwitter && HOEngine.enableWeblinks)
 			{
 				Application.OpenURL("https://twitter.com/Lorvevik_off");
 			

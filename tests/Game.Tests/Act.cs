@@ -58,7 +58,7 @@ public static class Act
 	}
 
 	// The two locations of ACT01, each a root holding its clickable parts; only the starting one is shown.
-	static void Locations(string scene)
+	public static void Locations(string scene)
 	{
 		if (scene != "ACT01") return;
 		GameObject office = Scene.Make("AMCEN01N");
