@@ -68,4 +68,135 @@ public class MenuTests : GameTest
 		Assert.Equal("BlackGuest", HOEngine.profileList[1].profileName);
 		Assert.Equal("BlackGuest", Menu.main.profileText2.text);
 	}
+
+	static void Profile(string name, string act, string difficulty)
+	{
+		PlayerPrefs.SetInt("firstPlayMaster", 1);
+		PlayerPrefs.SetString("profile01Name", name);
+		PlayerPrefs.SetString("profile01Act", act);
+		PlayerPrefs.SetString("profile01Difficulty", difficulty);
+		PlayerPrefs.Save();
+	}
+
+	[Fact]
+	public void J04_Play_ANewGameOnHardStartsTheIntro_ASavedOneContinuesItsAct()
+	{
+		Profile("Anna", "null", "Easy");
+		Menu.Start();
+		Click(Menu.main.bPlay);
+		Press("Window_Play", "Checkbox");
+		foreach (Transform t in Menu.main.wPlay.GetComponentsInChildren<Transform>())
+			if (t.tag == "Hard") Click(t.gameObject, GuiCamera);
+		Assert.Equal(Difficulty.HARD, HOEngine.difficulty);
+		Assert.Equal("Hard", PlayerPrefs.GetString("profile01Difficulty"));
+		Assert.Equal(HOEngine._instance.HELPTIMER_HARD, HOEngine._instance.helpTimer);
+		Press("Window_Play", "Ok_button");
+		Assert.Equal("SHNO01_SCENE01", Application.loadedLevelName);
+
+		// Anna's game was saved in ACT01 on Normal: Play continues it.
+		PlayerLoop.Reset();
+		ResetGameStatics();
+		Application.persistentDataPath = saveDir;
+		Profile("Anna", "ACT01", "Normal");
+		Menu.Start();
+		Assert.Equal("Continue game", GameObject.Find("Play_text").GetComponent<TextMesh>().text);
+		Click(Menu.main.bPlay);
+		Frames(1);
+		Assert.Equal("ACT01", Application.loadedLevelName);
+		Assert.Equal(Difficulty.NORMAL, HOEngine.difficulty);
+		Assert.Equal(HOEngine.HINTTIMER_NORMAL, Interface._instance.currentHintRechargeTimer);
+		Assert.Equal("AMCEN01N", LogicManager.currentEnvironmentName);
+	}
+
+	// Drags a slider's knob along its bar to a share of the bar's width (0 = left end, 1 = right end).
+	static void Slide(GameObject knob, float share)
+	{
+		Bounds bar = knob.transform.parent.renderer.bounds;
+		Point(knob, GuiCamera);
+		Input.Press(0);
+		Frames(1);
+		Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(bar.min.x + share * bar.size.x, bar.center.y, 0));
+		Frames(2);
+		Input.Release(0);
+		Frames(1);
+	}
+
+	[Fact]
+	public void J05_Options_SlidersSetTheVolumesAndBrightness_MuteSilences()
+	{
+		Profile("Anna", "null", "Easy");
+		Menu.Start();
+		Seconds(2.5f);
+		AudioSource music = GameObject.Find("SubMenu").audio;
+		Assert.Equal(0.5f, music.volume, 3);
+		Click(Menu.main.bOptions);
+		Seconds(0.5f);
+		AudioSource effects = GameObject.Find("MENU").audio;
+
+		Slide(Menu.main.sliderBackground, 1f);
+		Assert.Equal(1f, Ariel.GetVolume(Ariel.SoundType.BACK));
+		Assert.Equal(1f, music.volume, 3);
+		Slide(Menu.main.sliderSfx, 0f);
+		Assert.Equal(0.25f, Ariel.GetVolume(Ariel.SoundType.SFX), 3);
+		Assert.Equal(0.25f, effects.volume, 3);
+
+		GammaCorrection gamma = Camera.main.GetComponent<GammaCorrection>();
+		Slide(Menu.main.sliderVoice, 0f);
+		Assert.Equal(0.25f, HOEngine.gammaCorrection, 3);
+		Assert.Equal(GammaCorrection.OverlayBlendMode.Burn, gamma.blendMode);
+		Assert.Equal(0.75f, gamma.color.r, 3);
+		Slide(Menu.main.sliderVoice, 1f);
+		Assert.Equal(GammaCorrection.OverlayBlendMode.OverlayMode, gamma.blendMode);
+		Assert.Equal(0.5f, gamma.color.r, 3);
+
+		foreach (Transform t in Menu.main.wOptions.GetComponentsInChildren<Transform>())
+			if (t.tag == "Mute") { Click(t.gameObject, GuiCamera); break; }
+		Assert.True(Ariel._mute);
+		Assert.Equal(0f, music.volume);
+		Assert.True(GameObject.Find("Checkbox_diamond_mute").renderer.enabled);
+		foreach (Transform t in Menu.main.wOptions.GetComponentsInChildren<Transform>())
+			if (t.tag == "Mute") { Click(t.gameObject, GuiCamera); break; }
+		Assert.False(Ariel._mute);
+		Assert.Equal(1f, music.volume, 3);
+	}
+
+	[Fact]
+	public void J22_Sound_MusicEffectsAndVoicesPlayAtTheirVolumes_AndFade()
+	{
+		Profile("Anna", "null", "Easy");
+		Menu.Start();
+		Seconds(2.5f);
+		Ariel.SetVolume(0.5f, Ariel.SoundType.SFX);
+		Ariel.SetVolume(0.8f, Ariel.SoundType.VOICE);
+
+		Ariel.Play("ACT01", Ariel.SoundType.BACK, "Ariel", true, false);
+		AudioSource music = GameObject.Find("Ariel").audio;
+		Assert.True(music.isPlaying);
+		Assert.True(music.loop);
+		Assert.Equal("ACT01", music.clip.name);
+		Assert.Equal(0.5f, music.volume, 3);
+
+		Ariel.Play("oggettoPreso_sfx");
+		AudioSource effects = GameObject.Find("OneshotSound").audio;
+		Assert.Equal("oggettoPreso_sfx", effects.oneShots[0].name);
+		Assert.Equal(0.5f, effects.volume, 3);
+
+		Assert.Equal(1f, Ariel.PlayDialogue("AMCEN01N_DL01_01"));
+		AudioSource voice = GameObject.Find("VoiceSound").audio;
+		Assert.True(voice.isPlaying);
+		Seconds(1.1f);
+		Assert.False(voice.isPlaying);
+
+		// The fade takes everything down to silence in two seconds, and back up.
+		Ariel.AudioFadeOff();
+		Seconds(1f);
+		Assert.Equal(0.25f, music.volume, 2);
+		Seconds(1.1f);
+		Assert.Equal(0f, music.volume);
+		Assert.Equal(0f, effects.volume);
+		Ariel.AudioFadeIn();
+		Seconds(2.1f);
+		Assert.Equal(0.5f, music.volume, 3);
+		Assert.Equal(0.8f, voice.volume, 3);
+	}
 }
