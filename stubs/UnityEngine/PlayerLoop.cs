@@ -35,7 +35,14 @@ namespace UnityEngine
 			foreach (KeyValuePair<Object, float> d in destroys.ToArray())
 				if (Time.time >= d.Value) { destroys.Remove(d); Object.DestroyImmediate(d.Key); }
 			Application.FinishLoad();
+			if (Application.quitRequested && !quitSent)
+			{
+				quitSent = true;
+				foreach (MonoBehaviour m in LiveScripts())
+					if (m.isLive) Messages.Send(m, "OnApplicationQuit", null, false);
+			}
 		}
+		static bool quitSent;
 
 		public static void Frames(int count) { for (int i = 0; i < count; i++) Frame(); }
 		public static void Seconds(float seconds) { Frames((int)Math.Ceiling(seconds / step)); }
@@ -59,6 +66,7 @@ namespace UnityEngine
 			foreach (GameObject go in GameObject.all.ToArray()) if (go.transform.parentRef == null) go.DestroyNow();
 			GameObject.all.Clear();
 			destroys.Clear();
+			quitSent = false;
 			Time.time = Time.deltaTime = Time.timeSinceLevelLoad = 0f;
 			Time.frameCount = 0;
 			Application.ResetState();

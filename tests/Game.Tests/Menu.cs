@@ -22,6 +22,11 @@ public static class Menu
 
 	public static void Build(string scene)
 	{
+		if (scene == "CREDITS")
+		{
+			Scene.Make("Credits", typeof(MeshRenderer), typeof(Credits));
+			Button(Scene.Make("CreditsButtons"), "Back", 1f, 0.2f);
+		}
 		if (scene != "MENU") return;
 		Scene.Make("SubMenu");
 		Scene.Make("MENU");
@@ -88,7 +93,7 @@ public static class Menu
 			{
 				Key(w, "CSintro_icon", -1f, 0.6f);
 				Key(w, "CScredits_icon", -0.6f, 0.6f);
-				for (int i = 1; i <= 12; i++) Key(w, "CS" + i.ToString("00") + "_icon", -1f + 0.35f * ((i - 1) % 6), i <= 6 ? 0.3f : 0f);
+				for (int i = 1; i <= 12; i++) Key(w, "CS" + i.ToString("00") + "_icon", -1f + 0.35f * ((i - 1) % 6), i <= 6 ? 0.3f : 0f).AddComponent<tk2dSprite>();
 				Cancel(w);
 			});
 			m.wExit = Window(windows, "Window_Exit", w => { Ok(w); Cancel(w); });

@@ -199,4 +199,52 @@ public class MenuTests : GameTest
 		Assert.Equal(0.5f, music.volume, 3);
 		Assert.Equal(0.8f, voice.volume, 3);
 	}
+
+	[Fact]
+	public void J06_Extras_UnlockedCutScenesReplay_CreditsGoBack_LinksFollowTheConfig_ExitQuits()
+	{
+		Profile("Anna", "null", "Easy");
+		PlayerPrefs.SetString("CS02_unlocked", "true");
+		Menu.Start();
+		Click(Menu.main.bExtra);
+		Seconds(0.5f);
+		Assert.False(GameObject.Find("CS01_icon").collider.enabled);
+		Assert.Equal(0.5f, GameObject.Find("CS01_icon").GetComponent<tk2dSprite>().color.a);
+		Assert.True(GameObject.Find("CS02_icon").collider.enabled);
+		Click(GameObject.Find("CS01_icon"), GuiCamera);
+		Assert.Equal("MENU", Application.loadedLevelName);
+
+		// The credits play as an extra; Back returns to the menu, which opens the extras again.
+		Press("Window_Extra", "CScredits_icon");
+		Assert.Equal("CREDITS", Application.loadedLevelName);
+		GameObject credits = GameObject.Find("Credits");
+		Seconds(1f);
+		Assert.True(credits.transform.position.y > 0.7f);
+		Click(GameObject.Find("Back"));
+		Assert.Equal("MENU", Application.loadedLevelName);
+		Assert.False(HOEngine.isVideoExtra);
+		Assert.True(Menu.main.wExtra.activeSelf);
+		Press("Window_Extra", "CS02_icon");
+		Assert.Equal("CS02", Application.loadedLevelName);
+		Assert.True(HOEngine.isVideoExtra);
+	}
+
+	[Fact]
+	public void J06_Links_OpenOnlyWhenTheConfigAllowsThem_AndExitQuits()
+	{
+		Profile("Anna", "null", "Easy");
+		Menu.Start();
+		HOEngine.enableWeblinks = false;
+		Click(Menu.main.bFacebook);
+		Click(Menu.main.bTwitter);
+		Assert.Empty(Application.openedUrls);
+		HOEngine.enableWeblinks = true;
+		Click(Menu.main.bFacebook);
+		Click(Menu.main.bTwitter);
+		Assert.Equal(2, Application.openedUrls.Count);
+
+		Click(Menu.main.bExit);
+		Press("Window_Exit", "Ok_button");
+		Assert.True(Application.quitRequested);
+	}
 }
