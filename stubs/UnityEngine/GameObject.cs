@@ -271,6 +271,8 @@ namespace UnityEngine
 						bool engineField = t.Assembly == typeof(Component).Assembly;
 						if (f.IsInitOnly || (!f.IsPublic && !engineField && f.GetCustomAttribute<SerializeField>() == null)) continue;
 						if (f.GetCustomAttribute<NonSerializedAttribute>() != null) continue;
+						// Unity does not serialize multidimensional arrays: the copy keeps its own initial value.
+						if (f.FieldType.IsArray && f.FieldType.GetArrayRank() > 1) continue;
 						f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), map));
 					}
 			}

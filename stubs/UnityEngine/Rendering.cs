@@ -44,18 +44,19 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		Material shared;
-		bool instanced;
-		public Material sharedMaterial { get { return shared; } set { shared = value; instanced = false; } }
-		// The first access gives this renderer its own copy of the material, as in Unity.
+		[System.NonSerialized] Material own;
+		public Material sharedMaterial { get { return shared; } set { shared = value; } }
+		// Reading it gives this renderer its own copy of the material it holds, as in Unity; a material
+		// assigned from elsewhere is copied again on the next read.
 		public Material material
 		{
 			get
 			{
 				if (shared == null) shared = new Material((Shader)null) { name = "Default-Diffuse" };
-				if (!instanced) { shared = new Material(shared) { name = shared.name + " (Instance)" }; instanced = true; }
+				if (shared != own) shared = own = new Material(shared) { name = shared.name + " (Instance)" };
 				return shared;
 			}
-			set { shared = value; instanced = true; }
+			set { shared = value; }
 		}
 		// A unit quad around the object, scaled as it is.
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
