@@ -45,10 +45,10 @@ public class AMMIS03_MG01 : MonoBehaviour {
 		DrawStatues (false);
 	}
 
-	void CheckTremble()
+	void CheckTremble(StatueComponents selected)
 	{
 		CalculateWinCondition();
-		// Only the statue that owns the currently selected part gets its tremble state refreshed.
+		// Only the statue that owns the given part gets its tremble state refreshed.
 		// CalculateWinCondition must run first so the statueNok flags match the current parts.
 		if (selected == statue1.Arm || selected == statue1.Body || selected == statue1.Head || selected == statue1.Leg) {
 			CheckStatue1Tremble();
@@ -260,10 +260,8 @@ public class AMMIS03_MG01 : MonoBehaviour {
 						e.prev_over_obj.GetComponent<tk2dSprite>().color = Color.white;
 					else if (!e.prev_over_obj.name.Equals(selected.ToString())) { //Only if we are hovering over the same object type different from the selected restore its color
 						var color = e.prev_over_obj.GetComponent<tk2dSprite>().color;
-						// This undoes the -0.6 darkening applied on hover, but only adds back 0.4.
-						// Unity Color does not clamp, so the green channel can drift if the
-						// pointer moves in and out repeatedly.
-						e.prev_over_obj.GetComponent<tk2dSprite>().color = new Color(color.r, color.g + 0.4f, color.b, color.a);
+						// This undoes the -0.6 darkening applied on hover.
+						e.prev_over_obj.GetComponent<tk2dSprite>().color = new Color(color.r, color.g + 0.6f, color.b, color.a);
 					}						
 				}
 			}
@@ -282,9 +280,12 @@ public class AMMIS03_MG01 : MonoBehaviour {
 
 	public void OnClick(InputEventArgs e) {
 		if (!correctCombination) {
+			// A swap resets the selection, so the statues of both swapped parts are refreshed below.
+			StatueComponents previous = selected, clicked = StatueComponents.None;
 			// Clicking empty space keeps the selection, while clicking a non-part object clears it
 			// through the default case.
 			if (e.hit_obj != null) { //were on something
+				if (Enum.IsDefined(typeof(StatueComponents), e.hit_obj.name)) clicked = (StatueComponents)Enum.Parse(typeof(StatueComponents), e.hit_obj.name);
 				audio.Play();
 				switch(e.hit_obj.name) {					
 				case "bt_Arms1":
@@ -342,7 +343,8 @@ public class AMMIS03_MG01 : MonoBehaviour {
 			}
 			// Tremble runs after the swap so it reflects the new layout. The success check follows
 			// and stops all further input once correctCombination is true.
-			CheckTremble();
+			CheckTremble(previous);
+			CheckTremble(clicked);
 			CheckSuccesCondition();
 		}
 	}

@@ -423,7 +423,7 @@ public class AMTAN01_MG01 : MonoBehaviour
             return;
         }
 		// Any hit whose name lacks "pic" stops the drag, and so does the container itself.
-		if(e.hit_obj	== picContainer)
+		if(e.hit_obj	== picContainer.gameObject)
 		{
 			dragging	= false;
             return;

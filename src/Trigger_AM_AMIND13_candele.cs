@@ -36,15 +36,15 @@ public class Trigger_AM_AMIND13_candele : Trigger_AM
 		// get ref to logicManager
 		LOGIC_MANAGER = LogicManager.InstanceLogicManager();
 		
-		// Six hint elements are registered, one per button. The Contains check keeps a reload from
-		// adding the same hint twice, to whatever extent LogicElement equality allows.
+		// Six hint elements are registered, one per button. The id check keeps a reload from
+		// adding the same hint twice.
 		LogicElement le = new LogicElement();
 		le.id = "CANDELABUTTON01";
 		le.active = true;
 		le.done = false;
 		le.name = "AMIND13";
 		LogicManager.AddLeInLogic(le);
-		if(!LogicManager.NewHintsList.Contains(le)) {
+		if(!LogicManager.NewHintsList.Exists(h => h.id == le.id)) {
 			LogicManager.NewHintsList.Add(le);
 		}
 		
@@ -54,7 +54,7 @@ public class Trigger_AM_AMIND13_candele : Trigger_AM
 		le.name = "AMIND13";
 		le.id = "CANDELABUTTON02";
 		LogicManager.AddLeInLogic(le);
-		if(!LogicManager.NewHintsList.Contains(le)) {
+		if(!LogicManager.NewHintsList.Exists(h => h.id == le.id)) {
 			LogicManager.NewHintsList.Add(le);
 		}
 		
@@ -64,7 +64,7 @@ public class Trigger_AM_AMIND13_candele : Trigger_AM
 		le.name = "AMIND13";
 		le.id = "CANDELABUTTON03";
 		LogicManager.AddLeInLogic(le);
-		if(!LogicManager.NewHintsList.Contains(le)) {
+		if(!LogicManager.NewHintsList.Exists(h => h.id == le.id)) {
 			LogicManager.NewHintsList.Add(le);
 		}
 		
@@ -74,7 +74,7 @@ public class Trigger_AM_AMIND13_candele : Trigger_AM
 		le.name = "AMIND13";
 		le.id = "CANDELABUTTON04";
 		LogicManager.AddLeInLogic(le);
-		if(!LogicManager.NewHintsList.Contains(le)) {
+		if(!LogicManager.NewHintsList.Exists(h => h.id == le.id)) {
 			LogicManager.NewHintsList.Add(le);
 		}
 		
@@ -84,7 +84,7 @@ public class Trigger_AM_AMIND13_candele : Trigger_AM
 		le.name = "AMIND13";
 		le.id = "CANDELABUTTON05";
 		LogicManager.AddLeInLogic(le);
-		if(!LogicManager.NewHintsList.Contains(le)) {
+		if(!LogicManager.NewHintsList.Exists(h => h.id == le.id)) {
 			LogicManager.NewHintsList.Add(le);
 		}
 		
@@ -94,7 +94,7 @@ public class Trigger_AM_AMIND13_candele : Trigger_AM
 		le.name = "AMIND13";
 		le.id = "CANDELABUTTON06";
 		LogicManager.AddLeInLogic(le);
-		if(!LogicManager.NewHintsList.Contains(le)) {
+		if(!LogicManager.NewHintsList.Exists(h => h.id == le.id)) {
 			LogicManager.NewHintsList.Add(le);
 		}
 	}
@@ -153,7 +153,7 @@ public class Trigger_AM_AMIND13_candele : Trigger_AM
 		le.name = "AMIND13";
 		// Each hint is inserted at the front, so after a reset CANDELABUTTON06 ends up first and
 		// 01 last.
-		if(!LogicManager.NewHintsList.Contains(le)) {
+		if(!LogicManager.NewHintsList.Exists(h => h.id == le.id)) {
 			LogicManager.NewHintsList.Insert(0, le);
 		}
 		
@@ -162,7 +162,7 @@ public class Trigger_AM_AMIND13_candele : Trigger_AM
 		le.done = false;
 		le.name = "AMIND13";
 		le.id = "CANDELABUTTON02";
-		if(!LogicManager.NewHintsList.Contains(le)) {
+		if(!LogicManager.NewHintsList.Exists(h => h.id == le.id)) {
 			LogicManager.NewHintsList.Insert(0, le);
 		}
 		
@@ -171,7 +171,7 @@ public class Trigger_AM_AMIND13_candele : Trigger_AM
 		le.done = false;
 		le.name = "AMIND13";
 		le.id = "CANDELABUTTON03";
-		if(!LogicManager.NewHintsList.Contains(le)) {
+		if(!LogicManager.NewHintsList.Exists(h => h.id == le.id)) {
 			LogicManager.NewHintsList.Insert(0, le);
 		}
 		
@@ -180,7 +180,7 @@ public class Trigger_AM_AMIND13_candele : Trigger_AM
 		le.done = false;
 		le.name = "AMIND13";
 		le.id = "CANDELABUTTON04";
-		if(!LogicManager.NewHintsList.Contains(le)) {
+		if(!LogicManager.NewHintsList.Exists(h => h.id == le.id)) {
 			LogicManager.NewHintsList.Insert(0, le);
 		}
 		
@@ -189,7 +189,7 @@ public class Trigger_AM_AMIND13_candele : Trigger_AM
 		le.done = false;
 		le.name = "AMIND13";
 		le.id = "CANDELABUTTON05";
-		if(!LogicManager.NewHintsList.Contains(le)) {
+		if(!LogicManager.NewHintsList.Exists(h => h.id == le.id)) {
 			LogicManager.NewHintsList.Insert(0, le);
 		}
 		
@@ -198,7 +198,7 @@ public class Trigger_AM_AMIND13_candele : Trigger_AM
 		le.done = false;
 		le.name = "AMIND13";
 		le.id = "CANDELABUTTON06";
-		if(!LogicManager.NewHintsList.Contains(le)) {
+		if(!LogicManager.NewHintsList.Exists(h => h.id == le.id)) {
 			LogicManager.NewHintsList.Insert(0, le);
 		}
 		
