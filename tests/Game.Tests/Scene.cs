@@ -19,8 +19,8 @@ public static class Scene
 		GameObject root = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
 		root.SetActive(false);
 		build(root);
-		root.SetActive(true);
 		Resources.Add(path, root);
+		root.SetActive(true);
 		return root;
 	}
 
