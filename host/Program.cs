@@ -68,7 +68,7 @@ public static class Boot
 		});
 		Spawn("_GUI_camera", root, go =>
 		{
-			go.transform.position = new Vector3(0, 0, -10);
+			go.transform.position = new Vector3(0, 1.7f, -10);
 			go.AddComponent<Camera>().orthographicSize = 1;
 			go.AddComponent<MotionBlur>().enabled = false;
 		});

@@ -32,7 +32,7 @@ public static class Menu
 		Scene.Make("MENU");
 		Camera.main.gameObject.AddComponent<GammaCorrection>();
 		GameObject windows = Scene.Make("Windows");
-		windows.transform.position = new Vector3(0, -1, 0);
+		windows.transform.position = new Vector3(0, 0.7f, 0);
 		main = Boot.Spawn("MainMenu", null, go =>
 		{
 			MainMenu m = go.AddComponent<MainMenu>();

@@ -597,9 +597,8 @@ public class PuzzlesPartTwoTests : GameTest
 		Assert.False(LogicManager.FindLeInLogic("AMOCT09_MG01_KEY1").done);
 		Assert.False(Go("MinigameWindow").GetComponent<MinigameWindow>().notSkippable);
 
-		int[] turns = { 3, 2, 1, 1, 2 };
 		for (int ring = 0; ring < 5; ring++)
-			for (int i = 0; i < turns[ring]; i++) turn(ring);
+			for (int i = 0; i < 4 && game.circles[ring].rotation % 360 != 0; i++) turn(ring);
 		Seconds(1f);
 		AssertSolved(mg);
 	}

@@ -40,23 +40,23 @@ public static class Scene
 		foreach (string path in new[] { "Prefabs/GUI/_GUI_day", "Prefabs/GUI/_GUI_Night" })
 			Prefab(path, root =>
 			{
-				GameObject hint = Clickable(root, "Hint_gui", "GUI", new Vector3(1.2f, -0.8f, 0), 0.15f);
+				GameObject hint = Clickable(root, "Hint_gui", "GUI", new Vector3(1.2f, 0.9f, 0), 0.15f);
 				hint.AddComponent<Animation>();
 				Child(hint, "GUI_DDx_base", typeof(MeshRenderer));
 				Child(hint, "GUI_DDx_tamburoIngranaggio", typeof(MeshRenderer));
-				for (int i = 1; i <= 7; i++) Clickable(hint, "GUI_DDx_proiettile" + i, "GUI", new Vector3(1.2f, i * 0.1f, 0), 0.05f);
-				GameObject menu = Clickable(root, "Menu_gui", "GUI", new Vector3(-1.2f, -0.8f, 0), 0.15f);
+				for (int i = 1; i <= 7; i++) Child(hint, "GUI_DDx_proiettile" + i, typeof(MeshRenderer)).transform.localPosition = new Vector3(0, 0.1f + 0.05f * i, 0);
+				GameObject menu = Clickable(root, "Menu_gui", "GUI", new Vector3(-1.2f, 0.9f, 0), 0.15f);
 				menu.AddComponent<Animation>();
 				Child(menu, "GUI_Dsx_corpo", typeof(MeshRenderer));
 				Child(menu, "GUI_Dsx_schermo", typeof(MeshRenderer), typeof(FadeObject));
 				Child(menu, "Journal_text", typeof(TextMesh), typeof(MeshRenderer));
-				Clickable(menu, "GUI_Dsx_portaSchermo", "GUI", new Vector3(0, 0.2f, 0), 0.1f);
+				Clickable(menu, "GUI_Dsx_portaSchermo", "GUI", new Vector3(0.2f, 0.1f, 0), 0.1f);
 				Child(menu, "GUI_gemma", typeof(MeshRenderer));
 				GameObject inventory = Clickable(root, "Inventory_gui", "GUI", new Vector3(0, 0.7f, -2.5f), 0.1f);
 				Child(inventory, "Inventory_text", typeof(TextMesh), typeof(MeshRenderer));
 				Child(inventory, "_GUI_itemSlots", typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(2, 0.2f, 0.1f);
-				Clickable(inventory, "Inventory_back", "GUI", new Vector3(-1.1f, -1.6f, 0), 0.1f).AddComponent<tk2dSprite>();
-				Clickable(inventory, "Inventory_forward", "GUI", new Vector3(1.1f, -1.6f, 0), 0.1f).AddComponent<tk2dSprite>();
+				Clickable(inventory, "Inventory_back", "GUI", new Vector3(-1.1f, 0, 0), 0.1f).AddComponent<tk2dSprite>();
+				Clickable(inventory, "Inventory_forward", "GUI", new Vector3(1.1f, 0, 0), 0.1f).AddComponent<tk2dSprite>();
 			});
 	}
 
