@@ -275,4 +275,35 @@ public class ActTests : GameTest
 		Assert.Equal(1 + 1 + 1, LogicManager.ActLogicElemetsList.Count);
 		Assert.False(LogicManager.daytime);
 	}
+
+	[Fact]
+	public void J12_Triggers_TheLightsOutTriggerDarkensTheRoomWhenTheLogicRunsIt()
+	{
+		Act.Start();
+		LE_Trigger lights = new LE_Trigger { id = "Trigger_AMMIS06_luci", active = true };
+		LogicManager.AddLeInLogic(lights);
+		LogicManager.currentAct.currentAmbiente.triggers.Add(lights);
+		Shader dark = Shader.Find("Unlit/Dark");
+		Trigger_AM_AMMIS06_spegniluci trigger = Boot.Spawn("Trigger_AMMIS06_luci", GameObject.Find("AMCEN01N"), go =>
+		{
+			Trigger_AM_AMMIS06_spegniluci t = go.AddComponent<Trigger_AM_AMMIS06_spegniluci>();
+			t.root = Scene.Child(go, "Room");
+			Scene.Child(t.root, "Flare", typeof(LensFlare));
+			t.rootBg = Scene.Child(go, "Background", typeof(MeshRenderer));
+			t.rootHo = Scene.Child(go, "Objects", typeof(MeshRenderer));
+			t.monitor1 = Scene.Child(go, "Monitor1", typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			t.monitor2 = Scene.Child(go, "Monitor2", typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			t.monitor3 = Scene.Child(go, "Monitor3", typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			t.monitor4 = Scene.Child(go, "Monitor4", typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			t.monitor5 = Scene.Child(go, "Monitor5", typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			t.monitor6 = Scene.Child(go, "Monitor6", typeof(tk2dSprite)).GetComponent<tk2dSprite>();
+			t.newShader = dark;
+		}).GetComponent<Trigger_AM_AMMIS06_spegniluci>();
+
+		LogicManager.InstanceLogicManager().StartByLogicPriority();
+		Assert.True(lights.done);
+		Assert.Equal("AMMIS06_ITEM08b", trigger.monitor6.GetCurrentSpriteDef().name);
+		Assert.False(GameObject.Find("Flare").GetComponent<LensFlare>().enabled);
+		Assert.Same(dark, GameObject.Find("Background").renderer.material.shader);
+	}
 }
