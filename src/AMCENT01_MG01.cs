@@ -334,7 +334,7 @@ public class AMCENT01_MG01: MonoBehaviour {
     		return;
 		}
     	// Name test first: only objects with "pic" in their name can start a drag.
-    	if(e.hit_obj == picContainer)
+    	if(e.hit_obj == picContainer.gameObject)
     	{
 			dragging = false;
     		return;

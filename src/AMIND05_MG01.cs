@@ -48,8 +48,8 @@ public class AMIND05_MG01 : MonoBehaviour
     public LensFlare laser02Lens;
 
     /// <summary>
-    /// Step values captured from the head of each queue. OnClick applies them, so the hover handler
-    /// and UpdateAddValues keep them up to date.
+    /// Step values captured from the head of each queue. OnClick applies them, so InitAddValues, the
+    /// hover handler and UpdateAddValues keep them up to date.
     /// </summary>
     private int nextValue1;
     private int nextValue2;
@@ -202,6 +202,8 @@ public class AMIND05_MG01 : MonoBehaviour
             count++;
             delayCounter += 0.25f;
         }
+        nextValue1 = Convert.ToInt32(PowerList1[0].text);
+        nextValue2 = Convert.ToInt32(PowerList2[0].text);
     }
 
     void UpdateGuiValues()

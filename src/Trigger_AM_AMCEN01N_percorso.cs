@@ -130,6 +130,7 @@ public class Trigger_AM_AMCEN01N_percorso : Trigger_AM
 		}
 		// Only rows 1 to 9 and columns 1 to 10 are looked up, and a name with no scene object is
 		// ignored.
+		nextExagon = null;
 		if(nextRaw > 0 && nextRaw <10 && nextColumn > 0 && nextColumn < 11)
 		{
 			tempNextExagonName = "EXAGON_" + RawsName[nextRaw] + nextColumn;

@@ -270,7 +270,8 @@ namespace UnityEngine
 					{
 						bool engineField = t.Assembly == typeof(Component).Assembly;
 						if (f.IsInitOnly || (!f.IsPublic && !engineField && f.GetCustomAttribute<SerializeField>() == null)) continue;
-						if (f.GetCustomAttribute<NonSerializedAttribute>() != null) continue;
+						// Unity serializes no multidimensional arrays: the copy keeps the one its constructor made.
+						if (f.GetCustomAttribute<NonSerializedAttribute>() != null || f.FieldType.IsArray && f.FieldType.GetArrayRank() > 1) continue;
 						f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), map));
 					}
 			}
