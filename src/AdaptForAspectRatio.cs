@@ -153,9 +153,8 @@ public class AdaptForAspectRatio : MonoBehaviour {
 
         if(goAndHackTHeLogickMTfKer)
         {
-            // Trim strips '4', '3' and '_' from both ends, not a prefix: "43_12" gives "12", and
-            // "43_34" gives "".
-            string id = gameObject.name.Trim("43_".ToCharArray());
+            // The 4:3 copy is named "43_" + the element's id: the prefix alone goes.
+            string id = gameObject.name.StartsWith("43_") ? gameObject.name.Substring(3) : gameObject.name;
             Debug.Log("++++++++++++++++++++++++++++++++++ Start Hacking " + id + " with " + gameObject.name);
             foreach (LogicElement re in LogicManager.NewHintsList)
             {

@@ -64,8 +64,7 @@ public class CameraZoomPinch : MonoBehaviour
         if (HOEngine.currentAspectRatio == AspectRatioType.Aspect_4_3)
             screenWidth = 1.333f;
 
-        // Same condition as the previous check, so Aspect_4_3 always ends at 1.25.
-        if (HOEngine.currentAspectRatio == AspectRatioType.Aspect_4_3)
+        if (HOEngine.currentAspectRatio == AspectRatioType.Aspect_5_4)
             screenWidth = 1.25f;
     }
 

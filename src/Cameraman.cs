@@ -172,9 +172,10 @@ public class Cameraman : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(_isZooming) {
-            // Exact float equality; Lerp only reaches the goal once the factor clamps at 1, so a
-            // small _Speed can keep _isZooming true for a long time. _Offset is not used here.
-            if (camera.orthographicSize == _CameraGoal) {
+            // A Lerp never lands exactly on the goal, so the zoom ends within a thousandth of it
+            // and snaps there.
+            if (Mathf.Abs(camera.orthographicSize - _CameraGoal) < 0.001f) {
+                camera.orthographicSize = _CameraGoal;
                 _isZooming = false;
             } else {
                 // Exponential approach: each frame closes _Speed*deltaTime*60 of the remaining

@@ -63,7 +63,8 @@ public class CutSceneUtility
     }
     /// <summary>
     /// Spawns one portrait per distinct shown character, splits long lines into rows, and adds fade
-    /// and dialogue states that start at time. Returns the time after the last line.
+    /// and dialogue states that start at time. Returns the dialogue's length, which callers add to
+    /// their clock.
     /// </summary>
     public float PlayFullDialogue(float time, List<fraseDialogo> currentDialogo, List<CutSceneState> ListaStati)
     {
@@ -165,6 +166,6 @@ public class CutSceneUtility
             // Aggiorna il dialogo precedente
             old = currFrase;
         }
-        return currentTime;
+        return currentTime - time;
     }
 }

@@ -41,6 +41,7 @@ public class FadeObject : MonoBehaviour {
 		_fadeIn = false;
 		_fadeOut = true;
 		_fadeColor = false;
+		_fadeHierarchy = fadeHierarchy;
 		_tempColor = gameObject.GetComponent<tk2dSprite>().color;
 		
 		if(time > 0) {
@@ -92,6 +93,7 @@ public class FadeObject : MonoBehaviour {
 		
 		_fadeIn = false;
 		_fadeOut = true;
+		_fadeHierarchy = fadeHierarchy;
 		// Callbacks accumulate with +=; they are all cleared only after a fade completes.
 		_fadeCompletedDel += del;
 		
@@ -179,6 +181,10 @@ public class FadeObject : MonoBehaviour {
 				_tempColor = gameObject.GetComponent<tk2dSprite>().color;
 				_tempColor.a -= (_fadeSpeed * Time.deltaTime);
 				gameObject.GetComponent<tk2dSprite>().color = _tempColor;
+				// A hierarchy fade takes the sprites below to the same alpha.
+				if(_fadeHierarchy)
+					foreach(tk2dSprite s in GetComponentsInChildren<tk2dSprite>())
+						s.color = new Color(s.color.r, s.color.g, s.color.b, _tempColor.a);
 			}
 			
 		}

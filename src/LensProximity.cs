@@ -26,9 +26,8 @@ public class LensProximity : MonoBehaviour {
 		_tempGoalAlpha = dist;
 		if(dist < minDistance)		return maxValue;
 		if(dist > maxDistance)		return minValue;
-		// Result is slope times distance without adding minValue, e.g. with the defaults 0.4 gives
-		// 0.4.
-		return offset * dist;
+		// Falls from maxValue at minDistance to minValue at maxDistance.
+		return maxValue - offset * (dist - minDistance);
 	}
 	
 	// Update is called once per frame

@@ -136,11 +136,11 @@ public class LightTremble2 : MonoBehaviour
 			
 			sColor = eColor;
 			
-			// The new end color is always startColor plus a random fraction of the gap to
+			// The new end color is always startColor plus a random fraction of the way to
 			// endColor, on each channel, clamped to 0..1.
-			float danglaluce = Mathf.Abs(endColor.r - startColor.r) * rG;
-			float distanglaluce = Mathf.Abs(endColor.g - startColor.g) * rG;
-			float erdistanglaluce = Mathf.Abs(endColor.b - startColor.b) * rG;
+			float danglaluce = (endColor.r - startColor.r) * rG;
+			float distanglaluce = (endColor.g - startColor.g) * rG;
+			float erdistanglaluce = (endColor.b - startColor.b) * rG;
 			
 			danglaluce = Mathf.Clamp(startColor.r + danglaluce, 0, 1);
 			distanglaluce = Mathf.Clamp(startColor.g + distanglaluce, 0, 1);

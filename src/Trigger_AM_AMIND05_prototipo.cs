@@ -27,12 +27,9 @@ public class Trigger_AM_AMIND05_prototipo : Trigger_AM
 			g.renderer.enabled = true;
 			g.collider.enabled = true;
 		}
-		// The renderer is switched on and straight off again, so only the particle emission is
-		// left visible.
 		foreach(GameObject g in Particellari)
 		{
 			g.renderer.enabled = true;
-			g.renderer.enabled = false;
 			g.particleSystem.enableEmission = true;
 		}
         LOGIC_MANAGER.Trigger_AM_Done();
