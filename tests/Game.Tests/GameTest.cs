@@ -22,7 +22,6 @@ public abstract class GameTest : IDisposable
 	{
 		PlayerLoop.Reset();
 		Debug.logs.Clear();
-		Debug.echo = System.Environment.GetEnvironmentVariable("GAME_ECHO") == "1";
 		ResetGameStatics();
 		UnityEngine.Random.InitState(1);
 		saveDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
