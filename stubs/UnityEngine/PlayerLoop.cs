@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the player loop that the host and the tests call to run frames.
-// Each frame advances Time by a fixed step and sends Start, Update, Invoke, coroutines, LateUpdate and OnGUI,
-// then carries out the destroys and the scene load asked for during the frame.
+// Each frame advances Time by a fixed step (one physics step) and sends Start, FixedUpdate, Update, Invoke,
+// coroutines, LateUpdate and OnGUI, then carries out the destroys and the scene load asked for during the frame.
 using System;
 using System.Collections.Generic;
 
@@ -23,6 +23,8 @@ namespace UnityEngine
 			List<MonoBehaviour> scripts = LiveScripts();
 			foreach (MonoBehaviour m in scripts)
 				if (m.isLive && !m.started) { m.started = true; Messages.Send(m, "Start", null, false); }
+			foreach (MonoBehaviour m in scripts)
+				if (m.isLive && m.started) Messages.Send(m, "FixedUpdate", null, false);
 			foreach (MonoBehaviour m in scripts)
 				if (m.isLive && m.started) Messages.Send(m, "Update", null, false);
 			foreach (MonoBehaviour m in LiveScripts(true)) m.RunInvokes();

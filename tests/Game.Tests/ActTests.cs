@@ -14,7 +14,7 @@ public class ActTests : GameTest
 		Assert.Equal(2, LogicManager.currentAct.Ambienti.Count);
 		Assert.Equal("AMCEN01N", LogicManager.currentEnvironmentName);
 		Assert.Same(LogicManager.currentAct.currentAmbiente, LogicManager.currentActiveLogicElement);
-		Assert.Equal(new[] { "ITEM_CHIAVE", "ITEM_FOTO" }, LogicManager.ActInventoryItemList.Select(i => i.id));
+		Assert.Equal(new[] { "ITEM_CHIAVE", "ITEM_FOTO", "ITEM_CERBOTTANACARICA", "ITEM_CELLAENERGIA" }, LogicManager.ActInventoryItemList.Select(i => i.id));
 		Assert.Equal(3, LogicManager.NewHintsList.Count);
 		Assert.Equal("Key", TranslationManager.GetTranslatedName("ITEM_CHIAVE"));
 		Assert.NotNull(GameObject.Find("Inventory_gui"));
@@ -59,20 +59,6 @@ public class ActTests : GameTest
 		Assert.Equal("ITEM_CHIAVE", item.name);
 		Assert.Equal("Key", item.GetComponentInChildren<TextMesh>().text);
 		Assert.True(LogicManager.FindLeInLogic("AMCEN02N_HO01").active);
-	}
-
-	static Camera GuiCamera { get { return GameObject.Find("_GUI_camera").camera; } }
-
-	// Picks up an inventory item with the pointer, holds it while moving onto a scene object, and lets go there.
-	static void Drag(GameObject item, GameObject target)
-	{
-		Point(item, GuiCamera);
-		Input.Press(0);
-		Seconds(0.3f);
-		Point(target, Camera.main);
-		Frames(3);
-		Input.Release(0);
-		Frames(1);
 	}
 
 	[Fact]

@@ -88,4 +88,18 @@ public abstract class GameTest : IDisposable
 		Input.Release(0);
 		Frames(1);
 	}
+
+	protected static Camera GuiCamera { get { return GameObject.Find("_GUI_camera").camera; } }
+
+	// Picks up an inventory item with the pointer, holds it while moving onto a scene object, and lets go there.
+	protected static void Drag(GameObject item, GameObject target)
+	{
+		Point(item, GuiCamera);
+		Input.Press(0);
+		Seconds(0.3f);
+		Point(target, Camera.main);
+		Frames(3);
+		Input.Release(0);
+		Frames(1);
+	}
 }

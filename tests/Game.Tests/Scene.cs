@@ -19,8 +19,8 @@ public static class Scene
 		GameObject root = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
 		root.SetActive(false);
 		build(root);
-		root.SetActive(true);
 		Resources.Add(path, root);
+		root.SetActive(true);
 		return root;
 	}
 
@@ -44,11 +44,12 @@ public static class Scene
 				hint.AddComponent<Animation>();
 				Child(hint, "GUI_DDx_base", typeof(MeshRenderer));
 				Child(hint, "GUI_DDx_tamburoIngranaggio", typeof(MeshRenderer));
+				Child(hint, "Tamburo");
 				for (int i = 1; i <= 7; i++) Clickable(hint, "GUI_DDx_proiettile" + i, "GUI", new Vector3(1.2f, i * 0.1f, 0), 0.05f);
 				GameObject menu = Clickable(root, "Menu_gui", "GUI", new Vector3(-1.2f, -0.8f, 0), 0.15f);
 				menu.AddComponent<Animation>();
 				Child(menu, "GUI_Dsx_corpo", typeof(MeshRenderer));
-				Child(menu, "GUI_Dsx_schermo", typeof(MeshRenderer), typeof(FadeObject));
+				Child(menu, "GUI_Dsx_schermo", typeof(tk2dSprite), typeof(FadeObject));
 				Child(menu, "Journal_text", typeof(TextMesh), typeof(MeshRenderer));
 				Clickable(menu, "GUI_Dsx_portaSchermo", "GUI", new Vector3(0, 0.2f, 0), 0.1f);
 				Child(menu, "GUI_gemma", typeof(MeshRenderer));
