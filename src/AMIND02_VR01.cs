@@ -57,9 +57,7 @@ public class AMIND02_VR01 : MonoBehaviour {
 			GameObject.Find("MACELLAIOMorto").renderer.enabled = true;
 			Ariel.Play("massoneDie_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
 			Ariel.Play("massoneFall_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);			
-			// Success is reported for both the parent object and this object, each by name.
 			LogicManager.VistaRavvicinata_Success(transform.parent.gameObject.name);
-			LogicManager.VistaRavvicinata_Success(gameObject.name);
 		}
 	}
 }

@@ -55,6 +55,9 @@ public class AMOCT02_VR02 : MonoBehaviour {
             else
                 if (state3Le.done == false)
                     state3.SetActive(true);
+                else
+                    if (state4Le.done == false)
+                        state4.SetActive(true);
 	}	
 	// Update is called once per frame
 	void Update () {	

@@ -96,6 +96,6 @@ public class InputClient_Test : MonoBehaviour {
         InputManager.Mouse0DownDetach(OnClick);
         InputManager.MouseOverDetach(OnOver);
         InputManager.OverDragDetach(OnDragOver);
-        InputManager.DragEndAttach(OnDragEnd);
+        InputManager.DragEndDetach(OnDragEnd);
     }
 }

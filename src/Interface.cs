@@ -1048,7 +1048,7 @@ public class Interface : MonoBehaviour {
                     if (LogicManager.NewHintsList[0].id.Contains("_VR")) {
                         string tempString =  LogicManager.NewHintsList[0].id.Split(new string[] {"OBSERVE_"} , System.StringSplitOptions.None)[1];
                         target = GameObject.Find(tempString.Split("_".ToCharArray())[1]);
-                    } else if (LogicManager.FindLeInLogic(LogicManager.NewHintsList[1].id).done == false){
+                    } else if (LogicManager.NewHintsList.Count > 1 && LogicManager.FindLeInLogic(LogicManager.NewHintsList[1].id).done == false){
                         string tempString =  LogicManager.NewHintsList[0].id.Split(new string[] {"OBSERVE_"} , System.StringSplitOptions.None)[1];
                         Debug.Log("string " + tempString);
                         tempLe2 = LogicManager.FindLeInLogic(tempString);
@@ -1057,6 +1057,7 @@ public class Interface : MonoBehaviour {
                     } else {
                         Debug.Log ("REMOVING HINT 2: ");
                         LogicManager.NewHintsList.RemoveAt (0);
+                        continue;
                     }
 
 
@@ -1101,10 +1102,10 @@ public class Interface : MonoBehaviour {
                     break;
                 } else {
                     Debug.Log ("FIND EXIT BECAUSE " + LogicManager.NewHintsList[0].name);
+                    // Each search starts with no location visited; with no route yet the hint waits.
+                    VisitedAmbientsList = null;
                     LogicElement tempLe = FindWayToEnvironment(LogicManager.currentAct.currentAmbiente.id, LogicManager.NewHintsList[0].name);
-                    // FindWayToEnvironment returns null when no route is found; tempLe.id is read
-                    // without a check.
-                    target = GameObject.Find(tempLe.id);
+                    if (tempLe != null) target = GameObject.Find(tempLe.id);
                     break;
                 }
             }
@@ -1114,8 +1115,8 @@ public class Interface : MonoBehaviour {
 
     /// <summary>
     /// Depth-first search over active, not-done exits. Exit ids are split on "To" and the part
-    /// after it is taken as the next ambient. VisitedAmbientsList stops cycles and is reset to null
-    /// on success so the next search starts empty.
+    /// after it is taken as the next ambient. VisitedAmbientsList stops cycles; the caller resets
+    /// it before each search.
     /// </summary>
     public LogicElement FindWayToEnvironment (string currentEnv, string goalEnv) {
         if (VisitedAmbientsList == null) {
@@ -1131,8 +1132,6 @@ public class Interface : MonoBehaviour {
             //Funzione che cerca se tra le uscite, ce ne sia una che porta direttamente all'ambiente cercato
             foreach(LogicElement c in exits) {
                 if (c.active && !c.done && c.id.Contains(goalEnv)) {
-                    // Reset before returning so the next call starts a fresh visited set; on
-                    // failure the list keeps its entries.
                     VisitedAmbientsList=null;
                     Debug.Log("Return Env: " + c.id);
                     return c;
