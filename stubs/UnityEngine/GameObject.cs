@@ -59,7 +59,6 @@ namespace UnityEngine
 			t.gameObject.activeFlag = value;
 			foreach (Transform c in t.children) SetFlagRecursively(c, value);
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		// Applies a change to a hierarchy and sends Awake/OnEnable/OnDisable to the scripts whose state it changed.
 		internal static void ChangeState(Transform root, System.Action change)
@@ -190,12 +189,6 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			foreach (Transform t in transform.children.ToArray())
-				t.gameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-			SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
 
 		public static GameObject Find(string name)
 		{
@@ -213,11 +206,6 @@ namespace UnityEngine
 				if (i < 0 && (!name.StartsWith("/") || t.parentRef == null)) return go;
 			}
 			return null;
-		}
-		public static GameObject FindWithTag(string tag)
-		{
-			GameObject[] found = FindGameObjectsWithTag(tag);
-			return found.Length > 0 ? found[0] : null;
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
@@ -345,7 +333,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObjectRef.transform; } }
 		public override string name { get { return gameObjectRef.name; } set { gameObjectRef.name = value; } }
 		public string tag { get { return gameObjectRef.tag; } set { gameObjectRef.tag = value; } }
-		public bool CompareTag(string t) { return gameObjectRef.tag == t; }
 
 		public Renderer renderer { get { return gameObjectRef.renderer; } }
 		public Collider collider { get { return gameObjectRef.collider; } }
@@ -369,7 +356,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) { gameObjectRef.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { gameObjectRef.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObjectRef.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { gameObjectRef.BroadcastMessage(methodName, value, options); }
 
 		internal override void DestroyNow()
 		{

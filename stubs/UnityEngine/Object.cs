@@ -89,7 +89,6 @@ namespace UnityEngine
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum Space { World, Self }
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	// Calls a script message as Unity does: by name, on the most derived type that declares it, private ones included.
 	static class Messages

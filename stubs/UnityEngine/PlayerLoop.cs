@@ -90,7 +90,6 @@ namespace UnityEngine
 	{
 		public static readonly List<string> logs = new List<string>();
 		public static bool echo;
-		public static event Action<string> logged;
 		public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
 		public static void LogWarning(object message) { Write("Warning: " + message); }
 		public static void LogError(object message) { Write("Error: " + message); }
@@ -99,7 +98,6 @@ namespace UnityEngine
 		{
 			logs.Add(s);
 			if (echo) Console.WriteLine(s);
-			if (logged != null) logged(s);
 		}
 	}
 }

@@ -45,7 +45,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		Material shared;
 		[System.NonSerialized] Material own;
-		public Material sharedMaterial { get { return shared; } set { shared = value; } }
 		// Reading it gives this renderer its own copy of the material it holds, as in Unity; a material
 		// assigned from elsewhere is copied again on the next read.
 		public Material material
@@ -82,8 +81,6 @@ namespace UnityEngine
 		public string text = "";
 		public Color color = Color.white;
 	}
-
-	public enum LightType { Spot, Directional, Point }
 
 	public class Light : Behaviour
 	{
@@ -129,9 +126,6 @@ namespace UnityEngine
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
-		public float depth;
-		public Color backgroundColor = Color.black;
-		public int cullingMask = -1;
 		public Rect pixelRect { get { return new Rect(0, 0, Screen.width, Screen.height); } }
 
 		void Awake() { cameras.Add(this); }
@@ -176,6 +170,4 @@ namespace UnityEngine
 			return new Ray(transform.position, ScreenToWorldPoint(new Vector3(p.x, p.y, 1f)) - transform.position);
 		}
 	}
-
-	public class Projector : Behaviour { }
 }
