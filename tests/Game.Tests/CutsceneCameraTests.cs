@@ -6,17 +6,6 @@ using Xunit;
 
 public class CutsceneCameraTests : GameTest
 {
-	// A prefab put into the asset table before it is switched on, so that none of its scripts run.
-	static GameObject Prefab(string path, Action<GameObject> build)
-	{
-		GameObject root = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-		root.SetActive(false);
-		build(root);
-		Resources.Add(path, root);
-		root.SetActive(true);
-		return root;
-	}
-
 	static GameObject Sprite(GameObject parent, string name) { return Scene.Child(parent, name, typeof(tk2dSprite)); }
 
 	// A cut-scene scene: the act core, the main camera's cameraman and bloom, the cut-scene GUI camera,
@@ -33,7 +22,7 @@ public class CutsceneCameraTests : GameTest
 		csCam.camera.orthographicSize = 1;
 		Scene.Make("XMLReader", typeof(XMLReader));
 		Scene.Make("Cursore", typeof(tk2dSprite));
-		if (Resources.Load("Prefabs/Cutscenes/Skip") == null) Prefab("Prefabs/Cutscenes/Skip", p => p.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.2f, 1));
+		if (Resources.Load("Prefabs/Cutscenes/Skip") == null) Scene.Prefab("Prefabs/Cutscenes/Skip", p => p.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.2f, 1));
 		GameObject gui = Scene.Make("Gui", typeof(Gui));
 		gui.GetComponent<Gui>().GuiText_text = Scene.Child(gui, "GuiText", typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
 		return Scene.Make(level, typeof(T)).GetComponent<T>();
@@ -113,8 +102,8 @@ public class CutsceneCameraTests : GameTest
 	public void J20_CutScene_HoldsReleasedByClicks_PlaysToTheNextActWithSubtitleAndUnlock_AndAnExtraIsSkippedToTheMenu()
 	{
 		// CS01: the pool (CS01_01) holds the timeline until its object is clicked, the phone (CS01_02) until it is answered.
-		Prefab("Prefabs/Cutscenes/CS01/CS01_01", p => p.AddComponent<CS01_01>().oggetti = Scene.Clickable(p, "Oggetto", "AM", new Vector3(0, -0.5f, 0), 0.5f));
-		Prefab("Prefabs/Cutscenes/CS01/CS01_02", p =>
+		Scene.Prefab("Prefabs/Cutscenes/CS01/CS01_01", p => p.AddComponent<CS01_01>().oggetti = Scene.Clickable(p, "Oggetto", "AM", new Vector3(0, -0.5f, 0), 0.5f));
+		Scene.Prefab("Prefabs/Cutscenes/CS01/CS01_02", p =>
 		{
 			CS01_02 phone = p.AddComponent<CS01_02>();
 			phone.smart1 = Scene.Child(p, "BG_SMARTPHONE", typeof(MeshRenderer), typeof(AudioSource));
@@ -144,7 +133,7 @@ public class CutsceneCameraTests : GameTest
 
 		// CS02, the car, replayed from the extras: a click shows the skip button, the button goes back to the menu.
 		HOEngine.isVideoExtra = true;
-		Prefab("Prefabs/Cutscenes/CS02/CS02_01", p => Scene.Child(p, "Ferrari", typeof(AudioSource), typeof(Ferrari)).GetComponent<Ferrari>().Dust = Scene.Child(p, "Dust", typeof(ParticleEmitter)).GetComponent<ParticleEmitter>());
+		Scene.Prefab("Prefabs/Cutscenes/CS02/CS02_01", p => Scene.Child(p, "Ferrari", typeof(AudioSource), typeof(Ferrari)).GetComponent<Ferrari>().Dust = Scene.Child(p, "Dust", typeof(ParticleEmitter)).GetComponent<ParticleEmitter>());
 		CutScene<CS02>("CS02");
 		Seconds(2f);
 		Input.mousePosition = Vector3.zero;
@@ -210,7 +199,7 @@ public class CutsceneCameraTests : GameTest
 		Assert.Equal(new Vector3(0, 1, -10), Camera.main.transform.position);
 
 		// A right-anchored HUD part: on 4:3 the offset and scale tables move and narrow it, on 16:10 its authored place is taken.
-		GameObject hud = Prefab("Prefabs/GUI/HudPart", p =>
+		GameObject hud = Scene.Prefab("Prefabs/GUI/HudPart", p =>
 		{
 			AdaptForAspectRatio adapt = p.AddComponent<AdaptForAspectRatio>();
 			adapt.anchor = AdaptForAspectRatio.ANCHOR.RIGHT;
@@ -268,7 +257,7 @@ public class CutsceneCameraTests : GameTest
 	public void J20_DialogueCutScene_ShowsItsLinesInTurn_AndEndsAfterThem()
 	{
 		// The prison cut-scene's dialogue, its two portraits and its voice clips of 2 s each.
-		foreach (string c in new[] { "Lee", "Sophia" }) Prefab("Prefabs/Characters/char_" + c, p => p.AddComponent<tk2dSprite>());
+		foreach (string c in new[] { "Lee", "Sophia" }) Scene.Prefab("Prefabs/Characters/char_" + c, p => p.AddComponent<tk2dSprite>());
 		for (int i = 1; i <= 4; i++) Resources.Add("Audio/Voice/ENG/DL/CS02_PRIGIONI_0" + i, new AudioClip { length = 2f });
 		CutScene<CS02_PRIGIONI>("CS02_PRIGIONI");
 		// A fade-in, 3 s, four 2 s lines, 2 s, the fade-out, 3 s: the last fade-in at 16 s ends it.

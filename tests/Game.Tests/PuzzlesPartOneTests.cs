@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -8,18 +7,6 @@ using Xunit;
 // followed to LogicManager.
 public class PuzzlesPartOneTests : GameTest
 {
-	// A prefab: put into the asset table before it is made active, so that none of its scripts run; scripts are
-	// added to children only once they hang under the inactive root.
-	static GameObject Prefab(string path, Action<GameObject> build)
-	{
-		GameObject root = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-		root.SetActive(false);
-		build(root);
-		Resources.Add(path, root);
-		root.SetActive(true);
-		return root;
-	}
-
 	static T Part<T>(GameObject parent, string name, Vector3 localPosition) where T : Component
 	{
 		GameObject go = Scene.Child(parent, name);
@@ -39,7 +26,7 @@ public class PuzzlesPartOneTests : GameTest
 	{
 		Scene.ActCore();
 		Scene.GuiPrefabs();
-		Prefab("Prefabs/GUI/InventoryItem", item =>
+		Scene.Prefab("Prefabs/GUI/InventoryItem", item =>
 		{
 			item.tag = "InventoryItem";
 			item.layer = LayerMask.NameToLayer("GUI");
@@ -47,7 +34,7 @@ public class PuzzlesPartOneTests : GameTest
 			item.AddComponent<tk2dSprite>();
 			Part<TextMesh>(item, "Text", Vector3.zero).gameObject.AddComponent<MeshRenderer>();
 		});
-		Prefab("Prefabs/Particles/SkipParticle", p => p.AddComponent<ParticleSystem>());
+		Scene.Prefab("Prefabs/Particles/SkipParticle", p => p.AddComponent<ParticleSystem>());
 		Camera.main.gameObject.AddComponent<CameraZoomPinch>();
 		GameObject logic = GameObject.Find("LogicManager");
 		DialogueManager dialogues = logic.AddComponent<DialogueManager>();
@@ -59,10 +46,6 @@ public class PuzzlesPartOneTests : GameTest
 		TranslationManager.InterfaceList = new Dictionary<string, string>();
 		Frames(1);
 		Interface._instance.InitGui();
-		// What the HUD prefab holds beyond Scene.GuiPrefabs for the inventory: the slot bar's collider, the arrows' sprites.
-		Interface.itemSlots.AddComponent<BoxCollider>();
-		GameObject.Find("Inventory_back").AddComponent<tk2dSprite>();
-		GameObject.Find("Inventory_forward").AddComponent<tk2dSprite>();
 
 		LE_Ambiente here = new LE_Ambiente
 		{
@@ -129,7 +112,7 @@ public class PuzzlesPartOneTests : GameTest
 	{
 		LE_Minigame element = new LE_Minigame { id = "AMCEN02N_MG01", active = true };
 		Act(element);
-		Prefab("Prefabs/Minigames/AMCEN02N_MG01", root =>
+		Scene.Prefab("Prefabs/Minigames/AMCEN02N_MG01", root =>
 		{
 			AMCEN02N_MG01 game = root.AddComponent<AMCEN02N_MG01>();
 			game.ButtonsList = new List<tk2dSprite>();
@@ -167,7 +150,7 @@ public class PuzzlesPartOneTests : GameTest
 	{
 		LE_Minigame element = new LE_Minigame { id = "AMCEN03_MG01", active = true };
 		Act(element);
-		Prefab("Prefabs/Minigames/AMCEN03_MG01", root =>
+		Scene.Prefab("Prefabs/Minigames/AMCEN03_MG01", root =>
 		{
 			root.AddComponent<AMCEN03_MG01>();
 			Window(root);
@@ -202,7 +185,7 @@ public class PuzzlesPartOneTests : GameTest
 	{
 		LE_Minigame element = new LE_Minigame { id = "AMCEN04_MG01", active = true };
 		Act(element);
-		Prefab("Prefabs/Minigames/AMCEN04_MG01", root =>
+		Scene.Prefab("Prefabs/Minigames/AMCEN04_MG01", root =>
 		{
 			AMCEN04_MG01 game = root.AddComponent<AMCEN04_MG01>();
 			game.animatedSphere = Scene.Child(root, "Sphere");
@@ -250,7 +233,7 @@ public class PuzzlesPartOneTests : GameTest
 	{
 		LE_Minigame element = new LE_Minigame { id = "AMCENT01_MG01", active = true };
 		Act(element);
-		Prefab("Prefabs/Minigames/AMCENT01_MG01", root =>
+		Scene.Prefab("Prefabs/Minigames/AMCENT01_MG01", root =>
 		{
 			AMCENT01_MG01 game = root.AddComponent<AMCENT01_MG01>();
 			game.hudMaterial = new Material((Shader)null);
@@ -313,7 +296,7 @@ public class PuzzlesPartOneTests : GameTest
 	{
 		LE_Minigame element = new LE_Minigame { id = "AMIND01_MG01", active = true };
 		Act(element);
-		Prefab("Prefabs/Minigames/AMIND01_MG01", root =>
+		Scene.Prefab("Prefabs/Minigames/AMIND01_MG01", root =>
 		{
 			AMIND01_MG01 game = root.AddComponent<AMIND01_MG01>();
 			// Four pads, the first two fixed: the clip shifts by 0 to 2, so pieces 1 and 2 turn; 3 and 4 already sit right.
@@ -372,7 +355,7 @@ public class PuzzlesPartOneTests : GameTest
 	{
 		LE_Minigame element = new LE_Minigame { id = "AMIND05_MG01", active = true };
 		Act(element);
-		Prefab("Prefabs/Minigames/AMIND05_MG01", root =>
+		Scene.Prefab("Prefabs/Minigames/AMIND05_MG01", root =>
 		{
 			AMIND05_MG01 game = root.AddComponent<AMIND05_MG01>();
 			Func<string, TextMesh> text = name => { TextMesh t = Part<TextMesh>(root, name, Vector3.zero); t.gameObject.AddComponent<MeshRenderer>(); return t; };
@@ -464,7 +447,7 @@ public class PuzzlesPartOneTests : GameTest
 		GameObject location = Scene.Make("Location");
 		for (int i = 1; i < 3; i++) Scene.Clickable(location, ids[i], "AM", new Vector3(i, -4, 0), 0.3f).collider.enabled = false;
 		foreach (string id in ids)
-			Prefab("Prefabs/Minigames/" + id, root =>
+			Scene.Prefab("Prefabs/Minigames/" + id, root =>
 			{
 				Component game = root.AddComponent(typeof(LogicManager).Assembly.GetType(id));
 				Action<string, object> set = (field, value) => game.GetType().GetField(field).SetValue(game, value);
@@ -505,18 +488,10 @@ public class PuzzlesPartOneTests : GameTest
 		Assert.True(LogicManager.FindLeInLogic("AMIND02_TRCASACCA").active && LogicManager.FindLeInLogic("AMIND02_TRREVOLVER").active);
 	}
 
-	// A trigger of the location as the scene holds it: named as its logic element, its fields set before it wakes,
-	// its strings empty (Unity's serializer leaves none null).
+	// A trigger of the location as the scene holds it: named as its logic element, its fields set before it wakes.
 	static T Trigger<T>(string id, Action<T> set) where T : Trigger_AM
 	{
-		GameObject go = new GameObject(id);
-		go.SetActive(false);
-		T trigger = go.AddComponent<T>();
-		foreach (FieldInfo f in typeof(Trigger_AM).GetFields())
-			if (f.FieldType == typeof(string) && f.GetValue(trigger) == null) f.SetValue(trigger, "");
-		set(trigger);
-		go.SetActive(true);
-		return trigger;
+		return Boot.Spawn(id, null, go => set(go.AddComponent<T>())).GetComponent<T>();
 	}
 
 	// The pointer held at a point of the scene for a frame, then, if asked, a click there.

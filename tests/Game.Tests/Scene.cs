@@ -13,7 +13,7 @@ public static class Scene
 		return go;
 	}
 
-	// A prefab: built inactive so that none of its scripts run, then put into the asset table.
+	// A prefab: built inactive and put into the asset table before it is switched on, so that none of its scripts run.
 	public static GameObject Prefab(string path, Action<GameObject> build)
 	{
 		GameObject root = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
