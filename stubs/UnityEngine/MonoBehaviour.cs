@@ -26,14 +26,17 @@ namespace UnityEngine
 		internal Coroutine waitFor;
 		internal WWW waitWww;
 
-		// Runs the routine until it yields something to wait for, or ends.
+		// Runs the routine until it yields something to wait for, or ends; a step that throws is logged and ends the routine.
 		internal void Step()
 		{
 			waitUntil = -1f; waitFor = null; waitWww = null;
 			while (!done && stack.Count > 0)
 			{
 				IEnumerator top = stack.Peek();
-				if (!top.MoveNext())
+				bool more;
+				try { more = top.MoveNext(); }
+				catch (Exception e) { Debug.LogException(e); done = true; return; }
+				if (!more)
 				{
 					stack.Pop();
 					if (stack.Count == 0) done = true;

@@ -91,6 +91,7 @@ namespace UnityEngine
 	public enum Space { World, Self }
 
 	// Calls a script message as Unity does: by name, on the most derived type that declares it, private ones included.
+	// A message that throws is logged and ends there; the caller and the frame go on.
 	static class Messages
 	{
 		static readonly Dictionary<(Type, string), MethodInfo> cache = new Dictionary<(Type, string), MethodInfo>();
@@ -118,7 +119,7 @@ namespace UnityEngine
 			object[] args = m.GetParameters().Length == 1 ? new object[] { hasArg ? arg : null } : new object[0];
 			object result;
 			try { result = m.Invoke(m.IsStatic ? null : c, args); }
-			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return true; }
 			if (result is System.Collections.IEnumerator && c is MonoBehaviour)
 				((MonoBehaviour)c).StartCoroutine((System.Collections.IEnumerator)result);
 			return true;

@@ -93,6 +93,8 @@ namespace UnityEngine
 		public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
 		public static void LogWarning(object message) { Write("Warning: " + message); }
 		public static void LogError(object message) { Write("Error: " + message); }
+		// How the engine reports a script's exception: logged, and the game goes on.
+		public static void LogException(Exception exception) { Write("Exception: " + exception); }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 		static void Write(string s)
 		{

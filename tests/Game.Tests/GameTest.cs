@@ -28,10 +28,13 @@ public abstract class GameTest : IDisposable
 		Application.persistentDataPath = saveDir;
 	}
 
+	// A script's exception is logged by the engine and the game goes on: a test in which one was logged fails.
 	public void Dispose()
 	{
 		PlayerLoop.Reset();
 		if (Directory.Exists(saveDir)) Directory.Delete(saveDir, true);
+		string exception = Debug.logs.Find(l => l.StartsWith("Exception: "));
+		Assert.True(exception == null, exception);
 	}
 
 	// The game keeps its state in statics: each is set back to what it held when the game started.
