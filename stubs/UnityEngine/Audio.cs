@@ -18,7 +18,6 @@ namespace UnityEngine
 		public bool playOnAwake = true;
 		public bool mute;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public AudioRolloffMode rolloffMode;
 		float startedAt = -1f;
 		public readonly List<AudioClip> oneShots = new List<AudioClip>();

@@ -173,19 +173,14 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Light light { get { return GetComponent<Light>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver, false); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver, true); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options, false); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { SendMessage(methodName, value, options, true); }
-		void SendMessage(string methodName, object value, SendMessageOptions options, bool hasArg)
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			bool received = false;
 			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour && !c.destroyed && Messages.Send(c, methodName, value, hasArg)) received = true;
+				if (c is MonoBehaviour && !c.destroyed && Messages.Send(c, methodName, value, true)) received = true;
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
@@ -340,7 +335,6 @@ namespace UnityEngine
 		public Camera camera { get { return gameObjectRef.camera; } }
 		public Light light { get { return gameObjectRef.light; } }
 		public ParticleSystem particleSystem { get { return gameObjectRef.particleSystem; } }
-		public ParticleEmitter particleEmitter { get { return gameObjectRef.particleEmitter; } }
 		public Rigidbody rigidbody { get { return gameObjectRef.rigidbody; } }
 		public Animation animation { get { return gameObjectRef.animation; } }
 
@@ -352,10 +346,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() where T : Component { return gameObjectRef.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
 
-		public void SendMessage(string methodName) { gameObjectRef.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { gameObjectRef.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { gameObjectRef.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObjectRef.SendMessage(methodName, value, options); }
 
 		internal override void DestroyNow()
 		{

@@ -68,23 +68,6 @@ namespace UnityEngine
 			if (t != null) { t.position = position; t.rotation = rotation; }
 			return o;
 		}
-
-		public static Object FindObjectOfType(Type type)
-		{
-			Object[] all = FindObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			List<Object> found = new List<Object>();
-			foreach (GameObject go in GameObject.all.ToArray())
-			{
-				if (!go.activeInHierarchy) continue;
-				foreach (Component c in go.components)
-					if (type.IsInstanceOfType(c) && !c.destroyed) found.Add(c);
-			}
-			return found.ToArray();
-		}
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

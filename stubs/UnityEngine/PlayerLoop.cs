@@ -15,7 +15,6 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
-			Time.frameCount++;
 			Time.deltaTime = step;
 			Time.time += step;
 			Time.timeSinceLevelLoad += step;
@@ -70,7 +69,6 @@ namespace UnityEngine
 			destroys.Clear();
 			quitSent = false;
 			Time.time = Time.deltaTime = Time.timeSinceLevelLoad = 0f;
-			Time.frameCount = 0;
 			Application.ResetState();
 			Input.Reset();
 			Resources.assets.Clear();
@@ -83,7 +81,6 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
 		public static float timeSinceLevelLoad { get; internal set; }
-		public static int frameCount { get; internal set; }
 	}
 
 	public static class Debug

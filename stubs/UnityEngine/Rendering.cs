@@ -34,7 +34,6 @@ namespace UnityEngine
 			offsets = new Dictionary<string, Vector2>(source.offsets);
 		}
 		public void SetFloat(string property, float value) { floats[property] = value; }
-		public float GetFloat(string property) { float v; return floats.TryGetValue(property, out v) ? v : 0f; }
 		public void SetTextureOffset(string property, Vector2 offset) { offsets[property] = offset; }
 		public Vector2 GetTextureOffset(string property) { Vector2 v; return offsets.TryGetValue(property, out v) ? v : Vector2.zero; }
 		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
@@ -104,10 +103,9 @@ namespace UnityEngine
 		public float startSize = 1f;
 		public Color startColor = Color.white;
 		public bool isPlaying { get; private set; }
-		public int emitted;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Emit(int count) { emitted += count; }
+		public void Emit(int count) { }
 	}
 
 	public class ParticleEmitter : Component
@@ -115,9 +113,8 @@ namespace UnityEngine
 		public bool emit = true;
 		public bool enabled = true;
 		public float minEmission, maxEmission, minSize, maxSize;
-		public int emitted;
-		public void Emit() { emitted++; }
-		public void Emit(int count) { emitted += count; }
+		public void Emit() { }
+		public void Emit(int count) { }
 	}
 
 	public class Camera : Behaviour

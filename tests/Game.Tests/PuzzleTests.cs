@@ -28,7 +28,7 @@ public class PuzzleTests : GameTest
 		LogicManager.currentActiveLogicElement = new LE_Minigame { id = "AMIND04_MG01", active = true };
 		Interface._instance.OpenMinigame();
 		Frames(20);
-		return Object.FindObjectOfType(typeof(AMIND04_MG01)) as AMIND04_MG01;
+		return Interface.minigameInstance.GetComponent<AMIND04_MG01>();
 	}
 
 	static int[,] Tiles(AMIND04_MG01Board board)

@@ -163,7 +163,7 @@ public class PuzzlesPartTwoTests : GameTest
 			for (int i = 0; i < 16; i++)
 				Scene.Clickable(panel, "Tile" + i, "MG", new Vector3(0.4f + 0.2f * (i % 4), 0.4f + 0.2f * (i / 4), 0), 0.015f).transform.localScale = Vector3.one * 8;
 		});
-		AMIND09_MG01 game = (AMIND09_MG01)Object.FindObjectOfType(typeof(AMIND09_MG01));
+		AMIND09_MG01 game = Interface.minigameInstance.GetComponentInChildren<AMIND09_MG01>();
 		List<AMIND09_MG01Tile> paired = game.tiles.FindAll(t => t.connectedIndex >= 0);
 		Assert.Equal(14, paired.Count);
 
@@ -338,7 +338,7 @@ public class PuzzlesPartTwoTests : GameTest
 				Scene.Clickable(root, "btArrowRight" + i, "MG", new Vector3(2, 2 - i, 0), 0.5f);
 			}
 		});
-		AMIND14_MG01 disguise = (AMIND14_MG01)Object.FindObjectOfType(typeof(AMIND14_MG01));
+		AMIND14_MG01 disguise = Interface.minigameInstance.GetComponentInChildren<AMIND14_MG01>();
 		Assert.False(disguise.mustachesSprite.gameObject.activeSelf);
 
 		// Left from no mustache wraps round to the last one.
@@ -477,7 +477,7 @@ public class PuzzlesPartTwoTests : GameTest
 				puzzle.tiles[i].transform.localScale = Vector3.one;
 			}
 		});
-		AMOCT01N_MG01 game = (AMOCT01N_MG01)Object.FindObjectOfType(typeof(AMOCT01N_MG01));
+		AMOCT01N_MG01 game = Interface.minigameInstance.GetComponentInChildren<AMOCT01N_MG01>();
 		Seconds(1f);
 		Assert.False(Reported);
 
@@ -530,7 +530,7 @@ public class PuzzlesPartTwoTests : GameTest
 				puzzle.cylinders[i] = new AMOCT04_MG01Cylinder { transform = Scene.Clickable(root, "Cylinder" + i, "MG", new Vector3(i * 1.5f - 1.5f, 0, 0), 1f).transform, rotation = from[i], goalRotation = goal[i] };
 			puzzle.gears = new[] { new AMOCT04_MG01Gear { transform = Scene.Child(root, "Gear").transform } };
 		});
-		AMOCT04_MG01 game = (AMOCT04_MG01)Object.FindObjectOfType(typeof(AMOCT04_MG01));
+		AMOCT04_MG01 game = Interface.minigameInstance.GetComponentInChildren<AMOCT04_MG01>();
 
 		// Cylinder 1 turned off its goal; the other two put on theirs: not solved.
 		Tap(Go("Cylinder1"));
@@ -579,7 +579,7 @@ public class PuzzlesPartTwoTests : GameTest
 			for (int k = 1; k <= 5; k++) Set(puzzle, "keyColliders" + k, Scene.Clickable(root, "lock" + k, "MG", new Vector3(-3, 3.5f - 1.2f * k, 0), 0.8f));
 			Window(root);
 		});
-		AMOCT09_MG01 game = (AMOCT09_MG01)Object.FindObjectOfType(typeof(AMOCT09_MG01));
+		AMOCT09_MG01 game = Interface.minigameInstance.GetComponentInChildren<AMOCT09_MG01>();
 		Vector3 center = OnScreen(Go("circle4").transform.position);
 		// A click's ring is its distance from the centre: 13% of the screen height, then 5% a ring.
 		System.Action<int> turn = ring => TapScreen(center + new Vector3((ring == 0 ? 0.05f : (10.5f + 5 * ring) / 100f) * Screen.height, 0, 0));
@@ -623,7 +623,7 @@ public class PuzzlesPartTwoTests : GameTest
 			for (int i = 0; i < 3; i++)
 				globe.cities[i] = new AMOCT10_MG01City { transform = Scene.Clickable(earth, "city" + i, "MG", new Vector3(2 * i - 2, 0, -1), 0.5f).transform, textID = names[i] };
 		});
-		AMOCT10_MG01 game = (AMOCT10_MG01)Object.FindObjectOfType(typeof(AMOCT10_MG01));
+		AMOCT10_MG01 game = Interface.minigameInstance.GetComponentInChildren<AMOCT10_MG01>();
 		Assert.Equal(1, game.cityIndex);
 		Assert.True(Go("city0").renderer.enabled);
 
@@ -673,7 +673,7 @@ public class PuzzlesPartTwoTests : GameTest
 			foreach (int id in new[] { 47, 51 })
 				board.evidences.Add(new AMCENT01_MG01Evidence { thumbnail = Scene.Child(root, "evidence" + id, typeof(tk2dSprite)).transform, spriteID = id });
 		});
-		AMTAN01_MG01 game = (AMTAN01_MG01)Object.FindObjectOfType(typeof(AMTAN01_MG01));
+		AMTAN01_MG01 game = Interface.minigameInstance.GetComponentInChildren<AMTAN01_MG01>();
 		Area decoy = game.areas.Find(a => a.pic.name == "pic1");
 		Seconds(1f);
 		System.Action<string, Vector3> drop = (pic, to) =>
