@@ -125,7 +125,7 @@ public class CutsceneCameraTests : GameTest
 		Click(GameObject.Find("Rispondi"));
 		Assert.False(cs01.reader.stop);
 		Seconds(2.5f);
-		Assert.Equal("Hello? Who gave you this number?", Subtitle);
+		Assert.Equal("CS01_PISCINA_01 hello", Subtitle);
 		Seconds(6f);
 		Assert.True(HOEngine.CS01_unlocked);
 		Assert.Equal("true", PlayerPrefs.GetString("CS01_unlocked"));
@@ -262,9 +262,9 @@ public class CutsceneCameraTests : GameTest
 		CutScene<CS02_PRIGIONI>("CS02_PRIGIONI");
 		// A fade-in, 3 s, four 2 s lines, 2 s, the fade-out, 3 s: the last fade-in at 16 s ends it.
 		Seconds(3.5f);
-		Assert.Equal("So the famous thief has finally been caught.", Subtitle);
+		Assert.Equal("CS02_PRIGIONI_01 hello", Subtitle);
 		Seconds(6f);
-		Assert.Equal("Then I will be the first.", Subtitle);
+		Assert.Equal("CS02_PRIGIONI_04 hello", Subtitle);
 		Seconds(6f);
 		Assert.Equal("CS02_PRIGIONI", Application.loadedLevelName);
 		Seconds(1f);

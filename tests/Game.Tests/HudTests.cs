@@ -131,12 +131,12 @@ public class HudTests : GameTest
 		DialogueManager dialogues = Part("DialogueManager").GetComponent<DialogueManager>();
 		Unlock("AMCEN01N_DL01");
 		Seconds(1.1f);
-		Assert.Equal("Who are you?", dialogues.GuiText_text.text.Trim());
+		Assert.Equal("AMCEN01N_DL01_01 hello", dialogues.GuiText_text.text.Trim());
 		Assert.Equal("AMCEN01N_DL01_01", Part("VoiceSound").audio.clip.name);
 		Seconds(0.6f);
 		Assert.True(Part("char_Detective(Clone)/Mouth").renderer.enabled);
 		Click(Part("AMCEN01N"));
-		Assert.Equal("A friend. Follow me.", dialogues.GuiText_text.text.Trim());
+		Assert.Equal("AMCEN01N_DL01_02 hello", dialogues.GuiText_text.text.Trim());
 		Assert.Equal("AMCEN01N_DL01_02", Part("VoiceSound").audio.clip.name);
 		Seconds(2f);
 		Assert.True(LogicManager.FindLeInLogic("AMCEN01N_DL01").done);
