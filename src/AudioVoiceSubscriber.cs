@@ -12,9 +12,8 @@ public class AudioVoiceSubscriber : MonoBehaviour {
             _source = gameObject.AddComponent<AudioSource>();
         }
         _startingVolume = _source.volume;
-        // No volume is applied here, so the source keeps its base volume until the next voice
-        // event or fade step.
         _currentVolume = _startingVolume;
+        CambiaVolumeVoce(Ariel.GetVolume(Ariel.SoundType.VOICE));
 	}
 	void Start () {
 

@@ -174,16 +174,14 @@ void Awake()
 			
 			
 			
-			// The usable track runs from min.x + 0.15 to max.x - 0.1, so delta is the distance
-			// from the knob to the right limit. On a bar from -1 to 1 the track is 1.75 wide; a
-			// knob at 0 gives delta 0.6 and a value of 1 - 0.6 = 0.4.
+			// The usable track runs from min.x + 0.15 (value 0) to max.x - 0.1 (value 1), so delta is
+			// the knob's distance from the right limit as a share of the track. On a bar from -1 to
+			// 1 the track is 1.75 wide; a knob at 0 gives delta 0.9 / 1.75 and a value of about 0.49.
 			float total = goSliderBar.renderer.bounds.max.x-0.1f - (goSliderBar.renderer.bounds.min.x+0.15f);
-			float delta = total - (goSliderDragged.transform.position.x - (goSliderBar.renderer.bounds.min.x+0.15f));
+			float delta = (total - (goSliderDragged.transform.position.x - (goSliderBar.renderer.bounds.min.x+0.15f)))/total;
 			
 			if(goSliderDragged.tag == "Background")
 			{
-				// The value 1 - delta is not normalised to the track width, so it reaches 1 only
-				// at the right limit and can drop below 0 when the track is wider than 1 unit.
 				Ariel.SetVolume(1-delta, Ariel.SoundType.BACK);
 			
 			}
@@ -308,6 +306,7 @@ void Awake()
 			textInput3D = label3D;
 			label3D.text = string.Empty;
 			labelString = string.Empty;
+			inputString = string.Empty;
 			
 			// The keyboard is opened again because the name window expects new text to arrive
 			// through it.
@@ -438,26 +437,22 @@ void Awake()
 				OpenMenuWindow(wOptions, e.hit_pos);
 				
 				goSliderBar = sliderBackground.transform.parent.gameObject;
-				// This width is |max.x| - |min.x|, which equals the bar's real width only when the
-				// bar lies wholly on the positive side of x.
-				float total = Mathf.Abs(goSliderBar.renderer.bounds.max.x) - Mathf.Abs(goSliderBar.renderer.bounds.min.x);
+				// The window opens at a 0.1 scale and grows to 1 with the knobs on it, so the track's
+				// limits (0.15 and 0.1 inside the bar at full size, as in Update) are scaled alike.
+				float scale = wOptions.transform.localScale.x;
 				
 				float deltaPos = sliderBackground.transform.position.x;
-				// The knob is placed from the stored volume: a volume of 1 gives min.x + 0.11, and
-				// lower volumes subtract total * 0.835 for each unit below 1. The offsets here
-				// (0.11, 0.835) differ from the drag limits in Update.
-				deltaPos = goSliderBar.renderer.bounds.min.x + 0.11f + total*0.835f*(Ariel.GetVolume(Ariel.SoundType.BACK)-1);
+				// Each knob is placed at its stored value on its own bar's track.
+				deltaPos = Mathf.Lerp(goSliderBar.renderer.bounds.min.x + 0.15f*scale, goSliderBar.renderer.bounds.max.x - 0.1f*scale, Ariel.GetVolume(Ariel.SoundType.BACK));
 				sliderBackground.transform.position = new Vector3(deltaPos, sliderBackground.transform.position.y, sliderBackground.transform.position.z);
 				
 				
 				goSliderBar = sliderSfx.transform.parent.gameObject;
-				deltaPos = goSliderBar.renderer.bounds.min.x + 0.11f + total*0.835f*(Ariel.GetVolume(Ariel.SoundType.SFX)-1);
+				deltaPos = Mathf.Lerp(goSliderBar.renderer.bounds.min.x + 0.15f*scale, goSliderBar.renderer.bounds.max.x - 0.1f*scale, Ariel.GetVolume(Ariel.SoundType.SFX));
 				sliderSfx.transform.position = new Vector3(deltaPos, sliderSfx.transform.position.y, sliderSfx.transform.position.z);
 				
 				goSliderBar = sliderVoice.transform.parent.gameObject;
-				// The same width is reused for the SFX and brightness bars, so all three bars are
-				// assumed to be the same size.
-				deltaPos = goSliderBar.renderer.bounds.min.x + 0.11f + total*0.835f*(HOEngine.gammaCorrection-1);
+				deltaPos = Mathf.Lerp(goSliderBar.renderer.bounds.min.x + 0.15f*scale, goSliderBar.renderer.bounds.max.x - 0.1f*scale, HOEngine.gammaCorrection);
 				sliderVoice.transform.position = new Vector3(deltaPos, sliderVoice.transform.position.y, sliderVoice.transform.position.z);
 				
 				GameObject.Find("Checkbox_diamond_mute").renderer.enabled = Ariel._mute;
@@ -886,6 +881,7 @@ void Awake()
 				
 				label3D.text = string.Empty;
 				labelString = string.Empty;
+				inputString = string.Empty;
 			}
 			else
 			{
@@ -938,6 +934,7 @@ void Awake()
 				textInput3D = label3D;
 				label3D.text = string.Empty;
 				labelString = string.Empty;
+				inputString = string.Empty;
 				
 			}
 			else
@@ -990,6 +987,7 @@ void Awake()
 				textInput3D = label3D;
 				label3D.text = string.Empty;
 				labelString = string.Empty;
+				inputString = string.Empty;
 			}
 			else
 			{

@@ -27,9 +27,9 @@ public class MenuTests : GameTest
 		Menu.Start();
 		Assert.True(HOEngine.firstPlay);
 		Assert.True(GameObject.Find("Window_FirstDialogue").activeSelf);
-		Type("Anna");
+		Type("Massimiliano_Rossi");
 		Press("Window_FirstDialogue", "Ok_button");
-		Assert.Equal("Anna", PlayerPrefs.GetString("profile01Name"));
+		Assert.Equal("Massimiliano_Ro", PlayerPrefs.GetString("profile01Name"));
 		Assert.False(HOEngine.firstPlay);
 		Assert.Null(GameObject.Find("Window_FirstDialogue"));
 
@@ -38,6 +38,7 @@ public class MenuTests : GameTest
 		Seconds(0.5f);
 		Vector3 opener = GameObject.Find("Checkbox2").transform.position;
 		Press("Window_ProfileList", "Checkbox2");
+		Assert.Equal(string.Empty, Menu.main.inputString);
 		Type("");
 		Input.TapKey(KeyCode.Return);
 		Seconds(0.5f);
@@ -47,11 +48,11 @@ public class MenuTests : GameTest
 		Assert.False(Menu.main.wProfile.activeSelf);
 		Assert.True(Vector3.Distance(Menu.main.wProfile.transform.localPosition, opener) < 0.1f);
 
-		// Select Anna, then delete her after confirming.
+		// Select the first profile, then delete it after confirming.
 		Click(Menu.main.bProfileList);
 		Press("Window_ProfileList", "Checkbox1");
 		Assert.Equal(0, HOEngine.currentProfile);
-		Assert.Equal("Anna", Menu.main.profileText2.text);
+		Assert.Equal("Massimiliano_Ro", Menu.main.profileText2.text);
 		Press("Window_ProfileList", "DeleteProfile1_button");
 		Press("Window_Confirm", "Ok_button");
 		Assert.Equal(1, HOEngine.currentProfile);
@@ -137,14 +138,14 @@ public class MenuTests : GameTest
 		Assert.Equal(1f, Ariel.GetVolume(Ariel.SoundType.BACK));
 		Assert.Equal(1f, music.volume, 3);
 		Slide(Menu.main.sliderSfx, 0f);
-		Assert.Equal(0.25f, Ariel.GetVolume(Ariel.SoundType.SFX), 3);
-		Assert.Equal(0.25f, effects.volume, 3);
+		Assert.Equal(0f, Ariel.GetVolume(Ariel.SoundType.SFX), 3);
+		Assert.Equal(0f, effects.volume, 3);
 
 		GammaCorrection gamma = Camera.main.GetComponent<GammaCorrection>();
 		Slide(Menu.main.sliderVoice, 0f);
-		Assert.Equal(0.25f, HOEngine.gammaCorrection, 3);
+		Assert.Equal(0f, HOEngine.gammaCorrection, 3);
 		Assert.Equal(GammaCorrection.OverlayBlendMode.Burn, gamma.blendMode);
-		Assert.Equal(0.75f, gamma.color.r, 3);
+		Assert.Equal(0.5f, gamma.color.r, 3);
 		Slide(Menu.main.sliderVoice, 1f);
 		Assert.Equal(GammaCorrection.OverlayBlendMode.OverlayMode, gamma.blendMode);
 		Assert.Equal(0.5f, gamma.color.r, 3);
@@ -158,6 +159,19 @@ public class MenuTests : GameTest
 			if (t.tag == "Mute") { Click(t.gameObject, GuiCamera); break; }
 		Assert.False(Ariel._mute);
 		Assert.Equal(1f, music.volume, 3);
+
+		// Reopened, the knobs show the stored values: pressing one without moving it reads back its value.
+		Press("Window_Options", "Cancel_button");
+		Ariel.SetVolume(0.25f, Ariel.SoundType.SFX);
+		HOEngine.gammaCorrection = 0.6f;
+		Click(Menu.main.bOptions);
+		Seconds(0.5f);
+		Click(Menu.main.sliderBackground, GuiCamera);
+		Click(Menu.main.sliderSfx, GuiCamera);
+		Click(Menu.main.sliderVoice, GuiCamera);
+		Assert.Equal(1f, Ariel.GetVolume(Ariel.SoundType.BACK), 3);
+		Assert.Equal(0.25f, Ariel.GetVolume(Ariel.SoundType.SFX), 3);
+		Assert.Equal(0.6f, HOEngine.gammaCorrection, 3);
 	}
 
 	[Fact]
@@ -181,9 +195,14 @@ public class MenuTests : GameTest
 		Assert.Equal("oggettoPreso_sfx", effects.oneShots[0].name);
 		Assert.Equal(0.5f, effects.volume, 3);
 
+		// A voice line made while muted is silent, and plays at the voice volume once unmuted.
+		Ariel.SetMute(true);
 		Assert.Equal(1f, Ariel.PlayDialogue("AMCEN01N_DL01_01"));
 		AudioSource voice = GameObject.Find("VoiceSound").audio;
 		Assert.True(voice.isPlaying);
+		Assert.Equal(0f, voice.volume);
+		Ariel.SetMute(false);
+		Assert.Equal(0.8f, voice.volume, 3);
 		Seconds(1.1f);
 		Assert.False(voice.isPlaying);
 
