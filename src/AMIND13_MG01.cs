@@ -136,13 +136,13 @@ public class AMIND13_MG01 : MonoBehaviour {
 				Vector3 movement = new Vector3(selected.transform.position.x + (moveX * offset),  selected.transform.position.y + (moveY * offset), selected.transform.position.z);
 
 				/*
-				 * se un bordo del pezzo è uscito dall'area delle ancorette, riportiamo il pezzo dentro
+				 * se con questa mossa un bordo del pezzo esce dall'area delle ancorette, riportiamo il pezzo dentro
 				 * della distanza di sforamento
 				 */
-				float intervalTop = topAnchor.position.y - AnchorTop.transform.position.y;
-				float intervalBottom = AnchorBottom.transform.position.y - bottomAnchor.position.y;
-				float intervalLeft = AnchorLeft.transform.position.x - leftAnchor.position.x;
-				float intervalRight = rightAnchor.position.x - AnchorRight.transform.position.x;
+				float intervalTop = topAnchor.position.y + (moveY * offset) - AnchorTop.transform.position.y;
+				float intervalBottom = AnchorBottom.transform.position.y - (bottomAnchor.position.y + (moveY * offset));
+				float intervalLeft = AnchorLeft.transform.position.x - (leftAnchor.position.x + (moveX * offset));
+				float intervalRight = rightAnchor.position.x + (moveX * offset) - AnchorRight.transform.position.x;
 							
 				if(intervalTop-0.01f>0)
 					movement = new Vector3(movement.x, movement.y - intervalTop, movement.z);

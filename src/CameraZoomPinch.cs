@@ -232,13 +232,8 @@ public class CameraZoomPinch : MonoBehaviour
                     float horzBound = (1f - MINSCALE) * screenWidth;
                     float vertBound = (1f - MINSCALE) * 1f;
 
-                    //Calculate the touch delta position from the last update.
-                    Vector2 currTouchDelta = Input.GetTouch(0).position - prevTouchPos;
-
                     Vector3 newPos = currentCameraPos;
-                        newPos.x -= currTouchDelta.x / 1000; //Apply a multiplier so the camera is not too fast.
                         newPos.x = Mathf.Clamp(newPos.x, -horzBound, horzBound);
-                        newPos.y -= currTouchDelta.y / 1000; //Apply a multiplier so the camera is not too fast.
                         newPos.y = Mathf.Clamp(newPos.y, 1 - vertBound, 1 + vertBound);
                         // Keeps the camera at its fixed depth of -10.
                         newPos.z = -10f;

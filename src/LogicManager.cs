@@ -1091,8 +1091,8 @@ public class LogicManager : MonoBehaviour
 	public void Trigger_AM_Done()
 	{
 		
-		// While a continued game is loading, no items are handed out and the scheduler is not run.
-		// Only the unlocks are replayed.
+		// While a continued game is loading, no items are handed out, no unlocks are applied and the
+		// scheduler is not run: the save already holds their results.
 		if(!HOEngine.isLoadingAct)
 		{
 			if(currentActiveLogicElement.unlockItem!=null)
@@ -1111,13 +1111,6 @@ public class LogicManager : MonoBehaviour
 		{
 			currentActiveLogicElement.active = false;
 			currentActiveLogicElement.done = true;
-			if(currentActiveLogicElement.done && currentActiveLogicElement.unlockLogic != null)
-			{
-				foreach(string unlock in currentActiveLogicElement.unlockLogic)
-				{
-					UnlockLogic(unlock);
-				}
-			}
 		}
 		
 	}

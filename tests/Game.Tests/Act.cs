@@ -132,6 +132,7 @@ public static class Act
 		door.SetActive(false);
 		door.AddComponent<Trigger_AM>().unlockWithObj = "ITEM_FOTO";
 		door.SetActive(true);
+		Part(office, "Trigger_AMCEN01N_cassetto", "Trigger", "AM", 0.8f, 0.4f).AddComponent<Trigger_AM>();
 		Part(office, "Scrivania", "VrTrigger", "AM", 0.4f, 0.4f);
 		Part(office, "AMCEN03_MG01", "MgTrigger", "AM", -0.4f, 1.5f);
 		Part(office, "Cassaforte", "VrTrigger", "AM", -0.4f, 0.4f);

@@ -201,6 +201,11 @@ public class ActTests : GameTest
 		PlayerPrefs.SetString("profile01Name", "Anna");
 		PlayerPrefs.Save();
 		Act.Start();
+		// The drawer takes the player to the archive and counts one of the safe's two unlocks; back in the office.
+		LogicManager.InstanceLogicManager().UnlockLogic("Trigger_AMCEN01N_cassetto");
+		LogicManager.InstanceLogicManager().StartByLogicPriority();
+		Click(GameObject.Find("AMCEN02NToAMCEN01N"));
+		Assert.Equal(1, LogicManager.FindLeInLogic("Trigger_AMCEN01N_cassaforte").activationCount);
 		Click(GameObject.Find("ITEM_CHIAVE"));
 		Seconds(1.5f);
 		LogicManager.InstanceLogicManager().UnlockLogic("LOCK_AMCEN01NToAMCEN02N");
@@ -224,6 +229,10 @@ public class ActTests : GameTest
 		Assert.True(GameObject.Find("ITEM_CHIAVE") == null || GameObject.Find("ITEM_CHIAVE").tag != "Item");
 		Assert.True(LogicManager.FindLeInLogic("AMCEN02N_HO01").active);
 		Assert.False(LogicManager.FindLeInLogic("AMCEN01NToAMCEN02N").active);
+		Assert.True(LogicManager.FindLeInLogic("Trigger_AMCEN01N_cassetto").done);
+		LogicElement safe = LogicManager.FindLeInLogic("Trigger_AMCEN01N_cassaforte");
+		Assert.Equal(1, safe.activationCount);
+		Assert.False(safe.active);
 		Assert.False(HOEngine.isLoadingAct);
 
 		// Reaching the act's end clears the saved game.

@@ -187,10 +187,13 @@ public class CutsceneCameraTests : GameTest
 	public void J21_Camera_PinchZoomsInAndPansAndBackOut_AndAnObjectIsAdaptedForTwoRatios()
 	{
 		Cameraman cameraman = PinchCamera(AspectRatioType.Aspect_16_9);
-		Pinch(new Vector2(512, 384), 20);
+		// The zoom goes to the world point under the pinch.
+		Pinch(new Vector2(704, 480), 20);
 		Assert.Equal(0.5f, Camera.main.orthographicSize);
 		Assert.False(cameraman._isZooming);
 		Vector3 zoomed = Camera.main.transform.position;
+		Assert.Equal(0.5f, zoomed.x, 3);
+		Assert.Equal(1.25f, zoomed.y, 3);
 		Pan(new Vector2(500, 400), new Vector2(-200, 100));
 		Assert.Equal(zoomed.x + 0.2f, Camera.main.transform.position.x, 3);
 		Assert.Equal(zoomed.y - 0.1f, Camera.main.transform.position.y, 3);

@@ -312,6 +312,9 @@ public class PuzzlesPartTwoTests : GameTest
 		slide(0, 1);
 		Assert.Equal(origin + new Vector3(-3.6f, 0.237f, 0), Go("slot1").transform.position);
 		Assert.False(Reported);
+		// A fast drag, 28 steps up in one frame, stops the piece at the frame's top edge.
+		slide(1, 25);
+		Assert.Equal(origin.y + 3, Go("slot2").transform.FindChild("top").position.y, 3);
 
 		for (int i = 0; i < 7; i++) slide(i, 0);
 		Assert.True(Reported);
