@@ -143,7 +143,7 @@ public class LogicManager : MonoBehaviour
 
 	void Start ()
 	{
-		_instance = this;
+		
 		NewHintsList = new List<LogicElement>();
 	}
 

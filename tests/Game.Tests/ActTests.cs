@@ -240,25 +240,19 @@ public class ActTests : GameTest
 		Assert.Equal("null", PlayerPrefs.GetString("profile01Act"));
 	}
 
-	// A scene's action script that counts how often the logic starts it.
-	class CountedAction : Action
-	{
-		public int executed;
-		public override void Execute() { executed++; }
-	}
-
 	[Fact]
 	public void J09_Logic_AnActionStartedOnceIsNotStartedAgainByTheNextPass()
 	{
 		Act.Start();
-		CountedAction action = Boot.Spawn("AMCEN01N_AC01", GameObject.Find("AMCEN01N"), go => go.AddComponent<CountedAction>()).GetComponent<CountedAction>();
+		Boot.Spawn("AMCEN01N_AC01", GameObject.Find("AMCEN01N"), go => go.AddComponent<AMCEN01N_AC01>());
 		LogicManager logic = LogicManager.InstanceLogicManager();
 		logic.UnlockLogic("AMCEN01N_AC01");
 		logic.StartByLogicPriority();
 		Seconds(1.5f);
 		logic.StartByLogicPriority();
-		Seconds(1.5f);
-		Assert.Equal(1, action.executed);
+		Seconds(1.2f);
+		// The logic logs each start of the action.
+		Assert.Single(Debug.logs, l => l == "Starting actionAMCEN01N_AC01");
 	}
 
 	[Fact]

@@ -220,7 +220,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J06_Extras_UnlockedCutScenesReplay_CreditsGoBack_LinksFollowTheConfig_ExitQuits()
+	public void J06_Extras_UnlockedCutScenesReplay_LockedOnesDoNot_CreditsGoBackToTheExtras()
 	{
 		Profile("Anna", "null", "Easy");
 		PlayerPrefs.SetString("CS02_unlocked", "true");

@@ -20,15 +20,11 @@ public class PuzzleTests : GameTest
 
 	static AMIND04_MG01 OpenMatchThree()
 	{
-		Scene.ActCore();
-		Scene.GuiPrefabs();
+		Scene.Location();
 		MatchThreePrefab();
-		Frames(1);
-		Interface._instance.InitGui();
-		LogicManager.currentActiveLogicElement = new LE_Minigame { id = "AMIND04_MG01", active = true };
-		Interface._instance.OpenMinigame();
-		Frames(20);
-		return Interface.minigameInstance.GetComponent<AMIND04_MG01>();
+		GameObject minigame = Scene.OpenMinigame("AMIND04_MG01", null);
+		Frames(18);
+		return minigame.GetComponent<AMIND04_MG01>();
 	}
 
 	static int[,] Tiles(AMIND04_MG01Board board)

@@ -20,78 +20,6 @@ public class PuzzlesPartOneTests : GameTest
 		return Scene.Clickable(parent, name, "MG", localPosition, size).AddComponent<tk2dSprite>();
 	}
 
-	// An act scene with its HUD, inventory and monologue player, and the logic of one location holding the given
-	// elements (inventory items go to the act's item list, active ones into the inventory).
-	static LE_Ambiente Act(params LogicElement[] elements)
-	{
-		Scene.ActCore();
-		Scene.GuiPrefabs();
-		Scene.Prefab("Prefabs/GUI/InventoryItem", item =>
-		{
-			item.tag = "InventoryItem";
-			item.layer = LayerMask.NameToLayer("GUI");
-			item.AddComponent<BoxCollider>();
-			item.AddComponent<tk2dSprite>();
-			Part<TextMesh>(item, "Text", Vector3.zero).gameObject.AddComponent<MeshRenderer>();
-		});
-		Scene.Prefab("Prefabs/Particles/SkipParticle", p => p.AddComponent<ParticleSystem>());
-		Camera.main.gameObject.AddComponent<CameraZoomPinch>();
-		GameObject logic = GameObject.Find("LogicManager");
-		DialogueManager dialogues = logic.AddComponent<DialogueManager>();
-		dialogues._interface = Interface._instance;
-		dialogues.GuiText_text = Scene.Make("GuiText", typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
-		dialogues.currentActMonologues = new Dictionary<string, fraseDialogo>();
-		logic.GetComponent<LogicManager>()._dialogueManager = dialogues;
-		TranslationManager.NamesList = new Dictionary<string, string>();
-		TranslationManager.InterfaceList = new Dictionary<string, string>();
-		Frames(1);
-		Interface._instance.InitGui();
-
-		LE_Ambiente here = new LE_Ambiente
-		{
-			id = "AM", hiddenObjects = new List<LE_HiddenObject>(), exits = new List<LE_Exit>(), minigames = new List<LE_Minigame>(),
-			visteRavvicinate = new List<LE_VistaRavvicinata>(), objects = new List<LE_Object>(), triggers = new List<LE_Trigger>(),
-			dialogues = new List<LE_Dialogue>(), monologues = new List<LE_Monologue>(), actions = new List<LE_Action>(), states = new List<LogicElement>()
-		};
-		LogicManager.currentAct = new Atto { currentAmbiente = here, Ambienti = new List<LE_Ambiente> { here } };
-		LogicManager.ActLogicElemetsList = new List<LogicElement> { here };
-		LogicManager.ActInventoryItemList = new List<InventoryItem>();
-		foreach (LogicElement le in elements)
-		{
-			if (le is InventoryItem) { LogicManager.ActInventoryItemList.Add((InventoryItem)le); continue; }
-			le.parent = here;
-			LogicManager.ActLogicElemetsList.Add(le);
-			if (le is LE_Trigger) here.triggers.Add((LE_Trigger)le);
-			if (le is LE_Minigame) here.minigames.Add((LE_Minigame)le);
-			if (le is LE_Monologue)
-			{
-				here.monologues.Add((LE_Monologue)le);
-				dialogues.currentActMonologues[le.id] = new fraseDialogo { id = le.id, character = "Omar", frase = "Words of " + le.id };
-			}
-		}
-		Interface.InitInventory();
-		LogicManager.currentActiveLogicElement = here;
-		Frames(1);
-		return here;
-	}
-
-	// Opens a minigame of the location as the logic does, and lets its scripts start.
-	static GameObject Open(LE_Minigame element)
-	{
-		LogicManager.currentActiveLogicElement = element;
-		Interface._instance.OpenMinigame();
-		Frames(2);
-		return Interface.minigameInstance;
-	}
-
-	// Success reaches the logic: after its delay the element is done and the minigame closed.
-	static void AssertSolved(LogicElement element, GameObject minigame)
-	{
-		Seconds(2.5f);
-		Assert.True(element.done);
-		Assert.False(minigame);
-	}
-
 	// The window the minigame prefabs hold: skip, info, reset and quit buttons, and the texts it looks up.
 	static void Window(GameObject root)
 	{
@@ -111,8 +39,8 @@ public class PuzzlesPartOneTests : GameTest
 	public void J24_SymbolPairs_AWrongPairReshuffles_SixRightPairsSucceed()
 	{
 		LE_Minigame element = new LE_Minigame { id = "AMCEN02N_MG01", active = true };
-		Act(element);
-		Scene.Prefab("Prefabs/Minigames/AMCEN02N_MG01", root =>
+		Scene.Location(element);
+		GameObject minigame = Scene.OpenMinigame(element.id, root =>
 		{
 			AMCEN02N_MG01 game = root.AddComponent<AMCEN02N_MG01>();
 			game.ButtonsList = new List<tk2dSprite>();
@@ -124,7 +52,6 @@ public class PuzzlesPartOneTests : GameTest
 			}
 			game.rotator = Scene.Child(root, "Rotator");
 		});
-		GameObject minigame = Open(element);
 		AMCEN02N_MG01 puzzle = minigame.GetComponent<AMCEN02N_MG01>();
 		Seconds(2f);
 
@@ -142,20 +69,19 @@ public class PuzzlesPartOneTests : GameTest
 			Click(showing("1" + k).gameObject);
 		}
 		Assert.All(puzzle.ButtonsList, b => Assert.False(b.collider.enabled));
-		AssertSolved(element, minigame);
+		Scene.AssertSolved(element.id);
 	}
 
 	[Fact]
 	public void J25_AMCEN03_HasNoRules_SkipIsRefusedUntilItsTime_ThenFinishesIt()
 	{
 		LE_Minigame element = new LE_Minigame { id = "AMCEN03_MG01", active = true };
-		Act(element);
-		Scene.Prefab("Prefabs/Minigames/AMCEN03_MG01", root =>
+		Scene.Location(element);
+		GameObject minigame = Scene.OpenMinigame(element.id, root =>
 		{
 			root.AddComponent<AMCEN03_MG01>();
 			Window(root);
 		});
-		GameObject minigame = Open(element);
 		GameObject skip = minigame.GetComponentInChildren<MinigameWindow>().skipButton;
 
 		Click(skip);
@@ -164,7 +90,7 @@ public class PuzzlesPartOneTests : GameTest
 
 		Seconds(HOEngine.SKIPTIMER_EASY * 60f);
 		Click(skip);
-		AssertSolved(element, minigame);
+		Scene.AssertSolved(element.id);
 	}
 
 	// Drags with the button held: pressed on the object, moved to the point, released there.
@@ -184,8 +110,8 @@ public class PuzzlesPartOneTests : GameTest
 	public void J26_Reassemble_APieceDroppedOffItsGoalFloatsBack_EightPlacedSucceed()
 	{
 		LE_Minigame element = new LE_Minigame { id = "AMCEN04_MG01", active = true };
-		Act(element);
-		Scene.Prefab("Prefabs/Minigames/AMCEN04_MG01", root =>
+		Scene.Location(element);
+		GameObject minigame = Scene.OpenMinigame(element.id, root =>
 		{
 			AMCEN04_MG01 game = root.AddComponent<AMCEN04_MG01>();
 			game.animatedSphere = Scene.Child(root, "Sphere");
@@ -203,7 +129,6 @@ public class PuzzlesPartOneTests : GameTest
 				game.ListaFloatingPos[i - 1].transform.localPosition = new Vector3(-4f, i * 0.7f - 3.5f, 0);
 			}
 		});
-		GameObject minigame = Open(element);
 		AMCEN04_MG01 puzzle = minigame.GetComponent<AMCEN04_MG01>();
 		Func<int, GameObject> piece = i => puzzle.ListaPezzi[i - 1];
 		Func<int, Vector3> goal = i => GameObject.Find("PART0" + i + "_GOAL").transform.position;
@@ -225,15 +150,15 @@ public class PuzzlesPartOneTests : GameTest
 			Assert.Equal(goal(i), piece(i).transform.position);
 			Assert.False(piece(i).collider.enabled);
 		}
-		AssertSolved(element, minigame);
+		Scene.AssertSolved(element.id);
 	}
 
 	[Fact]
 	public void J27_PhotoScanner_OnlyEvidencePicturesAreFound_FindingAllSucceeds()
 	{
 		LE_Minigame element = new LE_Minigame { id = "AMCENT01_MG01", active = true };
-		Act(element);
-		Scene.Prefab("Prefabs/Minigames/AMCENT01_MG01", root =>
+		Scene.Location(element);
+		GameObject minigame = Scene.OpenMinigame(element.id, root =>
 		{
 			AMCENT01_MG01 game = root.AddComponent<AMCENT01_MG01>();
 			game.hudMaterial = new Material((Shader)null);
@@ -260,7 +185,6 @@ public class PuzzlesPartOneTests : GameTest
 			Scene.Clickable(root, "PicFrame", "MG", scanner, 0.5f);
 			foreach (string name in new[] { "PicThumb", "hudLoading", "hudPicScan" }) Part<tk2dSprite>(root, name, scanner);
 		});
-		GameObject minigame = Open(element);
 		AMCENT01_MG01 puzzle = minigame.GetComponent<AMCENT01_MG01>();
 		Func<int, Vector3> pic = i => GameObject.Find("pic0" + i).collider.bounds.center;
 		Vector3 frame = GameObject.Find("PicFrame").transform.position;
@@ -288,15 +212,15 @@ public class PuzzlesPartOneTests : GameTest
 		Drag(pic(2), frame);
 		Seconds(3.5f);
 		Assert.True(puzzle.evidences[1].found);
-		AssertSolved(element, minigame);
+		Scene.AssertSolved(element.id);
 	}
 
 	[Fact]
 	public void J28_ClipAndPins_MovesPastTheLimitsDoNothing_EveryPieceAtItsGoalSucceeds()
 	{
 		LE_Minigame element = new LE_Minigame { id = "AMIND01_MG01", active = true };
-		Act(element);
-		Scene.Prefab("Prefabs/Minigames/AMIND01_MG01", root =>
+		Scene.Location(element);
+		GameObject minigame = Scene.OpenMinigame(element.id, root =>
 		{
 			AMIND01_MG01 game = root.AddComponent<AMIND01_MG01>();
 			// Four pads, the first two fixed: the clip shifts by 0 to 2, so pieces 1 and 2 turn; 3 and 4 already sit right.
@@ -317,7 +241,6 @@ public class PuzzlesPartOneTests : GameTest
 			string[] names = { "btLeft", "btDown", "btUp", "btRight" };
 			for (int i = 0; i < 4; i++) Button(buttons, names[i], new Vector3(i * 1.2f - 2.8f, 0, 0), 0.4f);
 		});
-		GameObject minigame = Open(element);
 		AMIND01_MG01 puzzle = minigame.GetComponent<AMIND01_MG01>();
 		Seconds(0.6f);
 		Action<string> press = name => Click(GameObject.Find(name));
@@ -337,7 +260,7 @@ public class PuzzlesPartOneTests : GameTest
 
 		press("btDown");
 		Assert.Equal(-1, puzzle.clipPieces[2].rotationIndex);
-		AssertSolved(element, minigame);
+		Scene.AssertSolved(element.id);
 	}
 
 	// The laser player's look-ahead over the queued steps: the lowest score is a win soonest, else the nearest
@@ -354,8 +277,8 @@ public class PuzzlesPartOneTests : GameTest
 	public void J31_LaserPower_AShotOffTargetResetsBoth_BothAt90Or100DestroysIt()
 	{
 		LE_Minigame element = new LE_Minigame { id = "AMIND05_MG01", active = true };
-		Act(element);
-		Scene.Prefab("Prefabs/Minigames/AMIND05_MG01", root =>
+		Scene.Location(element);
+		GameObject minigame = Scene.OpenMinigame(element.id, root =>
 		{
 			AMIND05_MG01 game = root.AddComponent<AMIND05_MG01>();
 			Func<string, TextMesh> text = name => { TextMesh t = Part<TextMesh>(root, name, Vector3.zero); t.gameObject.AddComponent<MeshRenderer>(); return t; };
@@ -384,7 +307,6 @@ public class PuzzlesPartOneTests : GameTest
 			game.laserHit = particles("Hit").gameObject;
 			game.laser01Lens = Part<LensFlare>(root, "Lens01", Vector3.zero); game.laser02Lens = Part<LensFlare>(root, "Lens02", Vector3.zero);
 		});
-		GameObject minigame = Open(element);
 		AMIND05_MG01 puzzle = minigame.GetComponent<AMIND05_MG01>();
 		Func<TextMesh, int> level = t => int.Parse(t.text.TrimEnd('%'));
 		Func<List<TextMesh>, int[]> steps = list => list.ConvertAll(t => Math.Abs(int.Parse(t.text))).ToArray();
@@ -415,7 +337,7 @@ public class PuzzlesPartOneTests : GameTest
 		Seconds(1.5f);
 		Assert.False(puzzle.PartiIntegre[0].renderer.enabled);
 		Assert.True(puzzle.PartiRotte[0].collider.enabled);
-		AssertSolved(element, minigame);
+		Scene.AssertSolved(element.id);
 	}
 
 	// Drags an inventory item onto an object: held on the item past the click-to-pick-up time, carried over the
@@ -442,7 +364,7 @@ public class PuzzlesPartOneTests : GameTest
 			logic.Add(new LE_Minigame { id = ids[i], active = true });
 			logic.Add(new InventoryItem { id = items[i], active = true });
 		}
-		Act(logic.ToArray());
+		Scene.Location(logic.ToArray());
 		// The location's ways into the second and third exchange, shut until the one before succeeds.
 		GameObject location = Scene.Make("Location");
 		for (int i = 1; i < 3; i++) Scene.Clickable(location, ids[i], "AM", new Vector3(i, -4, 0), 0.3f).collider.enabled = false;
@@ -463,7 +385,7 @@ public class PuzzlesPartOneTests : GameTest
 		for (int i = 0; i < 3; i++)
 		{
 			LE_Minigame element = (LE_Minigame)LogicManager.FindLeInLogic(ids[i]);
-			GameObject minigame = Open(element);
+			GameObject minigame = Scene.OpenMinigame(element.id, null);
 			GameObject prisoner = GameObject.Find("Prigioniero");
 			if (i == 0)
 			{
@@ -482,7 +404,7 @@ public class PuzzlesPartOneTests : GameTest
 			DragItem(items[i], prisoner);
 			Assert.False(LogicManager.InstanceLogicManager().FindItemIninventory(items[i]));
 			if (i < 2) Assert.True(GameObject.Find(ids[i + 1]).collider.enabled);
-			AssertSolved(element, minigame);
+			Scene.AssertSolved(element.id);
 		}
 		Assert.True(LogicManager.FindLeInLogic("AMIND02_ML05").done);
 		Assert.True(LogicManager.FindLeInLogic("AMIND02_TRCASACCA").active && LogicManager.FindLeInLogic("AMIND02_TRREVOLVER").active);
@@ -510,7 +432,7 @@ public class PuzzlesPartOneTests : GameTest
 	public void J45_HexagonPath_BlockedOrMissingHexagonsAreNotEntered_ReachingTheGoalRunsTheTrigger()
 	{
 		LE_Trigger element = new LE_Trigger { id = "AMCEN01N_TR_PERCORSO" };
-		Act(element, new LE_Trigger { id = "AMCEN01N_TR_PERCORSOpre", done = true });
+		Scene.Location(element, new LE_Trigger { id = "AMCEN01N_TR_PERCORSOpre", done = true });
 		// Rows A to C, columns 5 to 7, even rows set half a step right; red hexagons can't be entered.
 		List<tk2dSprite> hexagons = new List<tk2dSprite>();
 		for (int r = 1; r <= 3; r++)
@@ -551,7 +473,7 @@ public class PuzzlesPartOneTests : GameTest
 	{
 		LE_Trigger element = new LE_Trigger { id = "AMIND03_TR_NUMERI" };
 		LogicElement video = new LE_VistaRavvicinata { id = "AMIND04_VR01", active = true };
-		Act(element, video);
+		Scene.Location(element, video);
 		GameObject[] numbers = new GameObject[7];
 		for (int i = 1; i <= 6; i++) numbers[i] = Scene.Clickable(Scene.Make("Numeri"), "Numero" + i, "AM", new Vector3(i * 0.6f - 3f, -1.5f, 0), 0.4f);
 		Trigger<Trigger_AM_AMIND03_numeri>(element.id, t =>
@@ -576,7 +498,7 @@ public class PuzzlesPartOneTests : GameTest
 	{
 		LE_Trigger element = new LE_Trigger { id = "AMIND06_TR_GUARDIA" };
 		LogicElement monologue = new LE_Monologue { id = "AMIND06_ML10" };
-		Act(element, monologue, new InventoryItem { id = "ITEM_SIGARETTEAVVELENATE", active = true });
+		Scene.Location(element, monologue, new InventoryItem { id = "ITEM_SIGARETTEAVVELENATE", active = true });
 		tk2dSprite guard = Scene.Clickable(Scene.Make("Cella"), "Guardia", "AM", new Vector3(-2.5f, -1f, 0), 1f).AddComponent<tk2dSprite>();
 		int idle = guard.GetSpriteIdByName("AMIND06_TR_OMARINO_01"), idle2 = guard.GetSpriteIdByName("AMIND06_TR_OMARINO_02");
 		guard.spriteId = idle;

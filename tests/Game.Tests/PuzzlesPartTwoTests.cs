@@ -5,76 +5,7 @@ using Xunit;
 // J32–J44, J48–J50: each puzzle opened as the game opens it, played by clicks and drags through Interface.Update.
 public class PuzzlesPartTwoTests : GameTest
 {
-	// ---- The act scene, its logic, and the player's hand ----
-
-	// The act scene's core and HUD with the inventory item template; the item slot bar lies at the left edge.
-	static void Core()
-	{
-		Scene.ActCore();
-		Scene.GuiPrefabs();
-		Scene.Prefab("Prefabs/GUI/InventoryItem", item =>
-		{
-			item.tag = "InventoryItem";
-			item.layer = LayerMask.NameToLayer("GUI");
-			item.AddComponent<tk2dSprite>();
-			item.AddComponent<BoxCollider>();
-			Scene.Child(item, "name", typeof(TextMesh), typeof(MeshRenderer));
-		});
-		Frames(1);
-		Interface._instance.InitGui();
-		BoxCollider bar = GameObject.Find("_GUI_itemSlots").AddComponent<BoxCollider>();
-		bar.center = new Vector3(-5, 0, 0);
-		bar.size = new Vector3(2, 0.4f, 0.1f);
-		GameObject.Find("Inventory_back").AddComponent<tk2dSprite>();
-		GameObject.Find("Inventory_forward").AddComponent<tk2dSprite>();
-	}
-
-	// The act's logic: one location holding the given elements (items go to the inventory), its scheduler's camera and dialogue manager.
-	static DialogueManager Act(params LogicElement[] elements)
-	{
-		LE_Ambiente here = new LE_Ambiente { id = "AMTEST", exits = new List<LE_Exit>(), minigames = new List<LE_Minigame>(),
-			visteRavvicinate = new List<LE_VistaRavvicinata>(), objects = new List<LE_Object>(), triggers = new List<LE_Trigger>(),
-			dialogues = new List<LE_Dialogue>(), monologues = new List<LE_Monologue>(), actions = new List<LE_Action>(),
-			hiddenObjects = new List<LE_HiddenObject>(), states = new List<LogicElement>() };
-		LogicManager.currentAct = new Atto { currentAmbiente = here, Ambienti = new List<LE_Ambiente> { here } };
-		LogicManager.ActLogicElemetsList = new List<LogicElement>(elements);
-		LogicManager.ActInventoryItemList = new List<InventoryItem>();
-		foreach (LogicElement le in elements)
-		{
-			if (le is LE_Trigger) here.triggers.Add((LE_Trigger)le);
-			if (le is InventoryItem) LogicManager.ActInventoryItemList.Add((InventoryItem)le);
-		}
-		TranslationManager.NamesList = new Dictionary<string, string>();
-		TranslationManager.InterfaceList = new Dictionary<string, string>();
-		Interface.InitInventory();
-		Camera.main.gameObject.AddComponent<CameraZoomPinch>();
-		DialogueManager talk = Scene.Make("DialogueManager", typeof(DialogueManager)).GetComponent<DialogueManager>();
-		talk._interface = Interface._instance;
-		talk.GuiText_text = Scene.Make("GuiText", typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
-		talk.currentActMonologues = new Dictionary<string, fraseDialogo>();
-		GameObject.Find("LogicManager").GetComponent<LogicManager>()._dialogueManager = talk;
-		return talk;
-	}
-
-	// Opens a minigame as LogicManager.StartMinigame does: its prefab through Interface.OpenMinigame.
-	static LogicElement OpenMinigame(string id, System.Action<GameObject> build)
-	{
-		Scene.Prefab("Prefabs/Minigames/" + id, build);
-		LogicElement mg = new LE_Minigame { id = id, active = true };
-		LogicManager.currentActiveLogicElement = mg;
-		InputManager.currentLayer.value = LayerMask.NameToLayer("MG");
-		Interface._instance.OpenMinigame();
-		Frames(2);
-		return mg;
-	}
-
-	// Success has reached LogicManager: the element is done and the minigame closed.
-	static void AssertSolved(LogicElement mg)
-	{
-		Seconds(2.5f);
-		Assert.True(mg.done);
-		Assert.Null(GameObject.Find(mg.id + "(Clone)"));
-	}
+	// ---- The player's hand ----
 
 	// MinigameSuccess turns the raycast off until the minigame closes.
 	static bool Reported { get { return !InputManager.raycastEnabled; } }
@@ -121,9 +52,9 @@ public class PuzzlesPartTwoTests : GameTest
 	[Fact]
 	public void J32_NumberGrid_CellsCycleOneToFive_ALatinSquareSolvesIt()
 	{
-		Core();
+		Scene.Location();
 		int[,] start = { { 1, 1, 1, 1, 1 }, { 1, 4, 5, 2, 1 }, { 1, 1, 1, 5, 1 }, { 1, 2, 4, 1, 1 }, { 1, 1, 2, 1, 1 } };
-		LogicElement mg = OpenMinigame("AMIND08_MG01", root =>
+		Scene.OpenMinigame("AMIND08_MG01", root =>
 		{
 			root.AddComponent<AMIND08_MG01>();
 			for (int r = 0; r < 5; r++)
@@ -146,14 +77,14 @@ public class PuzzlesPartTwoTests : GameTest
 				GameObject cell = Go("CELL_" + r + c);
 				while (cell.GetComponentInChildren<TextMesh>().text != square[r][c].ToString()) Tap(cell);
 			}
-		AssertSolved(mg);
+		Scene.AssertSolved("AMIND08_MG01");
 	}
 
 	[Fact]
 	public void J33_MemoryPairs_AMismatchTurnsBack_SevenPairsSolveIt()
 	{
-		Core();
-		LogicElement mg = OpenMinigame("AMIND09_MG01", root =>
+		Scene.Location();
+		Scene.OpenMinigame("AMIND09_MG01", root =>
 		{
 			AMIND09_MG01 memory = root.AddComponent<AMIND09_MG01>();
 			GameObject panel = Scene.Child(root, "Tiles");
@@ -184,14 +115,14 @@ public class PuzzlesPartTwoTests : GameTest
 			Assert.True(pair[0].matched && pair[1].matched);
 		}
 		Seconds(2.5f);
-		AssertSolved(mg);
+		Scene.AssertSolved("AMIND09_MG01");
 	}
 
 	[Fact]
 	public void J34_SwapPuzzle_ClickingThePickedPieceDropsIt_SwapsPutEveryPieceHome()
 	{
-		Core();
-		LogicElement mg = OpenMinigame("AMIND10_MG01", root =>
+		Scene.Location();
+		Scene.OpenMinigame("AMIND10_MG01", root =>
 		{
 			root.AddComponent<AudioSource>();
 			root.AddComponent<AMIND10_MG01>();
@@ -226,16 +157,16 @@ public class PuzzlesPartTwoTests : GameTest
 			Tap(Go("slot" + there));
 			Assert.Equal(home, cell(home + 1));
 		}
-		AssertSolved(mg);
+		Scene.AssertSolved("AMIND10_MG01");
 	}
 
 	[Fact]
 	public void J35_PartsSwap_OnlyLikeKindsSwap_EveryPartUnderItsSocketSolvesIt()
 	{
-		Core();
+		Scene.Location();
 		string[] sockets = { "EXT01", "EXT02", "EXT03", "EXT04", "EXT05", "EXT06", "INT01", "INT02", "INT03", "INT04", "INT05", "INT06" };
 		string[] parts = { "EXT02", "EXT01", "EXT03", "EXT04", "EXT05", "EXT06", "INT02", "INT03", "INT01", "INT04", "INT05", "INT06" };
-		LogicElement mg = OpenMinigame("AMIND11_MG01", root =>
+		Scene.OpenMinigame("AMIND11_MG01", root =>
 		{
 			root.AddComponent<AMIND11_MG01>();
 			for (int i = 0; i < 12; i++)
@@ -263,15 +194,15 @@ public class PuzzlesPartTwoTests : GameTest
 			Seconds(1.2f);
 			Assert.Same(socket.transform, Go(part).transform.parent);
 		}
-		AssertSolved(mg);
+		Scene.AssertSolved("AMIND11_MG01");
 	}
 
 	[Fact]
 	public void J36_FingerprintSlide_PiecesFollowThePointerInSteps_AllBackInPlaceSolvesIt()
 	{
-		Core();
+		Scene.Location();
 		int[] offX = { 0, 1, 0, -1, 0, 0, 0 }, offY = { 2, -3, 1, 2, -2, 3, -1 };
-		LogicElement mg = OpenMinigame("AMIND13_MG01", root =>
+		Scene.OpenMinigame("AMIND13_MG01", root =>
 		{
 			root.AddComponent<AudioSource>();
 			AMIND13_MG01 game = root.AddComponent<AMIND13_MG01>();
@@ -305,7 +236,8 @@ public class PuzzlesPartTwoTests : GameTest
 		{
 			GameObject piece = Go("slot" + (i + 1));
 			Tap(piece);
-			Input.mousePosition = OnScreen(origin + new Vector3(i * 1.2f - 3.6f, stepsOff * 0.237f, 0));
+			// The piece follows the cursor, which the GUI camera places.
+			Input.mousePosition = GuiCamera.WorldToScreenPoint(origin + new Vector3(i * 1.2f - 3.6f, stepsOff * 0.237f, 0));
 			Frames(2);
 			Tap(piece);
 		};
@@ -318,14 +250,14 @@ public class PuzzlesPartTwoTests : GameTest
 
 		for (int i = 0; i < 7; i++) slide(i, 0);
 		Assert.True(Reported);
-		AssertSolved(mg);
+		Scene.AssertSolved("AMIND13_MG01");
 	}
 
 	[Fact]
 	public void J37_Disguise_ArrowsCycleEachFeatureWithWrap_TheRightTripleSolvesIt()
 	{
-		Core();
-		LogicElement mg = OpenMinigame("AMIND14_MG01", root =>
+		Scene.Location();
+		Scene.OpenMinigame("AMIND14_MG01", root =>
 		{
 			root.AddComponent<AudioSource>();
 			AMIND14_MG01 game = root.AddComponent<AMIND14_MG01>();
@@ -356,15 +288,15 @@ public class PuzzlesPartTwoTests : GameTest
 		Assert.Equal("AMIND14_MG01_beard02", disguise.beardSprite.GetCurrentSpriteDef().name);
 		Assert.False(Reported);
 		Tap(Go("btArrowLeft3"));
-		AssertSolved(mg);
+		Scene.AssertSolved("AMIND14_MG01");
 	}
 
 	[Fact]
 	public void J38_Statues_PartsSwapWithinTheirKind_AWholeStatueStopsTrembling_FourWholeStatuesSolveIt()
 	{
-		Core();
+		Scene.Location();
 		string[] kinds = { "Leg", "Body", "Arms", "Head" };
-		LogicElement mg = OpenMinigame("AMMIS03_MG01", root =>
+		Scene.OpenMinigame("AMMIS03_MG01", root =>
 		{
 			root.AddComponent<AudioSource>();
 			root.AddComponent<AMMIS03_MG01>();
@@ -412,18 +344,18 @@ public class PuzzlesPartTwoTests : GameTest
 				Assert.Equal(s, statueOf(wanted));
 			}
 		Assert.True(legSwapped);
-		AssertSolved(mg);
+		Scene.AssertSolved("AMMIS03_MG01");
 	}
 
 	[Fact]
 	public void J39_LighterAndPassword_AfterTheMonologue_GoalsOnlyInOrderWhileLit_TheFifthSolvesIt()
 	{
-		Core();
 		LogicElement monologue = new LE_Monologue { id = "AMMIS06_ML06" };
-		DialogueManager talk = Act(monologue);
+		Scene.Location(monologue);
+		DialogueManager talk = GameObject.Find("LogicManager").GetComponent<DialogueManager>();
 		talk.currentActMonologues["AMMIS06_ML06"] = new fraseDialogo { id = "AMMIS06_ML06", character = "RAVEN", pos = "left", frase = "The flame shows the code.", show = false };
 		Camera.main.gameObject.AddComponent<Bloom>();
-		LogicElement mg = OpenMinigame("AMMIS06_MG01", root =>
+		Scene.OpenMinigame("AMMIS06_MG01", root =>
 		{
 			AMMIS06_MG01 game = root.AddComponent<AMMIS06_MG01>();
 			game.zippo = Scene.Child(root, "zippo");
@@ -462,14 +394,14 @@ public class PuzzlesPartTwoTests : GameTest
 			Tap(Go("goal" + i));
 			Assert.True(Go("psw" + i).renderer.enabled);
 		}
-		AssertSolved(mg);
+		Scene.AssertSolved("AMMIS06_MG01");
 	}
 
 	[Fact]
 	public void J40_SlidingTiles_OnlyTilesNextToTheHoleMove_AllHomeSolvesIt()
 	{
-		Core();
-		LogicElement mg = OpenMinigame("AMOCT01N_MG01", root =>
+		Scene.Location();
+		Scene.OpenMinigame("AMOCT01N_MG01", root =>
 		{
 			root.transform.localScale = new Vector3(3, 3, 1);
 			AMOCT01N_MG01 puzzle = root.AddComponent<AMOCT01N_MG01>();
@@ -491,7 +423,7 @@ public class PuzzlesPartTwoTests : GameTest
 		Assert.Equal(r * 3 + c, far.r * 3 + far.c);
 
 		foreach (int tile in SlideSolution(game.tiles)) Tap(game.tiles[tile].transform.gameObject);
-		AssertSolved(mg);
+		Scene.AssertSolved("AMOCT01N_MG01");
 	}
 
 	// The fewest moves that bring each tile back to its cell (tile i in cell i, the hole last), by breadth-first search.
@@ -523,9 +455,9 @@ public class PuzzlesPartTwoTests : GameTest
 	[Fact]
 	public void J41_Cylinders_EachClickTurnsNinety_AllOnTheirGoalSolvesIt()
 	{
-		Core();
+		Scene.Location();
 		int[] from = { 0, 90, 180 }, goal = { 90, 90, 0 };
-		LogicElement mg = OpenMinigame("AMOCT04_MG01", root =>
+		Scene.OpenMinigame("AMOCT04_MG01", root =>
 		{
 			AMOCT04_MG01 puzzle = root.AddComponent<AMOCT04_MG01>();
 			puzzle.cylinders = new AMOCT04_MG01Cylinder[3];
@@ -545,7 +477,7 @@ public class PuzzlesPartTwoTests : GameTest
 
 		// Three more turns bring it round to its goal.
 		for (int i = 0; i < 3; i++) Tap(Go("Cylinder1"));
-		AssertSolved(mg);
+		Scene.AssertSolved("AMOCT04_MG01");
 	}
 
 	// The minigame frame a prefab holds: skip, info, reset and quit buttons and their texts.
@@ -565,12 +497,11 @@ public class PuzzlesPartTwoTests : GameTest
 	[Fact]
 	public void J42_RingsAndKeys_ALockedRingStays_TheKeyOnItsLockFreesIt_AllRingsAtZeroSolveIt()
 	{
-		Core();
 		List<LogicElement> logic = new List<LogicElement> { new LogicElement { id = "AMOCT08_ML02", done = true }, new InventoryItem { id = "ITEM_IRONMAIDENKEY1", active = true } };
 		// Keys 2 to 5 were used on an earlier visit.
 		for (int k = 2; k <= 5; k++) logic.Add(new LogicElement { id = "AMOCT09_MG01_KEY" + k, done = false });
-		Act(logic.ToArray());
-		LogicElement mg = OpenMinigame("AMOCT09_MG01", root =>
+		Scene.Location(logic.ToArray());
+		Scene.OpenMinigame("AMOCT09_MG01", root =>
 		{
 			AMOCT09_MG01 puzzle = root.AddComponent<AMOCT09_MG01>();
 			puzzle.circles = new AMOCT09_MG01Circle[5];
@@ -603,15 +534,15 @@ public class PuzzlesPartTwoTests : GameTest
 		for (int ring = 0; ring < 5; ring++)
 			for (int i = 0; i < 4 && game.circles[ring].rotation % 360 != 0; i++) turn(ring);
 		Seconds(1f);
-		AssertSolved(mg);
+		Scene.AssertSolved("AMOCT09_MG01");
 	}
 
 	[Fact]
 	public void J43_GlobeCities_OnlyTheNextCityCounts_TheLastNameTypedSolvesIt()
 	{
-		Core();
+		Scene.Location();
 		string[] names = { "LONDON", "CAIRO", "TOKYO" };
-		LogicElement mg = OpenMinigame("AMOCT10_MG01", root =>
+		Scene.OpenMinigame("AMOCT10_MG01", root =>
 		{
 			AMOCT10_MG01 globe = root.AddComponent<AMOCT10_MG01>();
 			GameObject earth = Scene.Child(root, "earth");
@@ -640,14 +571,14 @@ public class PuzzlesPartTwoTests : GameTest
 		Assert.False(Reported);
 		Seconds(2f);
 		Assert.Equal("TOKYO", game.cityText.text);
-		AssertSolved(mg);
+		Scene.AssertSolved("AMOCT10_MG01");
 	}
 
 	[Fact]
 	public void J44_EvidenceBoard_ADropShortOfTheFrameAndABoardClickDoNothing_AWrongPictureIsSentBack_BothEvidencesSolveIt()
 	{
-		Core();
-		LogicElement mg = OpenMinigame("AMTAN01_MG01", root =>
+		Scene.Location();
+		Scene.OpenMinigame("AMTAN01_MG01", root =>
 		{
 			AMTAN01_MG01 board = root.AddComponent<AMTAN01_MG01>();
 			board.picMaterial = new Material(Shader.Find("Pictures"));
@@ -710,7 +641,7 @@ public class PuzzlesPartTwoTests : GameTest
 		Assert.False(Reported);
 		drop("pic2", Go("PicFrame").transform.position);
 		Seconds(3.5f);
-		AssertSolved(mg);
+		Scene.AssertSolved("AMTAN01_MG01");
 	}
 
 	// ---- Triggers ----
@@ -718,13 +649,12 @@ public class PuzzlesPartTwoTests : GameTest
 	[Fact]
 	public void J48_ColouredKeys_AKeyDroppedElsewhereStays_TheLastLampLitEndsTheTrigger()
 	{
-		Core();
 		string[] colours = { "Blu", "Arancio", "Rosso", "Verde", "Magenta", "Ciano", "Giallo" };
 		LE_Trigger le = new LE_Trigger { id = "AMIND08_TR_COBRA" };
 		List<LogicElement> logic = new List<LogicElement> { le, new InventoryItem { id = "ITEM_COBRAKEY_BLU", active = true }, new InventoryItem { id = "ITEM_COBRAKEY_ROSSO", active = true } };
 		// Five lamps were lit on an earlier visit.
 		foreach (string colour in colours) logic.Add(new LogicElement { id = "AMIND08_luce" + colour, active = true, done = colour != "Blu" && colour != "Rosso" });
-		Act(logic.ToArray());
+		Scene.Location(logic.ToArray());
 		Trigger_AM_AMIND08_cobra cobra = Trigger<Trigger_AM_AMIND08_cobra>(le.id);
 		cobra.transform.position = new Vector3(2, 0, 0);
 		foreach (string colour in colours)
@@ -757,9 +687,8 @@ public class PuzzlesPartTwoTests : GameTest
 	[Fact]
 	public void J49_Candles_TheWrongButtonPutsThemBackAndTheHintsOnce_SixBlueCandlesEndTheTrigger()
 	{
-		Core();
 		LE_Trigger le = new LE_Trigger { id = "AMIND13_TR_CANDELE" };
-		Act(le);
+		Scene.Location(le);
 		Trigger_AM_AMIND13_candele candles = Trigger<Trigger_AM_AMIND13_candele>(le.id);
 		candles.flameBlue = new Material(Shader.Find("Particles/Additive")) { name = "FlameBlue" };
 		candles.flameOrange = new Material(Shader.Find("Particles/Additive")) { name = "FlameOrange" };
@@ -804,9 +733,8 @@ public class PuzzlesPartTwoTests : GameTest
 	[Fact]
 	public void J50_FiveLights_AClickFlipsItsNeighboursAndASecondUndoesIt_AllFiveLitEndTheTrigger()
 	{
-		Core();
 		LE_Trigger le = new LE_Trigger { id = "AMOCT10_TR_PENTACOLO" };
-		Act(le);
+		Scene.Location(le);
 		GameObject world = Scene.Make("WORLD");
 		Scene.Child(world, "altar", typeof(MeshRenderer)).renderer.enabled = false;
 		Trigger_AM_AMOCT10_pentacolo star = Trigger<Trigger_AM_AMOCT10_pentacolo>(le.id);

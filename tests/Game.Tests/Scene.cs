@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
+using Xunit;
 
 // Builds the objects that the game's scenes hold, as the scenes would.
 public static class Scene
@@ -79,5 +81,77 @@ public static class Scene
 		Make("OneshotSound", typeof(AudioSource));
 		Make("VoiceSound", typeof(AudioSource));
 		Make("BackgroundSound", typeof(AudioSource));
+	}
+
+	// An act scene with its HUD, inventory and dialogue manager, and the logic of one location holding the given
+	// elements (inventory items go to the act's item list, active ones into the inventory).
+	public static LE_Ambiente Location(params LogicElement[] elements)
+	{
+		ActCore();
+		Act.Prefabs();
+		// The puzzles here are laid out for a camera of size 5, the size the logic's camera reset gives back.
+		Camera.main.gameObject.AddComponent<CameraZoomPinch>().MAXSCALE = 5;
+		GameObject logic = GameObject.Find("LogicManager");
+		DialogueManager dialogues = logic.AddComponent<DialogueManager>();
+		dialogues._interface = Interface._instance;
+		dialogues.GuiText_text = Make("GuiText", typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>();
+		dialogues.currentActMonologues = new Dictionary<string, fraseDialogo>();
+		logic.GetComponent<LogicManager>()._dialogueManager = dialogues;
+		TranslationManager.NamesList = new Dictionary<string, string>();
+		TranslationManager.InterfaceList = new Dictionary<string, string>();
+		PlayerLoop.Frames(1);
+		Interface._instance.InitGui();
+
+		LE_Ambiente here = new LE_Ambiente
+		{
+			id = "AM", hiddenObjects = new List<LE_HiddenObject>(), exits = new List<LE_Exit>(), minigames = new List<LE_Minigame>(),
+			visteRavvicinate = new List<LE_VistaRavvicinata>(), objects = new List<LE_Object>(), triggers = new List<LE_Trigger>(),
+			dialogues = new List<LE_Dialogue>(), monologues = new List<LE_Monologue>(), actions = new List<LE_Action>(), states = new List<LogicElement>()
+		};
+		LogicManager.currentAct = new Atto { currentAmbiente = here, Ambienti = new List<LE_Ambiente> { here } };
+		LogicManager.ActLogicElemetsList = new List<LogicElement> { here };
+		LogicManager.ActInventoryItemList = new List<InventoryItem>();
+		foreach (LogicElement le in elements)
+		{
+			if (le is InventoryItem) { LogicManager.ActInventoryItemList.Add((InventoryItem)le); continue; }
+			le.parent = here;
+			LogicManager.ActLogicElemetsList.Add(le);
+			if (le is LE_Trigger) here.triggers.Add((LE_Trigger)le);
+			if (le is LE_Minigame) here.minigames.Add((LE_Minigame)le);
+			if (le is LE_Monologue)
+			{
+				here.monologues.Add((LE_Monologue)le);
+				dialogues.currentActMonologues[le.id] = new fraseDialogo { id = le.id, character = "Omar", frase = "Words of " + le.id };
+			}
+		}
+		Interface.InitInventory();
+		LogicManager.currentActiveLogicElement = here;
+		PlayerLoop.Frames(1);
+		return here;
+	}
+
+	// Opens a minigame of the location as the logic does (LogicManager.StartMinigame, the location's first active one
+	// not done; one not in the logic is put there, active) from its prefab, built here unless build is null; its scripts start.
+	public static GameObject OpenMinigame(string id, Action<GameObject> build)
+	{
+		if (build != null) Prefab("Prefabs/Minigames/" + id, build);
+		LE_Ambiente here = LogicManager.currentAct.currentAmbiente;
+		if (!here.minigames.Exists(m => m.id == id))
+		{
+			LE_Minigame element = new LE_Minigame { id = id, active = true, parent = here };
+			here.minigames.Add(element);
+			LogicManager.ActLogicElemetsList.Add(element);
+		}
+		LogicManager.InstanceLogicManager().StartMinigame();
+		PlayerLoop.Frames(2);
+		return Interface.minigameInstance;
+	}
+
+	// Success has reached the logic: after its delay the minigame's element is done and the minigame closed.
+	public static void AssertSolved(string id)
+	{
+		PlayerLoop.Seconds(2.5f);
+		Assert.True(LogicManager.FindLeInLogic(id).done);
+		Assert.False(Interface.minigameInstance);
 	}
 }
