@@ -346,7 +346,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() where T : Component { return gameObjectRef.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
 
-
 		internal override void DestroyNow()
 		{
 			if (destroyed) return;
