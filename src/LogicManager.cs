@@ -571,8 +571,8 @@ public class LogicManager : MonoBehaviour
 			}
 		}
 		
-		// This loop does not return. Every pending monologue is started in the same call, and each
-		// is set inactive so the next call does not start it again.
+		// One pending monologue is started per call and set inactive so the next call does not start
+		// it again. Any other pending monologue waits for the next call.
 		for(int i=0; i<currentAct.currentAmbiente.monologues.Count; i++)
 		{
 			if(!currentAct.currentAmbiente.monologues[i].done && currentAct.currentAmbiente.monologues[i].active && currentAct.currentAmbiente.monologues[i] != currentActiveMonologue )
@@ -584,6 +584,7 @@ public class LogicManager : MonoBehaviour
 				GameObject.Find("LogicManager").GetComponent<LogicManager>().LoadMonologueNonStatic();
 				
 				StopCoroutine("EnableRaycastDelayed");
+				break;
 			}
 		}
 		
@@ -600,6 +601,7 @@ public class LogicManager : MonoBehaviour
 			if(!currentAct.currentAmbiente.actions[i].done && currentAct.currentAmbiente.actions[i].active)
 			{
 				currentAct.currentAmbiente.actions[i].active = false;
+				currentActiveLogicElement = currentAct.currentAmbiente.actions[i];
 				InputManager.currentLayer = LayerMask.NameToLayer("DL");
 				_interface.ShowGui(false);
 				GameObject.Find("LogicManager").GetComponent<LogicManager>().LoadAction();
@@ -626,6 +628,7 @@ public class LogicManager : MonoBehaviour
 			if(!currentAct.currentAmbiente.dialogues[i].done && currentAct.currentAmbiente.dialogues[i].active)
 			{
 				currentAct.currentAmbiente.dialogues[i].active = false;
+				currentActiveLogicElement = currentAct.currentAmbiente.dialogues[i];
 				_interface.ShowGui(false);
 				InputManager.currentLayer = LayerMask.NameToLayer("DL");
 				GameObject.Find("LogicManager").GetComponent<LogicManager>().LoadDialogueNonStatic();
@@ -687,14 +690,20 @@ public class LogicManager : MonoBehaviour
 	
 	public IEnumerator LoadActionDelayed()
 	{
+		// The element the scheduler selected is made active again after the wait: a later pass may
+		// have set the location active in between.
+		LogicElement action = currentActiveLogicElement;
 		yield return new WaitForSeconds(1);
+		currentActiveLogicElement = action;
 		GameObject.Find("LogicManager").GetComponent<LogicManager>().StartAction();
 	}
 	
 	public IEnumerator LoadDialoguDelayed()
 	{
 		InputManager.raycastEnabled = false;
+		LogicElement dialogue = currentActiveLogicElement;
 		yield return new WaitForSeconds(1);
+		currentActiveLogicElement = dialogue;
 		GameObject.Find("LogicManager").GetComponent<LogicManager>().StartDialogue();
 	}
 	
@@ -989,8 +998,10 @@ public class LogicManager : MonoBehaviour
 	{
 		Ariel.Play("vistaSuccess_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
 		
-		// Items are given before the close-up is marked done. Any scheduling that GiveItem
-		// triggers still sees the close-up as the active element.
+		// Items are given before the close-up is marked done. An item with unlocks runs the
+		// scheduler, which makes the location active, so the close-up (its id is name) is made
+		// active again here and after the wait.
+		currentActiveLogicElement = FindLeInLogic(name);
 		if(currentActiveLogicElement.unlockItem!=null)
 		{
 			foreach(string item in currentActiveLogicElement.unlockItem)
@@ -1018,6 +1029,7 @@ public class LogicManager : MonoBehaviour
 		// The 2 second wait lets the success sound play. Raycasts stay off until the close-up is
 		// closed.
 		yield return new WaitForSeconds(2);
+		currentActiveLogicElement = FindLeInLogic(name);
 		currentActiveLogicElement.active = false;
 		currentActiveLogicElement.done = true;
 		InputManager.raycastEnabled = true;
@@ -1095,6 +1107,11 @@ public class LogicManager : MonoBehaviour
 		// scheduler is not run: the save already holds their results.
 		if(!HOEngine.isLoadingAct)
 		{
+			// The trigger is done before its items are given, so a scheduler pass that an item with
+			// unlocks runs does not execute it again, and it is made active again for CheckLogic.
+			LogicElement trigger = currentActiveLogicElement;
+			currentActiveLogicElement.active = false;
+			currentActiveLogicElement.done = true;
 			if(currentActiveLogicElement.unlockItem!=null)
 			{
 				foreach(string item in currentActiveLogicElement.unlockItem)
@@ -1103,8 +1120,7 @@ public class LogicManager : MonoBehaviour
 				}
 			}
 			
-			currentActiveLogicElement.active = false;
-			currentActiveLogicElement.done = true;
+			currentActiveLogicElement = trigger;
 			CheckLogic();
 		}
 		else
@@ -1119,6 +1135,9 @@ public class LogicManager : MonoBehaviour
 	{
 		Ariel.Play("minigameSuccess_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
 		
+		// An item with unlocks runs the scheduler, which makes the location active: the minigame
+		// is made active again after the items and after the wait.
+		LogicElement minigame = currentActiveLogicElement;
 		if(currentActiveLogicElement.unlockItem!=null)
 		{
 			foreach(string item in currentActiveLogicElement.unlockItem)
@@ -1126,6 +1145,7 @@ public class LogicManager : MonoBehaviour
 				_instance.GiveItem(item);
 			}
 		}
+		currentActiveLogicElement = minigame;
 		
 		// The minigame object shares its logic id. Its collider is disabled so it cannot be
 		// reopened during the success delay.
@@ -1146,7 +1166,9 @@ public class LogicManager : MonoBehaviour
 	
 	public IEnumerator OnMinigameSuccessDelayed()
 	{
+		LogicElement minigame = currentActiveLogicElement;
 		yield return new WaitForSeconds(2);
+		currentActiveLogicElement = minigame;
 		Debug.Log(currentActiveLogicElement.id+" .done = true");
 		currentActiveLogicElement.done = true;
 		InputManager.raycastEnabled = true;
@@ -1157,11 +1179,11 @@ public class LogicManager : MonoBehaviour
 	public void StartDialogue()
 	{
 		Debug.Log("Starting Dialogue");
-		// This picks the first dialogue that is not done, which is not necessarily the one the
-		// scheduler selected as active.
+		// This picks the first dialogue that is not done and is either active or the one the
+		// scheduler selected (which it set inactive). A locked dialogue is skipped.
 		for(int i=0; i<currentAct.currentAmbiente.dialogues.Count; i++)
 		{
-			if(!currentAct.currentAmbiente.dialogues[i].done)
+			if(!currentAct.currentAmbiente.dialogues[i].done && (currentAct.currentAmbiente.dialogues[i].active || currentAct.currentAmbiente.dialogues[i] == currentActiveLogicElement))
 			{
 				currentActiveLogicElement = currentAct.currentAmbiente.dialogues[i];
 				break;
@@ -1259,11 +1281,11 @@ public class LogicManager : MonoBehaviour
 	public void StartAction()
 	{
 		Debug.Log("Starting Action");
-		// As with dialogues, the first action that is not done is executed. Its scene object must
+		// The action the scheduler selected is executed, if it is not done. Its scene object must
 		// exist and carry an Action component.
 		for(int i=0; i<currentAct.currentAmbiente.actions.Count; i++)
 		{
-			if(!currentAct.currentAmbiente.actions[i].done)
+			if(!currentAct.currentAmbiente.actions[i].done && currentAct.currentAmbiente.actions[i] == currentActiveLogicElement)
 			{
 				currentActiveLogicElement = currentAct.currentAmbiente.actions[i];
 				break;

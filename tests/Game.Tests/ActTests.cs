@@ -95,6 +95,8 @@ public class ActTests : GameTest
 	{
 		Act.Start();
 		LogicElement door = LogicManager.FindLeInLogic("Trigger_AMCEN01N_porta");
+		// The door gives the key, whose own unlocks run the logic while the door finishes.
+		door.unlockItem = new[] { "ITEM_CHIAVE" };
 		Click(GameObject.Find("Trigger_AMCEN01N_porta"));
 		Assert.False(door.done);
 
@@ -103,7 +105,8 @@ public class ActTests : GameTest
 		Drag(Interface.InventoryItemsObjs.Single(), GameObject.Find("Trigger_AMCEN01N_porta"));
 		Assert.True(door.done);
 		Assert.True(LogicManager.FindItemInLogic("ITEM_FOTO").done);
-		Assert.Empty(Interface.InventoryItemsObjs);
+		Assert.Equal("ITEM_CHIAVE", Interface.InventoryItemsObjs.Single().name);
+		Assert.False(LogicManager.currentAct.currentAmbiente.done);
 		Seconds(3.5f);
 		Assert.Equal("CS02", Application.loadedLevelName);
 	}
@@ -245,10 +248,14 @@ public class ActTests : GameTest
 	{
 		Act.Start();
 		Boot.Spawn("AMCEN01N_AC01", GameObject.Find("AMCEN01N"), go => go.AddComponent<AMCEN01N_AC01>());
+		// An earlier action of the location, still locked, is not the one run; nor is a pass before the start in the way.
+		LogicManager.currentAct.currentAmbiente.actions.Insert(0, new LE_Action { id = "AMCEN01N_AC00" });
 		LogicManager logic = LogicManager.InstanceLogicManager();
 		logic.UnlockLogic("AMCEN01N_AC01");
 		logic.StartByLogicPriority();
-		Seconds(1.5f);
+		Seconds(0.5f);
+		logic.StartByLogicPriority();
+		Seconds(1f);
 		logic.StartByLogicPriority();
 		Seconds(1.2f);
 		// The logic logs each start of the action.

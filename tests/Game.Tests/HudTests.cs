@@ -38,18 +38,24 @@ public class HudTests : GameTest
 		Seconds(30f);
 		Assert.Equal("Skip", Part("SKIP_text").GetComponent<TextMesh>().text);
 
-		// A reset starts the minigame again, and the wait with it.
+		// A reset starts the minigame again, and the wait with it. Its reward, the photo, now unlocks logic of its own,
+		// and the logic makes a pass before the success is done.
 		Click(Part("AMCEN03_MG01(Clone)/Reset"));
 		Frames(1);
 		Assert.Equal("Skip 59", Part("SKIP_text").GetComponent<TextMesh>().text);
+		LogicManager.AddLeInLogic("ITEM_FOTO", false, false, new[] { "AMCEN02N_HO01" });
 		Seconds(60f);
 		Click(Part("AMCEN03_MG01(Clone)/Skip"));
-		Seconds(2.5f);
+		Seconds(1f);
+		Logic.StartByLogicPriority();
+		Seconds(1.5f);
 		LogicElement minigame = LogicManager.FindLeInLogic("AMCEN03_MG01");
 		Assert.True(minigame.done);
 		Assert.Null(Part("AMCEN03_MG01(Clone)"));
 		Assert.False(Part("AMCEN03_MG01").collider.enabled);
 		Assert.Equal("ITEM_FOTO", Interface.InventoryItemsObjs.Single().name);
+		Assert.True(LogicManager.FindLeInLogic("AMCEN02N_HO01").active);
+		Assert.False(LogicManager.currentAct.currentAmbiente.done);
 		Assert.Same(LogicManager.currentAct.currentAmbiente, LogicManager.currentActiveLogicElement);
 	}
 
@@ -78,6 +84,9 @@ public class HudTests : GameTest
 	{
 		Act.Start();
 		Unlock("AMCEN01N_Scrivania", "AMCEN01N_Cassaforte");
+		// The safe's cell, which its script gives, and the safe's own reward, the key, each unlock logic of their own.
+		LogicManager.AddLeInLogic("ITEM_CELLAENERGIA", false, false, new[] { "AMCEN02N_HO02" });
+		LogicManager.FindLeInLogic("AMCEN01N_Cassaforte").unlockItem = new[] { "ITEM_CHIAVE" };
 
 		// The safe: opened and quit, then opened again and its cell taken.
 		Click(Part("Cassaforte"));
@@ -90,6 +99,7 @@ public class HudTests : GameTest
 		Click(Part("Cella"));
 		Seconds(2.5f);
 		Assert.True(LogicManager.FindLeInLogic("AMCEN01N_Cassaforte").done);
+		Assert.True(LogicManager.FindItemInLogic("ITEM_CHIAVE").active);
 		Assert.Null(Part("AMCEN01N_Cassaforte/AMOCT07_VR01"));
 		Assert.False(Part("Cassaforte").collider.enabled);
 
@@ -105,7 +115,7 @@ public class HudTests : GameTest
 		Assert.True(Part("MACELLAIOMorto").renderer.enabled);
 		Seconds(2.5f);
 		Assert.True(LogicManager.FindLeInLogic("AMCEN01N_Scrivania").done);
-		Assert.Equal(new[] { "ITEM_CELLAENERGIA", "ITEM_FOTO" }, Interface.InventoryItemsObjs.Select(i => i.name));
+		Assert.Equal(new[] { "ITEM_CELLAENERGIA", "ITEM_CHIAVE", "ITEM_FOTO" }, Interface.InventoryItemsObjs.Select(i => i.name));
 		Assert.False(LogicManager.currentAct.currentAmbiente.done);
 	}
 
@@ -129,8 +139,12 @@ public class HudTests : GameTest
 	{
 		Act.Start();
 		DialogueManager dialogues = Part("DialogueManager").GetComponent<DialogueManager>();
+		// An earlier dialogue of the location, still locked, is not the one played; nor is a pass before the start in the way.
+		LogicManager.currentAct.currentAmbiente.dialogues.Insert(0, new LE_Dialogue { id = "AMCEN01N_DL00" });
 		Unlock("AMCEN01N_DL01");
-		Seconds(1.1f);
+		Seconds(0.5f);
+		Logic.StartByLogicPriority();
+		Seconds(0.6f);
 		Assert.Equal("AMCEN01N_DL01_01 hello", dialogues.GuiText_text.text.Trim());
 		Assert.Equal("AMCEN01N_DL01_01", Part("VoiceSound").audio.clip.name);
 		Seconds(0.6f);
@@ -143,17 +157,24 @@ public class HudTests : GameTest
 		Assert.False(dialogues.isDialogueActive);
 		Assert.True(InputManager.raycastEnabled);
 
-		Unlock("AMCEN01N_ML01");
+		// Two monologues unlocked at once play one after the other: the second on the logic's next pass.
+		Unlock("AMCEN01N_ML01", "AMIND02_ML02");
 		Seconds(1f);
 		Assert.Equal("Someone has been here before me.", dialogues.GuiText_text.text.Trim());
 		Click(Part("AMCEN01N"));
 		Seconds(1f);
 		Assert.True(LogicManager.FindLeInLogic("AMCEN01N_ML01").done);
+		Logic.StartByLogicPriority();
+		Seconds(1f);
+		Assert.Equal("That boulder is hanging by a thread.", dialogues.GuiText_text.text.Trim());
+		Click(Part("AMCEN01N"));
+		Seconds(1f);
+		Assert.True(LogicManager.FindLeInLogic("AMIND02_ML02").done);
 
 		// The journal, behind the menu's screen, shows the monologues done so far.
 		Click(Part("GUI_Dsx_portaSchermo"), GuiCamera);
 		Click(Part("GUI_Dsx_portaSchermo"), GuiCamera);
-		Assert.Equal("<< Someone has been here before me.>>", Part("Window_Data(Clone)/Cube/Page0").GetComponent<TextMesh>().text.Trim());
+		Assert.Equal("<< Someone has been here before me.>>\n\n<< That boulder is hanging by a thread.>>", Part("Window_Data(Clone)/Cube/Page0").GetComponent<TextMesh>().text.Trim());
 		Click(Part("Window_Data(Clone)/Continue"), Part("IGMENU_Camera").camera);
 		Assert.Null(Part("Window_Data(Clone)"));
 	}
