@@ -630,7 +630,7 @@ public class HOEngine : MonoBehaviour
 		
 		foreach(InventoryItem item in LogicManager.ActInventoryItemList)
 		{
-			Line = "<item id=\"" + item.id + "\" done=\"" + item.done + "\" active=\"" + item.active + "\" name=\"" + item.name + "\" />\n";
+			Line = "<item id=\"" + item.id + "\" done=\"" + item.done + "\" active=\"" + item.active + "\" name=\"" + System.Security.SecurityElement.Escape(item.name) + "\" />\n";
 			System.IO.File.AppendAllText (filePath, Line, System.Text.Encoding.UTF8);
 		}
 		

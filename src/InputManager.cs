@@ -329,8 +329,7 @@ public class InputManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Each Draggable hit calls StartDrag in turn, so with several hits the last one in the array
-	/// becomes the dragged object.
+	/// Only the first Draggable in hits is dragged; any other under the pointer stays where it is.
 	/// </summary>
 	void CheckDrag () {
 		foreach (RaycastHit h in hits) {
@@ -338,6 +337,7 @@ public class InputManager : MonoBehaviour {
 				// The offset between hit point and pivot keeps the object from snapping its pivot
 				// to the cursor.
 				StartDrag(h.collider.gameObject, h.point - h.collider.gameObject.transform.position);
+				break;
 			}
 		}
 	}
@@ -562,9 +562,8 @@ public class InputManager : MonoBehaviour {
 
 		//set up input args
 		args.mouse_pos = Input.mousePosition;
-		// lastRaycastHitIdx is set by RaycastHit, not by the priority check, so hit_pos comes from
-		// whatever index that call last left.
-		if (lastObjHit != null && hits.Length>0) {
+		// RaycastHit sets lastRaycastHitIdx to lastObjHit's place in this frame's hits.
+		if (lastObjHit != null && RaycastHit(lastObjHit)) {
 			args.hit_obj = lastObjHit;
 			args.hit_pos = hits[lastRaycastHitIdx].point;
 		} else {
@@ -612,9 +611,9 @@ public class InputManager : MonoBehaviour {
 							UpdateHM();
 						}
 					} else if (lastObjHit.tag == "Exits") {
-						// The scene name is the text after the first 'o' in the exit object's
-						// name; a name with no 'o' makes temp[1] throw.
-						string[] temp = lastObjHit.name.Split('o');
+						// The scene name is the text after "To" in the exit object's
+						// name; a name with no "To" makes temp[1] throw.
+						string[] temp = lastObjHit.name.Split(new string[] {"To"} , System.StringSplitOptions.None);
 						Debug.Log(temp[1]);
 						LogicManager.LoadAmbiente(temp[1]);
 						Cursor.SetCursorType(Cursor.CursorType.DEFAULT);

@@ -928,12 +928,11 @@ public class Interface : MonoBehaviour {
                     List<hoObject> tempList1 = ((LE_HiddenObject) LogicManager.currentActiveLogicElement).hiddenObjects;
                     List<hoObject> tempList2 = new List<hoObject>();
                     foreach (hoObject h in tempList1) {
-                        if (h.number > 0)
+                        if (h.number > 0 && GameObject.Find(h.id) != null)
                             tempList2.Add(h);
                     }
                     if (tempList2.Count > 0) {
-                        // Picks a random hidden object still needing finds; GameObject.Find
-                        // returns null when no scene object has that id.
+                        // Picks a random hidden object still needing finds among those in the scene.
                         GameObject target = GameObject.Find(tempList2[Random.Range(0,tempList2.Count)].id);
                         Instantiate(day_hint_template, new Vector3(target.collider.bounds.center.x,
                                                    target.collider.bounds.center.y, -9.9f),
@@ -1008,7 +1007,7 @@ public class Interface : MonoBehaviour {
                     List<hoObject> tempList1 = ((LE_HiddenObject) LogicManager.currentActiveLogicElement).hiddenObjects;
                     List<hoObject> tempList2 = new List<hoObject>();
                     foreach (hoObject h in tempList1) {
-                        if (h.number > 0)
+                        if (h.number > 0 && GameObject.Find(h.id) != null)
                             tempList2.Add(h);
                     }
                     if (tempList2.Count > 0) {
@@ -2130,10 +2129,9 @@ public class Interface : MonoBehaviour {
             DragUpdate();
 
             args.mouse_pos = Input.mousePosition;
-            if (lastObjHit != null && draggedObj == null) {
+            // RaycastHit sets lastRaycastHitIdx to lastObjHit's place in this frame's hits.
+            if (lastObjHit != null && draggedObj == null && RaycastHit(lastObjHit)) {
                 args.hit_obj = lastObjHit;
-                // lastRaycastHitIdx is set only by RaycastHit(); it must be in range of the
-                // current hits array when read here.
                 args.hit_pos = hits[lastRaycastHitIdx].point;
             }
             else {

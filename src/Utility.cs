@@ -228,7 +228,7 @@ public abstract class Utility {
 		else if (dragging && !Input.GetMouseButtonUp(0))
 		{
 			//Sposto il dummy del Rigidbody nella nuova posizione assicurandomi che sia alla stessa distanza dalla camera di prima
-			float z = CalcDistance(Camera.mainCamera.transform.position, dragDummy.transform.position);
+			float z = Camera.mainCamera.WorldToScreenPoint(dragDummy.transform.position).z;
 			Vector3 pos = Camera.mainCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, z));
 			dragDummy.transform.position = pos;
 		}

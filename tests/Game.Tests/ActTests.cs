@@ -41,6 +41,11 @@ public class ActTests : GameTest
 		Assert.False(exit.active);
 		logic.StartByLogicPriority();
 		Assert.False(GameObject.Find("AMCEN01NToAMCEN02N").collider.enabled);
+		// An exit leads to the whole name after its "To", an 'o' in it too.
+		Scene.Make("Ufficio");
+		Scene.Clickable(GameObject.Find("AMCEN01N"), "AMCEN01NToUfficio", "AM", new Vector3(0, 0.2f, 0), 0.2f).tag = "Exits";
+		Click(GameObject.Find("AMCEN01NToUfficio"));
+		Assert.Equal("Ufficio", LogicManager.currentEnvironmentName);
 
 		logic.UnlockLogic("ActEnd");
 		Seconds(3.5f);

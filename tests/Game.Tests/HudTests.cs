@@ -59,10 +59,15 @@ public class HudTests : GameTest
 		Act.Start();
 		GameObject piece = Scene.Clickable(Part("AMCEN01N"), "Piece", "AM", new Vector3(0, 0.2f, 0), 0.2f);
 		piece.tag = "Draggable";
+		// A second piece lies under it: only one is lifted, and both end at their own depth.
+		GameObject under = Scene.Clickable(Part("AMCEN01N"), "Under", "AM", new Vector3(0, 0.2f, 0.1f), 0.2f);
+		under.tag = "Draggable";
 		GameObject client = Scene.Make("Client", typeof(InputClient_Test));
 		client.SetActive(false);
 		Click(piece);
 		Assert.Null(client.GetComponent<iTween>());
+		Assert.Equal(0f, piece.transform.position.z);
+		Assert.Equal(0.1f, under.transform.position.z);
 	}
 
 	// A monologue shown, then closed by a click.
@@ -210,6 +215,20 @@ public class HudTests : GameTest
 		Click(Part("Hint_gui"), GuiCamera);
 		Assert.Equal(Part("AMCEN01NToAMCEN02N").collider.bounds.center.x, Part("HintMarker(Clone)").transform.position.x);
 		Assert.Equal(6, Shots());
+	}
+
+	[Fact]
+	public void J17_Hints_InASearchTheShotMarksAListedObjectThatTheLocationHolds()
+	{
+		Act.Start();
+		Logic.UnlockLogic("AMCEN02N_HO01");
+		Click(Part("AMCEN01NToAMCEN02N"));
+		Seconds(2f);
+		// The list names a lighter where the location holds none.
+		((LE_HiddenObject)LogicManager.currentActiveLogicElement).hiddenObjects[0].id = "Accendino";
+		Click(Part("Hint_gui"), GuiCamera);
+		Click(Part("Hint_gui"), GuiCamera);
+		Assert.Equal(Part("Tazza").collider.bounds.center.x, Part("HintMarker(Clone)").transform.position.x);
 	}
 
 	[Fact]
