@@ -180,6 +180,9 @@ public class AMCEN01N_AC01 : Action {
 
     void OnGUI()
     {
+        // OnGUI runs for several events a frame; alpha steps once a frame, on Repaint.
+        if (Event.current.type != EventType.Repaint)
+            return;
 
         if (isFadingIn)
         {

@@ -16,7 +16,7 @@ public class AMCEN03H_droneexplosion : MonoBehaviour
     {
         // A z of 10 puts the explosion 10 units in front of the camera, under the cursor.
         Instantiate(particlePrefab, Camera.main.ScreenToWorldPoint(new Vector3(
-            Input.mousePosition.x, Input.mousePosition.y, 10)), new Quaternion(0,0,0,0));
+            Input.mousePosition.x, Input.mousePosition.y, 10)), Quaternion.identity);
 		Ariel.Play("nearExplosion_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
     }
 

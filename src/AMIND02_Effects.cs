@@ -24,7 +24,7 @@ public class AMIND02_Effects : MonoBehaviour {
 	}
 	
 	
-	bool _fadeIn = false;
+	bool _fadeIn = true;
 	public float _fadeSpeed = 0.05f;
 	public float _tempGoalAlpha = 0.75f;
 	

@@ -73,42 +73,42 @@ public class AMIND06_AC01 : Action {
 		Ariel.Play("nearExplosion_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
 		// Each explosion spawns at a random spot with x in -0.9..0.9 and y in 0.9..1.9, at depth
 		// 5.
-		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), new Quaternion(0,0,0,0));
+		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), Quaternion.identity);
 		
 		yield return new  WaitForSeconds(1);
 		Ariel.Play("nearExplosion_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
-		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), new Quaternion(0,0,0,0));
+		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), Quaternion.identity);
 		// A 7 second fade from 0 to 1 alpha runs alongside the remaining explosions, which last
 		// about 6.25 seconds, so the screen is nearly black when EndAction fires.
 		FadeSceneOut(7,0,1);
 		
 		yield return new  WaitForSeconds(0.25f);
 		Ariel.Play("nearExplosion_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
-		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), new Quaternion(0,0,0,0));
+		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), Quaternion.identity);
 		yield return new  WaitForSeconds(1);
 		Ariel.Play("nearExplosion_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
-		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), new Quaternion(0,0,0,0));
+		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), Quaternion.identity);
 		yield return new  WaitForSeconds(0.25f);
 		Ariel.Play("nearExplosion_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
-		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), new Quaternion(0,0,0,0));
+		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), Quaternion.identity);
 		yield return new  WaitForSeconds(0.25f);
 		Ariel.Play("nearExplosion_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
-		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), new Quaternion(0,0,0,0));
+		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), Quaternion.identity);
 		iTween.ShakePosition(Camera.main.gameObject, new Vector3(0.02f,0.02f,0), 3f);
 		yield return new  WaitForSeconds(1);
 		
 		Ariel.Play("nearExplosion_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
-		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), new Quaternion(0,0,0,0));
+		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), Quaternion.identity);
 		yield return new  WaitForSeconds(0.25f);
 		Ariel.Play("nearExplosion_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
-		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), new Quaternion(0,0,0,0));
+		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), Quaternion.identity);
 		yield return new  WaitForSeconds(0.5f);
 		
 		Ariel.Play("nearExplosion_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
-		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), new Quaternion(0,0,0,0));
+		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), Quaternion.identity);
 		yield return new  WaitForSeconds(0.25f);
 		Ariel.Play("nearExplosion_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
-		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), new Quaternion(0,0,0,0));
+		Instantiate(particlePrefab, new Vector3(UnityEngine.Random.Range(-0.9f,0.9f),UnityEngine.Random.Range(0.9f,1.9f),5), Quaternion.identity);
 		
 		yield return new  WaitForSeconds(1.5f);
 		

@@ -137,6 +137,9 @@ public class AMIND10_AC01 : Action {
 	}
 	
 	private void OnGUI() {
+		// OnGUI runs for several events a frame; alpha steps once a frame, on Repaint.
+		if(Event.current.type != EventType.Repaint)
+			return;
 		if(isFadingIn)
 		{
 			if(alphaFadeValue < alphaFadeGoalValue)

@@ -116,6 +116,9 @@ public class AMMIS01_AC01 : Action {
 	}
 	
 	private void OnGUI() {
+		// OnGUI runs for several events a frame; alpha steps once a frame, on Repaint.
+		if(Event.current.type != EventType.Repaint)
+			return;
 		if(isFadingIn)
 		{
 			if(alphaFadeValue < alphaFadeGoalValue)

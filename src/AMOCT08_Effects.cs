@@ -40,6 +40,6 @@ public class AMOCT08_Effects : MonoBehaviour {
 	/// </summary>
 	void OnDisable ()
 	{
-		_bloom.lensflares = true;
+		_bloom.lensflares = false;
 	}
 }

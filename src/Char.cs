@@ -29,6 +29,9 @@ public class Char : MonoBehaviour {
         }
         if(iTalk <=0)
         {                        
+            // A chain's last flap may still be pending: it gives way to the new chain.
+            CancelInvoke("TalkOnce");
+            CancelInvoke("EndTalkOnce");
             Invoke("TalkOnce", 0.5f);                        
         }
         iTalk = times;          

@@ -56,8 +56,7 @@ public class CutSceneState_instantiate : CutSceneState
     public override void Execute()
     {
         Debug.Log("Loaded prefab " + _name);
-        // A quaternion of all zeros is not a unit quaternion, unlike Quaternion.identity.
-        GameObject.Instantiate(goToInstantiate, posToInstantiate, new Quaternion(0, 0, 0, 0));
+        GameObject.Instantiate(goToInstantiate, posToInstantiate, Quaternion.identity);
     }
 }
 

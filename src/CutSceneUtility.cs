@@ -19,7 +19,8 @@ public class CutSceneUtility
 
     /// <summary>
     /// Despite the name, this is not recursive. It moves words into a row until the row would reach
-    /// MAXRAWLENGHT, then returns the leftover text; the caller loops on that.
+    /// MAXRAWLENGHT, then returns the leftover text; the caller loops on that. A first word longer
+    /// than a row takes the row alone.
     /// </summary>
     private string RecursivelySplitDialogue(fraseDialogo f)
     {
@@ -44,7 +45,7 @@ public class CutSceneUtility
         for (int i = 0; i < splittedString.Length; i++)
         {
             // Assegna il dialogo all'una o all'altra stringa
-            if (!hitMaxRaw && dialogo.frase.Length + splittedString[i].Length < MAXRAWLENGHT)
+            if (!hitMaxRaw && (dialogo.frase == string.Empty || dialogo.frase.Length + splittedString[i].Length < MAXRAWLENGHT))
             {
                 dialogo.frase += splittedString[i] + " ";
             }

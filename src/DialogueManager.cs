@@ -368,15 +368,15 @@ public class DialogueManager : MonoBehaviour
 		
 		foreach(fraseDialogo f in this.currentDialogo)
 		{
-			// Lines over two rows are cut repeatedly; the remainder is cut once more if it holds
-			// more than a trailing space and a character or so.
+			// Lines over two rows are cut repeatedly; the remainder, however short, is cut once
+			// more, so it becomes the last part.
 			f.frase = f.frase.Trim();
 			while(f.frase.Length > (MAXRAWLENGHT * 2))
 			{
 				f.frase = RecursivelySplitDialogue(f);
 			}
 			
-			if( f.frase.Length > 2 )
+			if( f.frase.Length > 0 )
 			{
 				f.frase = this.RecursivelySplitDialogue(f);
 			}
@@ -456,7 +456,7 @@ public class DialogueManager : MonoBehaviour
 		while(tempFraseMonologoTagliata.frase.Length > MAXRAWLENGHT)
 			tempFraseMonologoTagliata.frase = RecursivelySplitMonologue(tempFraseMonologoTagliata);
 		
-		if( tempFraseMonologoTagliata.frase.Length > 2 )
+		if( tempFraseMonologoTagliata.frase.Length > 0 )
 			tempMonologo.Add(tempFraseMonologoTagliata);
 		
 		currentSplittedMonologue = tempMonologo;

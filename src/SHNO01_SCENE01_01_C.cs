@@ -24,6 +24,14 @@ public class SHNO01_SCENE01_01_C : MonoBehaviour {
 	}
 	
 	/// <summary>
+	/// Switches the vortex on again when this object is shown again, as Start does the first time.
+	/// </summary>
+	void OnEnable () {
+		_distortion = Camera.mainCamera.GetComponent<VortexEffect>() as VortexEffect;
+		_distortion.enabled = true;
+	}
+
+	/// <summary>
 	/// Switches the vortex off again, so it does not outlive this scene piece.
 	/// </summary>
 	public void OnDisable () {

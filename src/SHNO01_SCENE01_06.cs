@@ -66,7 +66,7 @@ public class SHNO01_SCENE01_06 : MonoBehaviour
         // marks what is left to click.
         if (ListaHo.Count > 0 && Time.time - _timer > 2)
         {
-            GameObject particlesOnscene = Instantiate(_particlesTemplate, ListaHo[Random.Range(0, ListaHo.Count)].renderer.bounds.center, new Quaternion(0, 0, 0, 0)) as GameObject;
+            GameObject particlesOnscene = Instantiate(_particlesTemplate, ListaHo[Random.Range(0, ListaHo.Count)].renderer.bounds.center, Quaternion.identity) as GameObject;
             _timer = Time.time;
             particleList.Add(particlesOnscene);
         }

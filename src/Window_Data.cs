@@ -124,9 +124,9 @@ public class Window_Data : MonoBehaviour
             temp = element.Trim();
             temp = temp.Insert(0,"<< ");
 
-            // Each pass moves one line of at most MAXRAWLENGHT characters into tempDialogo and
-            // keeps the rest, so a monologue's wrapped lines come in order and only the last one
-            // gets the closing marker.
+            // Each pass moves one line of at most MAXRAWLENGHT characters (or one longer word) into
+            // tempDialogo and keeps the rest, so a monologue's wrapped lines come in order and only
+            // the last one gets the closing marker.
             while (temp.Length > MAXRAWLENGHT)
             {
                 temp = RecursivelySplitDialogue(temp);
@@ -161,9 +161,9 @@ public class Window_Data : MonoBehaviour
                 tempPage += string.Copy(temp);
             }
 
-            // A page is closed after more than 10 counted lines, but only whole monologues are
-            // added to it; a long monologue can make a page longer than that.
-            if (rule > 10)
+            // A page holding a whole monologue is closed after more than 10 counted lines; only
+            // whole monologues are added to it, so a long monologue can make a page longer.
+            if (rule > 10 && StrMonologhi != string.Empty)
             {
                 ListaPagine.Add(string.Copy(StrMonologhi));
                 StrMonologhi = string.Empty;
@@ -264,7 +264,8 @@ public class Window_Data : MonoBehaviour
     /// <summary>
     /// Returns the words that do not fit on one line and adds the line that does fit to
     /// tempDialogo. A word stays on the line while the line length plus the word length is under
-    /// MAXRAWLENGHT; after the first word that does not fit, all the rest go to the remainder.
+    /// MAXRAWLENGHT (the first word always stays); after the first word that does not fit, all the
+    /// rest go to the remainder.
     /// </summary>
     string RecursivelySplitDialogue(string f)
     {
@@ -275,7 +276,7 @@ public class Window_Data : MonoBehaviour
 
         for (int i = 0; i < words.Length; i++)
         {
-            if(!stringPared && str.Length + words[i].Length < MAXRAWLENGHT)
+            if(!stringPared && (str == string.Empty || str.Length + words[i].Length < MAXRAWLENGHT))
             {
                 str += words[i] + " ";
             }

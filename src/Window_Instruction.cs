@@ -21,8 +21,8 @@ public class Window_Instruction : MonoBehaviour
 		MAXRAWLENGHT = rawLenghtArray[((int)HOEngine.currentAspectRatio)];
 		tempTextList = new List<string>();
 		textBuffer = TranslationManager.GetTranslatedName(LogicManager.currentActiveLogicElement.id);
-		// Each pass moves one line of at most MAXRAWLENGHT characters into tempTextList and keeps
-		// the remainder here.
+		// Each pass moves one line of at most MAXRAWLENGHT characters (or one longer word) into
+		// tempTextList and keeps the remainder here.
 		while (textBuffer.Length > MAXRAWLENGHT)
 		{
 			textBuffer = RecursivelySplitText(textBuffer);
@@ -56,8 +56,8 @@ public class Window_Instruction : MonoBehaviour
 	
 	string RecursivelySplitText (string s)
 	{
-		// Whole words are kept in the first line until one would not fit; every later word goes to
-		// the remainder, each with a trailing space.
+		// Whole words are kept in the first line until one would not fit (the first word always
+		// goes in); every later word goes to the remainder, each with a trailing space.
 		string[] splitts = s.Split(' ');
 		string t1 = string.Empty;
 		string t2 = string.Empty;
@@ -67,7 +67,7 @@ public class Window_Instruction : MonoBehaviour
 		bool OneIsOk = false;
 		for(int i=0; i<splitts.Length; i++)
 		{
-			if (!OneIsOk && ( t1.Length + splitts[i].Length ) < MAXRAWLENGHT)
+			if (!OneIsOk && (t1 == string.Empty || ( t1.Length + splitts[i].Length ) < MAXRAWLENGHT))
 			{
 				t1 += splitts[i] + " ";
 			}

@@ -65,7 +65,7 @@ public class Window_Tutorial : MonoBehaviour
 		bool OneIsOk = false;
 		for(int i=0; i<splitts.Length; i++)
 		{
-			if (!OneIsOk && ( t1.Length + splitts[i].Length ) < MAXRAWLENGHT)
+			if (!OneIsOk && (t1 == string.Empty || ( t1.Length + splitts[i].Length ) < MAXRAWLENGHT))
 			{
 				t1 += splitts[i] + " ";
 			}

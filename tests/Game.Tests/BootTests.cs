@@ -118,5 +118,17 @@ public class BootTests : GameTest
 		string split = cont.GetComponent<TextMesh>().text;
 		Assert.Contains("\n", split);
 		Assert.Equal("Spiel fortsetzen", split.Replace("\n", " ").Trim().Replace("  ", " "));
+
+		// A tutorial text whose first word is longer than a line: that word takes a line of its own.
+		string word = new string('x', 130);
+		TranslationManager.NamesList["Tutorial01"] = word + " Scroll";
+		GameObject tutorial = Boot.Spawn("Tutorial01", null, go =>
+		{
+			Window_Tutorial t = go.AddComponent<Window_Tutorial>();
+			t.instructionText = Boot.Spawn("Text", go, c => { c.AddComponent<MeshRenderer>(); c.AddComponent<TextMesh>(); }).GetComponent<TextMesh>();
+			t.blackParticle = Boot.Spawn("Black", go, c => c.AddComponent<ParticleSystem>()).GetComponent<ParticleSystem>();
+		});
+		Frames(1);
+		Assert.Equal(word + " \nScroll ", tutorial.GetComponentInChildren<TextMesh>().text);
 	}
 }

@@ -263,6 +263,10 @@ public class CutsceneCameraTests : GameTest
 		foreach (string c in new[] { "Lee", "Sophia" }) Scene.Prefab("Prefabs/Characters/char_" + c, p => p.AddComponent<tk2dSprite>());
 		for (int i = 1; i <= 4; i++) Resources.Add("Audio/Voice/ENG/DL/CS02_PRIGIONI_0" + i, new AudioClip { length = 2f });
 		CutScene<CS02_PRIGIONI>("CS02_PRIGIONI");
+		// A line whose first word is longer than a row: that word takes a row of its own, the rest the next.
+		List<CutSceneState> rows = new List<CutSceneState>();
+		new CutSceneUtility().PlayFullDialogue(0f, new List<fraseDialogo> { new fraseDialogo { id = "CS02_PRIGIONI_01", character = "Lee", frase = new string('x', 70) + " hello" } }, rows);
+		Assert.Equal(2, rows.Count);
 		// A fade-in, 3 s, four 2 s lines, 2 s, the fade-out, 3 s: the last fade-in at 16 s ends it.
 		Seconds(3.5f);
 		Assert.Equal("CS02_PRIGIONI_01 hello", Subtitle);

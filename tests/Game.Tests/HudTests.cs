@@ -25,6 +25,12 @@ public class HudTests : GameTest
 		Assert.Equal(LayerMask.NameToLayer("MG"), InputManager.currentLayer.value);
 		Click(Part("AMCEN03_MG01(Clone)/Info"));
 		Assert.Equal("Solve the puzzle.", Part("WINDOW_INSTRUCTION(Clone)/Text").GetComponent<TextMesh>().text);
+		// Once that window is gone, an instruction whose first word is longer than a line gives that word a line of its own.
+		string word = new string('x', 130);
+		TranslationManager.NamesList["AMCEN03_MG01"] = word + " Solve";
+		Seconds(9.5f);
+		Click(Part("AMCEN03_MG01(Clone)/Info"));
+		Assert.Equal(word + " \nSolve ", Part("WINDOW_INSTRUCTION(Clone)/Text").GetComponent<TextMesh>().text);
 		Click(Part("AMCEN03_MG01(Clone)/Quit"));
 		Assert.Null(Part("AMCEN03_MG01(Clone)"));
 		Assert.Equal(LayerMask.NameToLayer("AM"), InputManager.currentLayer.value);
@@ -156,6 +162,13 @@ public class HudTests : GameTest
 		Assert.Equal("<< Someone has been here before me.>>", Part("Window_Data(Clone)/Cube/Page0").GetComponent<TextMesh>().text.Trim());
 		Click(Part("Window_Data(Clone)/Continue"), Part("IGMENU_Camera").camera);
 		Assert.Null(Part("Window_Data(Clone)"));
+
+		// A line of two letters is shown and voiced like any other.
+		dialogues.currentDialogo = new System.Collections.Generic.List<fraseDialogo> { new fraseDialogo { id = "AMCEN01N_DL01_01", character = "Detective", frase = "Oh" } };
+		dialogues.StartDialogue();
+		Frames(1);
+		Assert.Equal("Oh", dialogues.GuiText_text.text.Trim());
+		Assert.Equal("AMCEN01N_DL01_01", Part("VoiceSound").audio.clip.name);
 	}
 
 	// The hint launcher's shots still loaded.
