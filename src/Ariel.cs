@@ -333,6 +333,6 @@ public class Ariel : MonoBehaviour {
         // Store the flag before notifying, so any later volume change also keeps sources silent
         // while muted.
         _mute = mute;
-        MuteHandler.Invoke(mute);
+        if (MuteHandler != null) MuteHandler.Invoke(mute);
     }
 }

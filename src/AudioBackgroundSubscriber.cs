@@ -20,7 +20,7 @@ public class AudioBackgroundSubscriber : MonoBehaviour {
         CambiaVolume(Ariel.GetVolume(Ariel.SoundType.BACK));
     }
 	void Start () {
-        Ariel.BackgorundVolumeHandler += new Ariel.VolumeHandlerDelegate(CambiaVolume);
+
 	}
 
     void OnEnable()

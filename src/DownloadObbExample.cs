@@ -60,8 +60,8 @@ public class DownloadObbExample : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Runs every GUI event, so the path lookups repeat each frame; only the one-time block is
-	/// guarded by alreadyLogged.
+	/// Runs every GUI event, so the path lookups repeat each frame; the one-time block is guarded
+	/// by alreadyLogged, and the download, once started, by the UNZIP state.
 	/// </summary>
 	void OnGUI() {
 		GUI.skin = mySkin;
@@ -91,7 +91,7 @@ public class DownloadObbExample : MonoBehaviour {
 				this.StartCoroutine(loadLevel());
 			}
 		}
-		if (mainPath == null) {
+		if (mainPath == null && state != DOBBStates.UNZIP) {
 			state = DOBBStates.DOWNLOAD;
 			// Main file is not present; we need to download it.
 			if (Input.GetMouseButtonUp(0)) {

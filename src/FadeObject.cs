@@ -172,10 +172,12 @@ public class FadeObject : MonoBehaviour {
 				
 				_fadeOut = false;
 				
-				// Runs all registered callbacks, then resets to just the no-op handler.
-				_fadeCompletedDel();
+				// Resets to just the no-op handler, then runs the callbacks that were registered, so one
+				// that starts another fade keeps its own callback.
+				onFadeCompletedDelegate completed = _fadeCompletedDel;
 				_fadeCompletedDel = null;
 				_fadeCompletedDel += OnFadeCompleted;
+				completed();
 			}
 			else {
 				_tempColor = gameObject.GetComponent<tk2dSprite>().color;
@@ -195,9 +197,10 @@ public class FadeObject : MonoBehaviour {
 				
 				_fadeIn = false;
 				
-				_fadeCompletedDel();
+				onFadeCompletedDelegate completed = _fadeCompletedDel;
 				_fadeCompletedDel = null;
 				_fadeCompletedDel += OnFadeCompleted;
+				completed();
 			}
 			else {
 				_tempColor = gameObject.GetComponent<tk2dSprite>().color;
@@ -209,18 +212,22 @@ public class FadeObject : MonoBehaviour {
 		
 		else if(_fadeColor) {
 			
-			// Completion is tested on the green channel only, within ±0.02 of the goal.
-			if(_tempColor.g <= _goalColor.g + 0.02f && _tempColor.g >= _goalColor.g - 0.02f) {
+			// Completes once time seconds of steps have added the whole difference; _fadeStartTime
+			// counts the time left, and the last step takes only that, so the colour stops on the goal.
+			if(_fadeStartTime <= 0) {
 				
 				_fadeColor = false;
 				
-				_fadeCompletedDel();
+				onFadeCompletedDelegate completed = _fadeCompletedDel;
 				_fadeCompletedDel = null;
 				_fadeCompletedDel += OnFadeCompleted;
+				completed();
 			}
 			else {
 				_tempColor = gameObject.GetComponent<tk2dSprite>().color;
-				_tempColor += (_tempGoalColor * _fadeSpeed * Time.deltaTime);
+				float step = Mathf.Min(Time.deltaTime, _fadeStartTime);
+				_fadeStartTime -= step;
+				_tempColor += (_tempGoalColor * _fadeSpeed * step);
 				gameObject.GetComponent<tk2dSprite>().color = _tempColor;
 			}
 			

@@ -27,6 +27,8 @@ public class LensPolice : MonoBehaviour {
 	
 	void Start () {
 		_timer = Time.time;
+		_fade = gameObject.GetComponent<LensFlare>();
+		_startPos = gameObject.transform.position;
 	}
 	
 	public void AccendiZucca(bool accendi){

@@ -334,6 +334,39 @@ public class CutsceneCameraTests : GameTest
 		Frames(1);
 		Assert.Equal(0.8f, lens.GetComponent<LensFlare>().brightness, 3);
 		Assert.True(far < 0.8f);
+
+		// A siren's own flare fades, and its light sways about where it stands.
+		LensPolice siren = Scene.Make("Siren", typeof(LensFlare), typeof(LensPolice)).GetComponent<LensPolice>();
+		siren.redLens = Scene.Child(siren.gameObject, "Red", typeof(LensFlare)).GetComponent<LensFlare>();
+		siren.blueLens = Scene.Child(siren.gameObject, "Blue", typeof(LensFlare)).GetComponent<LensFlare>();
+		siren.GetComponent<LensFlare>().brightness = 0.5f;
+		siren.transform.position = new Vector3(5f, 0, 0);
+		Frames(1);
+		siren.FadeIn();
+		Assert.True(siren.GetComponent<LensFlare>().brightness > 0.5f);
+		for (int i = 0; i < 100; i++) siren.MoveLight();
+		Assert.InRange(siren.transform.position.x, 4.998f, 5.002f);
+	}
+
+	[Fact]
+	public void J23_FadeRules_AFadeStartedOnCompletionKeepsItsCallback_AndAColourFadeEndsOnItsGoal()
+	{
+		FadeObject fade = Scene.Make("Sign", typeof(tk2dSprite), typeof(FadeObject)).GetComponent<FadeObject>();
+		tk2dSprite sprite = fade.GetComponent<tk2dSprite>();
+		Frames(1);
+		bool shown = false;
+		fade.FadeOut(0.2f, false, () => fade.FadeIn(0.2f, () => shown = true));
+		Seconds(1f);
+		Assert.True(shown);
+
+		// Green kept while red and blue go; then a fade short enough that green steps past any window round its goal.
+		sprite.color = Color.white;
+		fade.FadeColor(0.5f, new Color(0f, 1f, 0f));
+		Seconds(1f);
+		Assert.Equal(0f, sprite.color.r, 3);
+		fade.FadeColor(0.15f, Color.black);
+		Seconds(1f);
+		Assert.Equal(0f, sprite.color.g, 3);
 	}
 
 	[Fact]

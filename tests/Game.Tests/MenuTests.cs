@@ -177,9 +177,13 @@ public class MenuTests : GameTest
 	[Fact]
 	public void J22_Sound_MusicEffectsAndVoicesPlayAtTheirVolumes_AndFade()
 	{
+		// Muted before any sound has played: the menu music starts silent.
+		Ariel.SetMute(true);
 		Profile("Anna", "null", "Easy");
 		Menu.Start();
 		Seconds(2.5f);
+		Assert.Equal(0f, GameObject.Find("SubMenu").audio.volume);
+		Ariel.SetMute(false);
 		Ariel.SetVolume(0.5f, Ariel.SoundType.SFX);
 		Ariel.SetVolume(0.8f, Ariel.SoundType.VOICE);
 
