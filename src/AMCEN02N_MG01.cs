@@ -28,6 +28,7 @@ public class AMCEN02N_MG01 : MonoBehaviour
     private bool isIndex3Done = false;
     private bool isIndex4Done = false;
     private bool isIndex5Done = false;
+    private bool isShuffling = false;
 
     public GameObject rotator;
 
@@ -188,7 +189,8 @@ public void Start ()
         victoryCounter = 6;
         Ariel.Play ("computerTilt_sfx", Ariel.SoundType.SFX, this.gameObject.name);
         // Six reshuffles, 0.25 s apart, give a visible scramble; the last one sets the final
-        // layout.
+        // layout. Clicks are ignored until it ends.
+        isShuffling = true;
         StartCoroutine("ShuffleCoroutine");
     }
 
@@ -206,11 +208,12 @@ public void Start ()
         yield return new WaitForSeconds(0.25f);
         ShuffleButtons();
         yield return new WaitForSeconds(0.25f);
+        isShuffling = false;
     }
 
     private void OnClick(InputEventArgs e)
     {
-        if(e.hit_obj == null || !e.hit_obj.name.Contains("Button"))
+        if(e.hit_obj == null || !e.hit_obj.name.Contains("Button") || isShuffling)
                return;
 
         // First click of a pair: any button is accepted and it is disabled so it cannot match

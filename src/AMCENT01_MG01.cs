@@ -126,8 +126,9 @@ public class AMCENT01_MG01: MonoBehaviour {
 			circle03.transform.localScale = Vector3.one*(1-dist);
 			circle01.transform.localScale = Vector3.one*(dist);
 			picFrame01.transform.localScale = Vector3.one*(dist)/1.4f;
-			PicThumb.gameObject.GetComponent<tk2dSprite>().color = new Color(1,1,1,dist*dist-0.5f);
-			draggingArea.pic.gameObject.renderer.material.color = new Color(1,1,1,1-(dist*dist-0.5f));
+			// dist is squared keeping its sign, so far from the circle the thumbnail stays clear.
+			PicThumb.gameObject.GetComponent<tk2dSprite>().color = new Color(1,1,1,dist*Mathf.Abs(dist)-0.5f);
+			draggingArea.pic.gameObject.renderer.material.color = new Color(1,1,1,1-(dist*Mathf.Abs(dist)-0.5f));
 		}
 		circle02.transform.localScale = Vector3.one*(Mathf.Cos(Time.time)/1.1f);
 		circle04.transform.localScale = Vector3.one*(Mathf.Sin(Time.time/2)/1.1f);
@@ -174,12 +175,13 @@ public class AMCENT01_MG01: MonoBehaviour {
 			MarkArea(area, true);
 		}
 		// The compaction pass runs smallest first, sliding each area toward the origin while the
-		// tiles stay free.
+		// tiles stay free; its own tiles are cleared first so it does not block itself.
 		areas.Sort(CompareAreasInverse);
 		foreach(Area area in areas) 
 		{
 			if(area == draggingArea)
 				continue;
+			MarkArea(area, false);
 			// The loops stop above 0, so column 0 and row 0 are never targeted by this slide.
 			for (int i = area.x-1; i > 0; i--)
 		    {
@@ -188,6 +190,7 @@ public class AMCENT01_MG01: MonoBehaviour {
 				if(!IsEmpty(area))
 				{
 					area.rect.x = oldX;
+					break;
 				}
 			}
 			for (int j = area.y-1; j > 0; j--)
@@ -197,6 +200,7 @@ public class AMCENT01_MG01: MonoBehaviour {
 				if(!IsEmpty(area))
 				{
 					area.rect.y = oldY;
+					break;
 				}
 			}
 			MarkArea(area, true);
@@ -221,11 +225,11 @@ public class AMCENT01_MG01: MonoBehaviour {
 				{
 					Ariel.Play("computerOk_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
 					draggedInFrame = false;
-					// A found picture is parked off-grid at 2000 and hidden; the clamped x/y still
-					// place it on the last tile.
+					// A found picture is parked off-grid at 2000, hidden and taken off the board.
 					draggingArea.rect.x = 2000;
 					draggingArea.rect.y = 2000;
 					draggingArea.pic.gameObject.SetActive(false);
+					areas.Remove(draggingArea);
 					ReputDraggingAreaInContainer();
 				}
 				else

@@ -342,6 +342,7 @@ public class AMIND05_MG01 : MonoBehaviour
             // Distruggi fires after the bolt has landed.
             if ((laser01value == 100 || laser01value == 90) && (laser02value == 100 || laser02value == 90))
             {
+                startButton.collider.enabled = false;
                 Spara();
                 Invoke("Distruggi", 1.5f);
             }
@@ -371,9 +372,10 @@ public class AMIND05_MG01 : MonoBehaviour
             textLaser02add.text = "-" + PowerList2[0].text;
             textLaser02add.renderer.enabled = true;
 
-            // Convert.ToInt32 runs on the text before the sign is prepended. If hover-in fired
-            // twice without a hover-out, this would parse an already signed string.
-            nextValue1 = Convert.ToInt32(PowerList1[0].text);
+            // Convert.ToInt32 runs on the text before the sign is prepended. Coming straight from
+            // the laser-2 button, whose hover-out runs below, the head still shows "-", so the
+            // step is taken as its absolute value.
+            nextValue1 = Math.Abs(Convert.ToInt32(PowerList1[0].text));
             nextValue2 = Convert.ToInt32(PowerList2[0].text);
 
             PowerList1[0].text = "+" + nextValue1.ToString() ;

@@ -82,12 +82,15 @@ public class AMMIS03_MG01 : MonoBehaviour {
 			GameObject gameObject = GameObject.Find(statue4.Head.ToString());
 			gameObject.animation.Rewind();
 			gameObject.animation.Stop();				
+			gameObject.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
 			gameObject = GameObject.Find(statue4.Arm.ToString());
 			gameObject.animation.Rewind();
 			gameObject.animation.Stop();					
+			gameObject.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
 			gameObject = GameObject.Find(statue4.Body.ToString());
 			gameObject.animation.Rewind();
 			gameObject.animation.Stop();
+			gameObject.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
 		} else {
 			GameObject gameObject = GameObject.Find(statue4.Head.ToString());
 			gameObject.animation.Play();				

@@ -166,9 +166,9 @@ public class AMMIS06_MG01 : MonoBehaviour
 			Ariel.Play ("loginOk_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
 		}
 
-		// MinigameSuccess is not guarded here, so another lit click after the fifth goal calls it
-		// again, as can the hover path in Update.
-		if(currentGoal == 5){
+		// The success flag, shared with the hover path in Update, reports success once.
+		if(currentGoal == 5 && !success){
+			success = true;
 			LogicManager.MinigameSuccess();
 		}
 	}

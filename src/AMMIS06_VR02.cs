@@ -37,6 +37,9 @@ public class AMMIS06_VR02 : MonoBehaviour {
 
 	public void OnClick(InputEventArgs e)
 	{
+		// Once the sequence is complete the close-up takes no more presses.
+		if(iCounter == 6)
+			return;
 		// iCounter counts correct presses in order: azzurro or verde (0), blu (1), rosso (2),
 		// giallo (3), rosso (4), magenta (5). Any wrong colour resets it to 0.
 		if(e.hit_obj == blu)
@@ -121,8 +124,7 @@ public class AMMIS06_VR02 : MonoBehaviour {
 		}
 
 		// After six correct presses the monitors show the solution sprites and AMMIS06_VR01 is
-		// closed out in the logic. Clicks that reach this check again while iCounter is 6 repeat
-		// these steps.
+		// closed out in the logic.
 		if(iCounter == 6)
 		{
 			monitor1.SetSprite("AMMIS06_ITEM01");

@@ -34,6 +34,7 @@ public class AMMIS06_VR03 : MonoBehaviour {
 		{
 			LogicManager.InstanceLogicManager().GiveItem("ITEM_HDD");
 			HDD.renderer.enabled = false;
+			HDD.collider.enabled = false;
 			LogicManager.VistaRavvicinata_Success(transform.parent.gameObject.name);
 			GameObject.Find("AMMIS06_MG01").collider.enabled = true;
 		}

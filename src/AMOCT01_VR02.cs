@@ -126,6 +126,8 @@ public class AMOCT01_VR02 : MonoBehaviour
 
     void On_Click(InputEventArgs e)
     {
+        if (e.hit_obj == null)
+            return;
         // Each click handler checks the previous stage's done flag so a hit on a stale object
         // cannot skip ahead.
         if (e.hit_obj.name == "AMOCT01_VR02_STATE02_CAMERA" && state1Le.done)
@@ -147,7 +149,7 @@ public class AMOCT01_VR02 : MonoBehaviour
             state4.SetActive(true);
         }
 
-        if (e.hit_obj.name == "AMOCT01_VR02_STATE04_DOOR" && state3Le.done)
+        if (e.hit_obj.name == "AMOCT01_VR02_STATE04_DOOR" && state3Le.done && !state4Le.done)
         {
             state4Le.done = true;
             // The door turns green as feedback and the close-up is reported solved to

@@ -17,8 +17,8 @@ public class AMOCT01_VR02_STATE03_TIME : MonoBehaviour {
 			return;
 		
 		counter++;
-		// Minutes, tens and seconds come from the frame count, so the pace depends on frame rate;
-		// for example 725 shows 7:2:5.
+		// Three clock fields, each running 0 to 59, come from the frame count, so the pace depends
+		// on frame rate; for example 725 shows 7:12:5.
 		testo.text = (counter%(100*60)/100).ToString()+":"+(counter%(10*60)/10).ToString()+":"+(counter%60).ToString();
 	}
 }

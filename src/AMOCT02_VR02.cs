@@ -109,8 +109,8 @@ public class AMOCT02_VR02 : MonoBehaviour {
     }
     void On_Click(InputEventArgs e)
     {
-        // state4 is clickable only after the tattoos stage is done.
-        if (state3Le.done && e.hit_obj == state4)
+        // state4 is clickable only after the tattoos stage is done, and succeeds once.
+        if (state3Le.done && !state4Le.done && e.hit_obj == state4)
         {
             state4Le.done = true;
             GameObject.Find("GemmaSerpente").renderer.enabled = false;

@@ -28,12 +28,12 @@ public class AMOCT07_VR01 : MonoBehaviour {
 
     void On_Click(InputEventArgs e)
     {
-		// There is no done flag here: each click on the cell gives the item again, while the
-		// hidden cell can still be hit.
+		// The cell is hidden and can no longer be hit once taken, so the item is given once.
 		if(e.hit_obj == cellaEnergia)
 		{
 			LogicManager.InstanceLogicManager().GiveItem("ITEM_CELLAENERGIA");
 			cellaEnergia.renderer.enabled = false;
+			cellaEnergia.collider.enabled = false;
 			Ariel.Play("triggerEettric02_sfx",Ariel.SoundType.SFX,"OneshotSound", false, true);
 			
 			LogicManager.VistaRavvicinata_Success(transform.parent.gameObject.name);

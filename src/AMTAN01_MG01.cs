@@ -165,8 +165,9 @@ public class AMTAN01_MG01 : MonoBehaviour
             circle03.transform.localScale 		= Vector3.one * (1f - dist);
             circle01.transform.localScale 		= Vector3.one * dist;
             picFrame01.transform.localScale 	= Vector3.one * dist / 1.4f;
-            picThumb01.gameObject.GetComponent<tk2dSprite>().color = new Color(1f,1f,1f,dist * dist - 0.5f);
-            draggingArea.pic.gameObject.renderer.material.color = new Color(1f, 1f, 1f, 1f - (dist * dist - 0.5f));
+            // dist is squared keeping its sign, so far from the circle the thumbnail stays clear.
+            picThumb01.gameObject.GetComponent<tk2dSprite>().color = new Color(1f,1f,1f,dist * Mathf.Abs(dist) - 0.5f);
+            draggingArea.pic.gameObject.renderer.material.color = new Color(1f, 1f, 1f, 1f - (dist * Mathf.Abs(dist) - 0.5f));
         }
         circle02.transform.localScale 			= Vector3.one * (Mathf.Cos(Time.time) / 1.1f);
         circle04.transform.localScale 			= Vector3.one * (Mathf.Sin(Time.time / 2f) / 1.1f);
@@ -218,8 +219,8 @@ public class AMTAN01_MG01 : MonoBehaviour
             }
             MarkArea(area);
         }
-        // Second pass, smallest first: each area is pulled left, then up, into any free cells, so
-        // the grid stays packed toward the origin.
+        // Second pass, smallest first: each area is cleared from the grid, then pulled left, then
+        // up, while the cells stay free, so the grid stays packed toward the origin.
         areas.Sort(CompareAreasInverse);
         foreach (Area area in areas)
         {
@@ -227,6 +228,7 @@ public class AMTAN01_MG01 : MonoBehaviour
             {
                 continue;
             }
+            MarkArea(area, false);
             // The loop stops above zero, so column 0 and row 0 are only reached through the
             // placement scan above.
             for (int j = area.x - 1; j > 0; j--)
@@ -236,6 +238,7 @@ public class AMTAN01_MG01 : MonoBehaviour
                 if (!IsEmpty(area))
                 {
                     area.rect.x = x_backup;
+                    break;
                 }				
             }
             for (int k = area.y - 1; k > 0; k--)
@@ -245,6 +248,7 @@ public class AMTAN01_MG01 : MonoBehaviour
                 if (!IsEmpty(area))
                 {
                     area.rect.y = y_backup;
+                    break;
                 }			    
             }
             MarkArea(area);
@@ -273,11 +277,12 @@ public class AMTAN01_MG01 : MonoBehaviour
 					Ariel.Play("computerOk_sfx", Ariel.SoundType.SFX, "OneshotSound", false); 
 					
 					draggedInFrame				= false;
-					// A found picture is parked far outside the 16 by 10 grid and hidden; it is
-					// still in the areas list and in every sort.
+					// A found picture is parked far outside the 16 by 10 grid, hidden and taken
+					// off the areas list.
 					draggingArea.rect.x 		= 2000;
 					draggingArea.rect.y 		= 2000;
 					draggingArea.pic.gameObject.SetActive(false);
+					areas.Remove(draggingArea);
 					// Runs while draggedInFrame is false, so the picture is not sent back to the
 					// start slot; on a wrong match it runs while the flag is still true, so the
 					// picture goes back to the fixed slot.
@@ -356,8 +361,7 @@ public class AMTAN01_MG01 : MonoBehaviour
     }
 
     /// <summary>
-    /// The default is true, so MarkArea only ever sets cells; clearing is done by the full reset in
-    /// Update.
+    /// The default is true and sets cells; false clears an area's cells before it slides.
     /// </summary>
     private void MarkArea(Area area, bool toggle = true)
     {

@@ -88,6 +88,11 @@ public class HudTests : GameTest
 		Assert.Equal(LayerMask.NameToLayer("AM"), InputManager.currentLayer.value);
 		Click(Part("Cassaforte"));
 		Click(Part("Cella"));
+		// The in-game menu gives input back before the close-up closes: the cell taken is not there to take again.
+		Input.TapKey(KeyCode.Escape);
+		Frames(2);
+		Click(Part("InGameMenu(Clone)/Continue"), Part("IGMENU_Camera").camera);
+		Click(Part("Cella"));
 		Seconds(2.5f);
 		Assert.True(LogicManager.FindLeInLogic("AMCEN01N_Cassaforte").done);
 		Assert.Null(Part("AMCEN01N_Cassaforte/AMOCT07_VR01"));
@@ -122,6 +127,30 @@ public class HudTests : GameTest
 		Click(Part("AMOCT02_VR02_STATE4"));
 		Seconds(2.5f);
 		Assert.True(LogicManager.FindLeInLogic("AMCEN02N_Caveau").done);
+	}
+
+	[Fact]
+	public void J14_CloseUps_AClickOnEmptySpaceInTheLaptopCloseUpChangesNothing()
+	{
+		// The laptop close-up opened past its password stage.
+		Act.Start();
+		LogicManager.AddLeInLogic("AMOCT01_VR02_STATE1", false, true);
+		GameObject laptop = Scene.Make("AMOCT01_VR02");
+		laptop.SetActive(false);
+		AMOCT01_VR02 vr = laptop.AddComponent<AMOCT01_VR02>();
+		vr.portatile = Scene.Clickable(laptop, "Portatile", "VR", Vector3.zero, 0.2f);
+		vr.state1 = Scene.Child(laptop, "AMOCT01_VR02_STATE1");
+		vr.state2 = Scene.Clickable(laptop, "AMOCT01_VR02_STATE02_CAMERA", "VR", Vector3.zero, 0.2f);
+		vr.state3 = Scene.Child(laptop, "AMOCT01_VR02_STATE03");
+		vr.state4 = Scene.Child(laptop, "AMOCT01_VR02_STATE04_DOOR");
+		laptop.SetActive(true);
+		Frames(1);
+		Input.mousePosition = new Vector3(5, 5, 0);
+		Input.Press(0);
+		Frames(1);
+		Input.Release(0);
+		Frames(1);
+		Assert.True(vr.state2.activeSelf);
 	}
 
 	[Fact]

@@ -53,10 +53,13 @@ public class PuzzlesPartOneTests : GameTest
 			game.rotator = Scene.Child(root, "Rotator");
 		});
 		AMCEN02N_MG01 puzzle = minigame.GetComponent<AMCEN02N_MG01>();
-		Seconds(2f);
-
 		// The two buttons of a pair show symbols 0k and 1k, one in each group.
 		Func<string, tk2dSprite> showing = symbol => puzzle.ButtonsList.Find(b => SpriteName(b.transform.Find("ButtonSymbol").GetComponent<tk2dSprite>()) == "AMCEN02N_MG01_SYMBOL" + symbol);
+		// A click while the buttons are still being shuffled picks nothing.
+		Click(showing("01").gameObject);
+		Seconds(2f);
+		Assert.All(puzzle.ButtonsList, b => { Assert.True(b.collider.enabled); Assert.NotEqual(Color.black, b.color); });
+
 		Click(showing("01").gameObject);
 		Assert.Equal(Color.black, showing("01").color);
 		Click(showing("12").gameObject);
@@ -203,6 +206,12 @@ public class PuzzlesPartOneTests : GameTest
 		Vector3 empty = puzzle.picContainer.TransformPoint(new Vector3(900, -500, 0));
 		Drag(empty, empty);
 		Assert.Equal(384f, enlarged.rect.width);
+		// With the board moved three units further from the scanner, a picture let go there is not scanned either.
+		puzzle.picContainer.position -= new Vector3(3, 0, 0);
+		Drag(pic(3), pic(3) + new Vector3(0.1f, 0, 0));
+		Seconds(3.5f);
+		Assert.Equal(384f, enlarged.rect.width);
+		puzzle.picContainer.position += new Vector3(3, 0, 0);
 
 		Drag(pic(0), frame);
 		Seconds(3.5f);
@@ -276,8 +285,8 @@ public class PuzzlesPartOneTests : GameTest
 	[Fact]
 	public void J31_LaserPower_AShotOffTargetResetsBoth_BothAt90Or100DestroysIt()
 	{
-		LE_Minigame element = new LE_Minigame { id = "AMIND05_MG01", active = true };
-		Scene.Location(element);
+		LE_Minigame element = new LE_Minigame { id = "AMIND05_MG01", active = true, unlockItem = new[] { "ITEM_PROTOTIPO" } };
+		Scene.Location(element, new InventoryItem { id = "ITEM_PROTOTIPO" });
 		GameObject minigame = Scene.OpenMinigame(element.id, root =>
 		{
 			AMIND05_MG01 game = root.AddComponent<AMIND05_MG01>();
@@ -313,9 +322,15 @@ public class PuzzlesPartOneTests : GameTest
 		Action<GameObject> press = button => { Click(button); Seconds(0.3f); };
 		Seconds(2f);
 
-		// A first tap moves the lasers by the first pair shown (10 and 30): up for the laser given 30.
+		// A first tap moves the lasers by the first pair shown (10 and 30): up for the laser given 30, also when the
+		// pointer comes to its button straight from the laser-2 button.
 		int[] q1 = steps(puzzle.PowerList1), q2 = steps(puzzle.PowerList2);
-		press(q1[0] == 30 ? puzzle.incrementLaser01 : puzzle.incrementLaser02);
+		GameObject up = q1[0] == 30 ? puzzle.incrementLaser01 : puzzle.incrementLaser02;
+		Point(puzzle.incrementLaser02, Camera.main);
+		Frames(2);
+		Point(up, Camera.main);
+		Frames(2);
+		press(up);
 		Assert.Equal(q1[0] == 30 ? new[] { 50, 10 } : new[] { 10, 50 }, new[] { level(puzzle.textLaser01), level(puzzle.textLaser02) });
 
 		// Fired off target, the shot misses and both lasers fall back to 20.
@@ -333,11 +348,14 @@ public class PuzzlesPartOneTests : GameTest
 			press(Best(l1 + q1[0], l2 - q2[0], q1, q2, 1) <= Best(l1 - q1[0], l2 + q2[0], q1, q2, 1) ? puzzle.incrementLaser01 : puzzle.incrementLaser02);
 		}
 		Assert.False(element.done);
+		// Fired twice in a row, it is destroyed once and its reward given once.
+		Click(puzzle.startButton);
 		press(puzzle.startButton);
 		Seconds(1.5f);
 		Assert.False(puzzle.PartiIntegre[0].renderer.enabled);
 		Assert.True(puzzle.PartiRotte[0].collider.enabled);
 		Scene.AssertSolved(element.id);
+		Assert.Single(Interface.InventoryItemsObjs, i => i.name == "ITEM_PROTOTIPO");
 	}
 
 	// Drags an inventory item onto an object: held on the item past the click-to-pick-up time, carried over the

@@ -351,7 +351,7 @@ public class PuzzlesPartTwoTests : GameTest
 	public void J39_LighterAndPassword_AfterTheMonologue_GoalsOnlyInOrderWhileLit_TheFifthSolvesIt()
 	{
 		LogicElement monologue = new LE_Monologue { id = "AMMIS06_ML06" };
-		Scene.Location(monologue);
+		Scene.Location(monologue, new LE_Minigame { id = "AMMIS06_MG01", active = true, unlockItem = new[] { "ITEM_HDD" } }, new InventoryItem { id = "ITEM_HDD" });
 		DialogueManager talk = GameObject.Find("LogicManager").GetComponent<DialogueManager>();
 		talk.currentActMonologues["AMMIS06_ML06"] = new fraseDialogo { id = "AMMIS06_ML06", character = "RAVEN", pos = "left", frase = "The flame shows the code.", show = false };
 		Camera.main.gameObject.AddComponent<Bloom>();
@@ -394,7 +394,14 @@ public class PuzzlesPartTwoTests : GameTest
 			Tap(Go("goal" + i));
 			Assert.True(Go("psw" + i).renderer.enabled);
 		}
+		// The in-game menu, opened as Escape opens it and continued, gives input back before the puzzle closes: a
+		// further lit click reports no second success.
+		Object.Instantiate(Resources.Load("Prefabs/GUI/InGameMenu"));
+		Frames(1);
+		Click(Go("InGameMenu(Clone)/Continue"), Go("IGMENU_Camera").camera);
+		Tap(Go("goal5"));
 		Scene.AssertSolved("AMMIS06_MG01");
+		Assert.Single(Interface.InventoryItemsObjs, i => i.name == "ITEM_HDD");
 	}
 
 	[Fact]
@@ -638,6 +645,7 @@ public class PuzzlesPartTwoTests : GameTest
 		Seconds(3.5f);
 		Assert.True(game.evidences[0].found);
 		Assert.Null(Go("pic0"));
+		Assert.DoesNotContain(game.areas, a => a.pic.name == "pic0");
 		Assert.False(Reported);
 		drop("pic2", Go("PicFrame").transform.position);
 		Seconds(3.5f);
