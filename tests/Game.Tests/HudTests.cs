@@ -108,11 +108,6 @@ public class HudTests : GameTest
 		Assert.Equal(LayerMask.NameToLayer("AM"), InputManager.currentLayer.value);
 		Click(Part("Cassaforte"));
 		Click(Part("Cella"));
-		// The in-game menu gives input back before the close-up closes: the cell taken is not there to take again.
-		Input.TapKey(KeyCode.Escape);
-		Frames(2);
-		Click(Part("InGameMenu(Clone)/Continue"), Part("IGMENU_Camera").camera);
-		Click(Part("Cella"));
 		Seconds(2.5f);
 		Assert.True(LogicManager.FindLeInLogic("AMCEN01N_Cassaforte").done);
 		Assert.True(LogicManager.FindItemInLogic("ITEM_CHIAVE").active);
@@ -148,6 +143,22 @@ public class HudTests : GameTest
 		Click(Part("AMOCT02_VR02_STATE4"));
 		Seconds(2.5f);
 		Assert.True(LogicManager.FindLeInLogic("AMCEN02N_Caveau").done);
+	}
+
+	[Fact]
+	public void J14_CloseUps_TheCellTakenIsNotThereToTakeAgainBeforeTheSafeCloses()
+	{
+		Act.Start();
+		Unlock("AMCEN01N_Cassaforte");
+		Click(Part("Cassaforte"));
+		Click(Part("Cella"));
+		// The in-game menu gives input back before the close-up closes.
+		Input.TapKey(KeyCode.Escape);
+		Frames(2);
+		Click(Part("InGameMenu(Clone)/Continue"), Part("IGMENU_Camera").camera);
+		Click(Part("Cella"));
+		Seconds(2.5f);
+		Assert.Equal("ITEM_CELLAENERGIA", Interface.InventoryItemsObjs.Single().name);
 	}
 
 	[Fact]
