@@ -734,7 +734,7 @@ public class HOEngine : MonoBehaviour
 		}
 		
 		//centro dell'hidden object,
-		GameObject fx = Instantiate (helpParticle, new Vector3 (objectFound.collider.bounds.center.x,objectFound.collider.bounds.center.y,objectFound.collider.bounds.center.z-0.5f), new Quaternion (0, 0, 0, 0)) as GameObject;
+		GameObject fx = Instantiate (helpParticle, new Vector3 (objectFound.collider.bounds.center.x,objectFound.collider.bounds.center.y,objectFound.collider.bounds.center.z-0.5f), Quaternion.identity) as GameObject;
 		// Parenting the effect to the current ambiente's root ties its lifetime to that ambiente's
 		// objects.
 		fx.transform.parent = GameObject.Find (LogicManager.currentAct.currentAmbiente.id).transform;
