@@ -229,7 +229,7 @@ public class Interface : MonoBehaviour {
 
         // For a difficulty value outside these three, the recharge time keeps its previous value
         // (60 s at start).
-        if (HOEngine.difficulty == 0) { // EASY
+        if (HOEngine.difficulty == Difficulty.EASY) { // EASY
 
             currentHintRechargeTimer = HOEngine.HINTTIMER_EASY;
         } else if (HOEngine.difficulty==Difficulty.NORMAL) { // NORMAL
