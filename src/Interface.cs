@@ -466,9 +466,9 @@ public class Interface : MonoBehaviour {
         int j = 0;
 
         // The mask list always shows the first hidden object's text.
-        string pos = LogicManager.currentActiveLogicElement.id + "_" + ((LE_HiddenObject) LogicManager.currentActiveLogicElement).hiddenObjects[0].id;
-        Debug.Log(pos);
-        maskListInstance.GetComponentInChildren<TranslatedText>().ForceUpdate(pos);
+        string textKey = LogicManager.currentActiveLogicElement.id + "_" + ((LE_HiddenObject) LogicManager.currentActiveLogicElement).hiddenObjects[0].id;
+        Debug.Log(textKey);
+        maskListInstance.GetComponentInChildren<TranslatedText>().ForceUpdate(textKey);
 
         for (int i = 0 ; i < ((LE_HiddenObject)LogicManager.currentActiveLogicElement).hiddenObjects.Count ; i++ ) {
             name = ((LE_HiddenObject)LogicManager.currentActiveLogicElement).hiddenObjects[i].id;
@@ -925,15 +925,15 @@ public class Interface : MonoBehaviour {
                         }
                     }
                 } else if (InputManager.currentLayer.value==LayerMask.NameToLayer("HO")) {
-                    List<hoObject> tempList1 = ((LE_HiddenObject) LogicManager.currentActiveLogicElement).hiddenObjects;
-                    List<hoObject> tempList2 = new List<hoObject>();
-                    foreach (hoObject h in tempList1) {
+                    List<hoObject> hiddenObjects = ((LE_HiddenObject) LogicManager.currentActiveLogicElement).hiddenObjects;
+                    List<hoObject> objectsLeft = new List<hoObject>();
+                    foreach (hoObject h in hiddenObjects) {
                         if (h.number > 0 && GameObject.Find(h.id) != null)
-                            tempList2.Add(h);
+                            objectsLeft.Add(h);
                     }
-                    if (tempList2.Count > 0) {
+                    if (objectsLeft.Count > 0) {
                         // Picks a random hidden object still needing finds among those in the scene.
-                        GameObject target = GameObject.Find(tempList2[Random.Range(0,tempList2.Count)].id);
+                        GameObject target = GameObject.Find(objectsLeft[Random.Range(0,objectsLeft.Count)].id);
                         Instantiate(day_hint_template, new Vector3(target.collider.bounds.center.x,
                                                    target.collider.bounds.center.y, -9.9f),
                                     new Quaternion(0, 0, 0, 0));
@@ -1004,14 +1004,14 @@ public class Interface : MonoBehaviour {
                     }
                 }
                 if (InputManager.currentLayer.value==LayerMask.NameToLayer("HO")) {
-                    List<hoObject> tempList1 = ((LE_HiddenObject) LogicManager.currentActiveLogicElement).hiddenObjects;
-                    List<hoObject> tempList2 = new List<hoObject>();
-                    foreach (hoObject h in tempList1) {
+                    List<hoObject> hiddenObjects = ((LE_HiddenObject) LogicManager.currentActiveLogicElement).hiddenObjects;
+                    List<hoObject> objectsLeft = new List<hoObject>();
+                    foreach (hoObject h in hiddenObjects) {
                         if (h.number > 0 && GameObject.Find(h.id) != null)
-                            tempList2.Add(h);
+                            objectsLeft.Add(h);
                     }
-                    if (tempList2.Count > 0) {
-                        GameObject target = GameObject.Find(tempList2[Random.Range(0,tempList2.Count)].id);
+                    if (objectsLeft.Count > 0) {
+                        GameObject target = GameObject.Find(objectsLeft[Random.Range(0,objectsLeft.Count)].id);
                         Instantiate(night_hint_template, new Vector3(target.collider.bounds.center.x,
                                                        target.collider.bounds.center.y, -9.9f),
                                     new Quaternion(0, 0, 0, 0));
@@ -1035,14 +1035,14 @@ public class Interface : MonoBehaviour {
 
         GameObject target = null;
         LogicElement tempLe1 = null;
-        LogicElement tempLe2 = null;
+        LogicElement hintLe = null;
         bool cont = false;
 
         // Walks the hint queue head first, dropping entries that are already done, already active
         // items or targets not found, until a target is found or the queue is empty.
         while (LogicManager.NewHintsList.Count > 0 && target == null) {
-            tempLe2 = LogicManager.FindItemInLogic(LogicManager.NewHintsList[0].id);
-            if (tempLe2 == null) {
+            hintLe = LogicManager.FindItemInLogic(LogicManager.NewHintsList[0].id);
+            if (hintLe == null) {
                 if (LogicManager.NewHintsList[0].id.Contains("OBSERVE_")) {
                     if (LogicManager.NewHintsList[0].id.Contains("_VR")) {
                         string tempString =  LogicManager.NewHintsList[0].id.Split(new string[] {"OBSERVE_"} , System.StringSplitOptions.None)[1];
@@ -1050,7 +1050,7 @@ public class Interface : MonoBehaviour {
                     } else if (LogicManager.NewHintsList.Count > 1 && LogicManager.FindLeInLogic(LogicManager.NewHintsList[1].id).done == false){
                         string tempString =  LogicManager.NewHintsList[0].id.Split(new string[] {"OBSERVE_"} , System.StringSplitOptions.None)[1];
                         Debug.Log("string " + tempString);
-                        tempLe2 = LogicManager.FindLeInLogic(tempString);
+                        hintLe = LogicManager.FindLeInLogic(tempString);
                         target = GameObject.Find(tempString);
                         return target;
                     } else {
@@ -1061,25 +1061,25 @@ public class Interface : MonoBehaviour {
 
 
                 } else {
-                    tempLe2 = LogicManager.FindLeInLogic(LogicManager.NewHintsList[0].id);
+                    hintLe = LogicManager.FindLeInLogic(LogicManager.NewHintsList[0].id);
                 }
 
             } else {
                 Debug.Log ("HINT IS ITEM");
-                if (tempLe2.active) {
+                if (hintLe.active) {
                     Debug.Log ("REMOVING HINT IS ITEM");
                     LogicManager.NewHintsList.RemoveAt(0);
-                    tempLe2 = null;
+                    hintLe = null;
                     continue;
                 }
             }
 
             Debug.Log("HINT LE TROVATO 1: " + LogicManager.NewHintsList[0].id);
-            Debug.Log("HINT LE TROVATO 2: " + tempLe2);
+            Debug.Log("HINT LE TROVATO 2: " + hintLe);
             Debug.Log("HINT LE TROVATO 3: ");
             Debug.Log("POSIZIONE HINT LE TROVATO: " + LogicManager.NewHintsList[0].name);
 
-            if (tempLe2 == null || tempLe2.done) {
+            if (hintLe == null || hintLe.done) {
                 Debug.Log ("REMOVING HINT 1: ");
                 LogicManager.NewHintsList.RemoveAt(0);
             } else {
@@ -1169,13 +1169,13 @@ public class Interface : MonoBehaviour {
         // again with a fresh start time, so the next one refills a full period later.
         isHintRecharging = false;
         hintTimer = Time.time;
-        bool temp = false;
+        bool slotRefilled = false;
         Instantiate(rechargeParticle);
         foreach (GameObject go in HintsGameObjects) {
             if (!go.renderer.enabled) {
-                if (temp == false) {
+                if (slotRefilled == false) {
                     go.renderer.enabled = true;
-                    temp = true;
+                    slotRefilled = true;
                     Ariel.Play("gunReload_sfx", Ariel.SoundType.SFX, "Tamburo", false, true);
                 } else {
                     isHintRecharging = true;
@@ -1255,15 +1255,15 @@ public class Interface : MonoBehaviour {
     }
 
     public void OpenVistaRavvicinata(string vrName) {
-        GameObject temp = GameObject.Find(vrName);
+        GameObject vista = GameObject.Find(vrName);
 
-        if (temp == null ) {
+        if (vista == null ) {
             Debug.Log("OHCCAZZO " + vrName);
         }
 
-        // temp is used even when the lookup failed and was only logged, so a missing name throws
+        // vista is used even when the lookup failed and was only logged, so a missing name throws
         // here.
-        temp.SetActiveRecursively(true);
+        vista.SetActiveRecursively(true);
         blurFx = Camera.main.GetComponent<BlurEffect>();
         blurHash = iTween.Hash("name", "blur", "from", 0.3, "to", 1, "time", 0.1f, "onupdate", "BlurFadeIn");
         blurHash2 = iTween.Hash("name", "blur", "from", 1, "to", 0.3, "time", 0.1f,
@@ -1273,11 +1273,11 @@ public class Interface : MonoBehaviour {
     }
 
     public void CloseVistaRavvicinata(string name) {
-        GameObject temp = GameObject.Find(name);
-        temp.SetActiveRecursively(false);
+        GameObject vista = GameObject.Find(name);
+        vista.SetActiveRecursively(false);
         // Children are turned off but the root is turned back on so GameObject.Find can reach it
         // when the view reopens.
-        temp.active = true;
+        vista.active = true;
         blurFx = Camera.main.GetComponent<BlurEffect>();
         blurHash = iTween.Hash("name", "blur", "from", 0.3, "to", 1, "time", 0.1f, "onupdate", "BlurFadeIn");
         blurHash2 = iTween.Hash("name", "blur", "from", 1, "to", 0.3, "time", 0.1f, 
