@@ -957,10 +957,6 @@ public class Interface : MonoBehaviour {
         if (!LogicManager.daytime) {
 
             GameObject rotaTamburi = GameObject.Find("GUI_DDx_tamburoIngranaggio");
-            Vector3[] positionArray = { 
-                new Vector3(-1.607236f, 0.5088917f, -.2f),
-                new Vector3(-1.607236f, 0.572883f, -.2f)
-            };
             Hashtable t = 
                 iTween.Hash("name","UseHint", 
                             "position", new Vector3(-1.607236f, 0.5088917f, -.2f),
@@ -1034,9 +1030,7 @@ public class Interface : MonoBehaviour {
         Debug.Log ("+++++++++++ SEARCHING FOR HELP EFFECT +++++++++++");
 
         GameObject target = null;
-        LogicElement tempLe1 = null;
         LogicElement hintLe = null;
-        bool cont = false;
 
         // Walks the hint queue head first, dropping entries that are already done, already active
         // items or targets not found, until a target is found or the queue is empty.
@@ -1125,7 +1119,6 @@ public class Interface : MonoBehaviour {
         VisitedAmbientsList.Add(currentEnv);
 
         List<LogicElement> exits = LogicManager.FindLeCurrentExitsInLogic(currentEnv);
-        LogicElement tempLe = null;
 
         if (exits.Count > 0) {
             //Funzione che cerca se tra le uscite, ce ne sia una che porta direttamente all'ambiente cercato
@@ -1977,8 +1970,7 @@ public class Interface : MonoBehaviour {
         iTween.ScaleTo(tempItem, hashy2);
 
 
-        LogicElement temp = LogicManager.FindItemInLogic(_item);
-        temp.active = true;
+        LogicManager.FindItemInLogic(_item).active = true;
 
         StartCoroutine(GiveItemDelayed(tempItem));
     }
