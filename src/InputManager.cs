@@ -201,15 +201,15 @@ public class InputManager : MonoBehaviour {
 				} else if(over_args.new_over_obj.tag == "ItemTrigger") {
 					Cursor.SetCursorType(Cursor.CursorType.EQUIP);
 				} else if(over_args.new_over_obj.tag == "Trigger") {
-					var obj = over_args.new_over_obj.GetComponent<Trigger_AM>();
+					var trigger = over_args.new_over_obj.GetComponent<Trigger_AM>();
 
 					// A disabled or missing Trigger_AM shows the default cursor before the name
 					// and unlock checks run, so those checks never see a null component.
-					if (obj == null || !obj.enabled) {
+					if (trigger == null || !trigger.enabled) {
 						Cursor.SetCursorType(Cursor.CursorType.DEFAULT);
-					} else if (obj != null && obj.name.Contains("EXIT")) {
+					} else if (trigger != null && trigger.name.Contains("EXIT")) {
 						Cursor.SetCursorType(Cursor.CursorType.EXIT);
-					} else if (obj != null && obj.unlockWithObj != "null") {
+					} else if (trigger != null && trigger.unlockWithObj != "null") {
 						Cursor.SetCursorType(Cursor.CursorType.EQUIP);
 					} else {
 						Cursor.SetCursorType(Cursor.CursorType.ACTION);						
@@ -290,12 +290,12 @@ public class InputManager : MonoBehaviour {
 		drag_args.target_obj = null;
 		draggedObj_StartPos = draggedObj.transform.position;
 		//move dragged object on z -> behind
-		Vector3 temp = draggedObj.transform.position;
+		Vector3 position = draggedObj.transform.position;
 		// Moves the object by minus draggin_z; with the default of -5 this adds 5 to z. EndDrag
 		// adds draggin_z back, so the two must stay paired or the object drifts in depth after
 		// every drag.
-		temp.z -= draggin_z;
-		draggedObj.transform.position = temp;
+		position.z -= draggin_z;
+		draggedObj.transform.position = position;
 
 		dragOfs = hitPos;
 		DragStart(drag_args);
@@ -305,9 +305,9 @@ public class InputManager : MonoBehaviour {
 	/// hits is read without a null check, so RaycastUpdate must already have run this frame.
 	/// </summary>
 	void EndDrag () {
-		Vector3 temp = draggedObj.transform.position;
-		temp.z += draggin_z;
-		draggedObj.transform.position = temp;
+		Vector3 position = draggedObj.transform.position;
+		position.z += draggin_z;
+		draggedObj.transform.position = position;
 
 		// find target
 		foreach (RaycastHit h in hits) {
@@ -612,10 +612,10 @@ public class InputManager : MonoBehaviour {
 						}
 					} else if (lastObjHit.tag == "Exits") {
 						// The scene name is the text after "To" in the exit object's
-						// name; a name with no "To" makes temp[1] throw.
-						string[] temp = lastObjHit.name.Split(new string[] {"To"} , System.StringSplitOptions.None);
-						Debug.Log(temp[1]);
-						LogicManager.LoadAmbiente(temp[1]);
+						// name; a name with no "To" makes nameParts[1] throw.
+						string[] nameParts = lastObjHit.name.Split(new string[] {"To"} , System.StringSplitOptions.None);
+						Debug.Log(nameParts[1]);
+						LogicManager.LoadAmbiente(nameParts[1]);
 						Cursor.SetCursorType(Cursor.CursorType.DEFAULT);
 					} else if (lastObjHit.tag == "Item") {
 						GameObject.Find("LogicManager").GetComponent<LogicManager>().GiveItem(lastObjHit);
