@@ -1255,7 +1255,7 @@ public class LogicManager : MonoBehaviour
 			// The tween runs between 0.3 and 1. Fading in gives 1 to 5 iterations and a spread of
 			// 0.075 to 0.25.
 			blurFx.iterations = (int)(val * 5);
-			blurFx.blurSpread = (float)val / 4;
+			blurFx.blurSpread = val / 4;
 		}
 	}
 	
@@ -1266,7 +1266,7 @@ public class LogicManager : MonoBehaviour
 			// Fading out starts at 7 iterations and drops to 2 at 0.3. BlurFadeOutEnd then turns
 			// the effect off.
 			blurFx.iterations = (int)(val * 7);
-			blurFx.blurSpread = (float)val / 4;
+			blurFx.blurSpread = val / 4;
 		}
 	}
 	
