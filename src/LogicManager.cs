@@ -292,14 +292,14 @@ public class LogicManager : MonoBehaviour
 			GameObject[] items = GameObject.FindGameObjectsWithTag("Item");
 			foreach(GameObject item in items)
 			{
-				LogicElement gots = FindItemInLogic(item.name);
-				if(gots != null)
+				LogicElement itemLe = FindItemInLogic(item.name);
+				if(itemLe != null)
 				{
-					if(gots.done || gots.active)
+					if(itemLe.done || itemLe.active)
 					{
 						// "ITEM_KNIFE" is always kept in the scene, even when it is already done
 						// or held.
-						if(gots.id != "ITEM_KNIFE")
+						if(itemLe.id != "ITEM_KNIFE")
 						{
 							Destroy(item);
 						}
@@ -326,8 +326,8 @@ public class LogicManager : MonoBehaviour
 			GameObject[] triggers = GameObject.FindGameObjectsWithTag("Trigger");
 			foreach(GameObject trgObj in triggers)
 			{
-				LogicElement gots = FindLeInLogic(trgObj.name);
-				if(gots!=null && gots.done)
+				LogicElement triggerLe = FindLeInLogic(trgObj.name);
+				if(triggerLe!=null && triggerLe.done)
 				{
 					trgObj.GetComponent<Trigger_AM>().enabled = false;
 					if(trgObj.collider != null)
@@ -340,8 +340,8 @@ public class LogicManager : MonoBehaviour
 			GameObject[] mgTriggers = GameObject.FindGameObjectsWithTag("MgTrigger");
 			foreach(GameObject trgObj in mgTriggers)
 			{
-				LogicElement gots = FindLeInLogic(trgObj.name);
-				if(gots!=null && gots.done)
+				LogicElement triggerLe = FindLeInLogic(trgObj.name);
+				if(triggerLe!=null && triggerLe.done)
 				{
 					if(trgObj.collider != null)
 					{
@@ -353,8 +353,8 @@ public class LogicManager : MonoBehaviour
 			GameObject[] vrTriggers = GameObject.FindGameObjectsWithTag("VrTrigger");
 			foreach(GameObject trgObj in vrTriggers)
 			{
-				LogicElement gots = FindLeInLogic(trgObj.name);
-				if(gots!=null && gots.done)
+				LogicElement triggerLe = FindLeInLogic(trgObj.name);
+				if(triggerLe!=null && triggerLe.done)
 				{
 					if(trgObj.collider != null)
 					{
@@ -798,20 +798,20 @@ public class LogicManager : MonoBehaviour
 				monologue.parent = ambiente;
 				ActLogicElemetsList.Add(monologue);
 			}
-			foreach(LE_Object objs in ambiente.objects)
+			foreach(LE_Object sceneObject in ambiente.objects)
 			{
-				objs.parent = ambiente;
-				ActLogicElemetsList.Add(objs);
+				sceneObject.parent = ambiente;
+				ActLogicElemetsList.Add(sceneObject);
 			}
 			foreach(LE_Trigger trigger in ambiente.triggers)
 			{
 				trigger.parent = ambiente;
 				ActLogicElemetsList.Add(trigger);
 			}
-			foreach(LE_VistaRavvicinata vrvcanta in ambiente.visteRavvicinate)
+			foreach(LE_VistaRavvicinata vista in ambiente.visteRavvicinate)
 			{
-				vrvcanta.parent = ambiente;
-				ActLogicElemetsList.Add(vrvcanta);
+				vista.parent = ambiente;
+				ActLogicElemetsList.Add(vista);
 			}
 			foreach(LE_Action action in ambiente.actions)
 			{
@@ -971,13 +971,13 @@ public class LogicManager : MonoBehaviour
 	public void StartVistaRavvicinata(string name)
 	{
 		string vrID = currentAct.currentAmbiente.id+"_"+name;
-		foreach(LE_VistaRavvicinata vrvcanta in currentAct.currentAmbiente.visteRavvicinate)
+		foreach(LE_VistaRavvicinata vista in currentAct.currentAmbiente.visteRavvicinate)
 		{
-			if(vrvcanta.id == vrID)
+			if(vista.id == vrID)
 			{
-				if(vrvcanta.active && !vrvcanta.done)
+				if(vista.active && !vista.done)
 				{
-					currentActiveLogicElement = vrvcanta;
+					currentActiveLogicElement = vista;
 				}
 				else
 				{
@@ -1394,8 +1394,8 @@ public class LogicManager : MonoBehaviour
 		}
 		if(sLogic.Contains("LOCK"))
 		{
-			string next = sLogic.Split(new char[]{'_'})[1];
-			Debug.Log(next);
+			string lockedId = sLogic.Split(new char[]{'_'})[1];
+			Debug.Log(lockedId);
 			if(currentAct != null)
 			{
 				if(currentAct.Ambienti != null)
@@ -1406,7 +1406,7 @@ public class LogicManager : MonoBehaviour
 					{
 						foreach(LogicElement le in ActLogicElemetsList)
 						{
-							if(le.id == next)
+							if(le.id == lockedId)
 							{
 								le.active = false;
 								return;
