@@ -25,7 +25,7 @@ public class MinigameWindow : MonoBehaviour
 		
 		TextMesh skipText;
 		float skipTimer;
-		int tempSkipTimer;
+		int secondsLeft;
 		float startingTime;
 		
 		// Use this for initialization
@@ -77,12 +77,12 @@ public class MinigameWindow : MonoBehaviour
 				if (!notSkippable && !canSkip) {
 						// The seconds left, truncated to an integer. For example 120 - 30.7
 						// elapsed gives 89.
-						tempSkipTimer =(int)(skipTimer + (startingTime - Time.time));
-						if (tempSkipTimer > 0) {
-								skipText.text = TranslationManager.GetTranslatedInterfaceName ("SKIP_text")+" " + tempSkipTimer;
+						secondsLeft =(int)(skipTimer + (startingTime - Time.time));
+						if (secondsLeft > 0) {
+								skipText.text = TranslationManager.GetTranslatedInterfaceName ("SKIP_text")+" " + secondsLeft;
 								// Integer divided by float, so alpha rises in whole-second steps.
 								// For example with 89 of 120 left, alpha is about 0.26.
-								skipSprite.color = new Color (1, 1, 1, 1 - tempSkipTimer / skipTimer);
+								skipSprite.color = new Color (1, 1, 1, 1 - secondsLeft / skipTimer);
 						} else {
 								skipSprite.color = Color.white;
 								// The loaded prefab field is overwritten with the instance.
