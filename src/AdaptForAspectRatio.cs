@@ -20,7 +20,7 @@ public class AdaptForAspectRatio : MonoBehaviour {
     public bool Aspect_5_4 = true;
 
     public bool hackLogic;
-    private bool goAndHackTHeLogickMTfKer = false;
+    private bool rewriteHintId = false;
 
     private bool adapt = false;
     /// <summary>
@@ -60,7 +60,7 @@ public class AdaptForAspectRatio : MonoBehaviour {
             }
             // The id rewrite below runs only when a ratio branch matched.
             if (hackLogic)
-                goAndHackTHeLogickMTfKer = true;
+                rewriteHintId = true;
         }
         else if (Aspect_iPhone5 && HOEngine.currentAspectRatio == AspectRatioType.Aspect_iPhone5)
         {
@@ -73,7 +73,7 @@ public class AdaptForAspectRatio : MonoBehaviour {
                 gameObject.transform.localPosition = new Vector3(repos_iPhone5.x, repos_iPhone5.y, gameObject.transform.localPosition.z);
             }
             if (hackLogic)
-                goAndHackTHeLogickMTfKer = true;
+                rewriteHintId = true;
         }
         else if (Aspect_16_10 && HOEngine.currentAspectRatio == AspectRatioType.Aspect_16_10)
         {
@@ -86,7 +86,7 @@ public class AdaptForAspectRatio : MonoBehaviour {
                 gameObject.transform.localPosition = new Vector3(repos_16_10.x, repos_16_10.y, gameObject.transform.localPosition.z);
             }
             if (hackLogic)
-                goAndHackTHeLogickMTfKer = true;
+                rewriteHintId = true;
         }
         else if (Aspect_3_2 && HOEngine.currentAspectRatio == AspectRatioType.Aspect_3_2)
         {
@@ -99,7 +99,7 @@ public class AdaptForAspectRatio : MonoBehaviour {
                 gameObject.transform.localPosition = new Vector3(repos_3_2.x, repos_3_2.y, gameObject.transform.localPosition.z);
             }
             if (hackLogic)
-                goAndHackTHeLogickMTfKer = true;
+                rewriteHintId = true;
         }
         else if (Aspect_4_3 && HOEngine.currentAspectRatio == AspectRatioType.Aspect_4_3)
         {
@@ -112,7 +112,7 @@ public class AdaptForAspectRatio : MonoBehaviour {
                 gameObject.transform.localPosition = new Vector3(repos_4_3.x, repos_4_3.y, gameObject.transform.localPosition.z);
             }
             if (hackLogic)
-                goAndHackTHeLogickMTfKer = true;
+                rewriteHintId = true;
         }
         else if (Aspect_5_4 && HOEngine.currentAspectRatio == AspectRatioType.Aspect_5_4)
         {
@@ -125,7 +125,7 @@ public class AdaptForAspectRatio : MonoBehaviour {
                 gameObject.transform.localPosition = new Vector3(repos_5_4.x, repos_5_4.y, gameObject.transform.localPosition.z);
             }
             if (hackLogic)
-                goAndHackTHeLogickMTfKer = true;
+                rewriteHintId = true;
         }
 
         if (adapt)
@@ -151,17 +151,17 @@ public class AdaptForAspectRatio : MonoBehaviour {
             gameObject.transform.localScale = scale;
         }
 
-        if(goAndHackTHeLogickMTfKer)
+        if(rewriteHintId)
         {
             // The 4:3 copy is named "43_" + the element's id: the prefix alone goes.
             string id = gameObject.name.StartsWith("43_") ? gameObject.name.Substring(3) : gameObject.name;
             Debug.Log("++++++++++++++++++++++++++++++++++ Start Hacking " + id + " with " + gameObject.name);
-            foreach (LogicElement re in LogicManager.NewHintsList)
+            foreach (LogicElement hint in LogicManager.NewHintsList)
             {
-                if (re.id == id )
+                if (hint.id == id )
                 {
-                    Debug.Log("++++++++++++++++++++++++++++++++++ Hacking " + re.id + " with " + gameObject.name);
-                    re.id = gameObject.name;
+                    Debug.Log("++++++++++++++++++++++++++++++++++ Hacking " + hint.id + " with " + gameObject.name);
+                    hint.id = gameObject.name;
                     break;
                 }
             }
