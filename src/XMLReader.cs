@@ -369,14 +369,14 @@ public class XMLReader : MonoBehaviour
 		string path = Application.persistentDataPath + "/" + HOEngine.profileList[HOEngine.currentProfile].profileName + ".xml";
 		
 		StreamReader reader = File.OpenText(path);
-		string jsonString = reader.ReadToEnd();
+		string xmlText = reader.ReadToEnd();
 		reader.Close();
 		
 		XmlDocument doc = new XmlDocument();
 		// With no resolver, external DTDs and entities are not fetched while loading a file from
 		// disk.
 		doc.XmlResolver = null;
-		doc.LoadXml(jsonString);
+		doc.LoadXml(xmlText);
 
 		actXml = doc;
 		
@@ -781,12 +781,12 @@ public class XMLReader : MonoBehaviour
 		string path = Application.persistentDataPath + "/" + HOEngine.profileList[HOEngine.currentProfile].profileName + "_items.xml";
 		
 		StreamReader reader = File.OpenText(path);
-		string jsonString = reader.ReadToEnd();
+		string xmlText = reader.ReadToEnd();
 		reader.Close();
 		
 		XmlDocument doc = new XmlDocument();
 		doc.XmlResolver = null;
-		doc.LoadXml(jsonString);
+		doc.LoadXml(xmlText);
 		
 		actXml = doc;
 
@@ -843,11 +843,11 @@ public class XMLReader : MonoBehaviour
 		
 		Debug.Log("nome " + hoName);
 		
-		foreach(LogicElement f in LogicManager.ActLogicElemetsList)
+		foreach(LogicElement element in LogicManager.ActLogicElemetsList)
 		{
-			if(f.id == hoName)
+			if(element.id == hoName)
 			{
-				ho = (LE_HiddenObject)f;
+				ho = (LE_HiddenObject)element;
 			}
 			
 			Debug.Log("ok");
@@ -914,11 +914,11 @@ public class XMLReader : MonoBehaviour
 		
 		Debug.Log("nome " + hoName);
 		
-		foreach(LogicElement f in LogicManager.ActLogicElemetsList)
+		foreach(LogicElement element in LogicManager.ActLogicElemetsList)
 		{
-			if(f.id == hoName)
+			if(element.id == hoName)
 			{
-				ho = (LE_HiddenObject)f;
+				ho = (LE_HiddenObject)element;
 			}
 			
 			Debug.Log("ok");
