@@ -119,8 +119,8 @@ void Awake()
 			}
 		}
 		
-		GameObject f = GameObject.Find("Ariel") as GameObject;
-		if (f.audio != null)
+		GameObject ariel = GameObject.Find("Ariel") as GameObject;
+		if (ariel.audio != null)
 		{
 			GameObject.Find("Ariel").audio.Stop();
 		}
@@ -319,29 +319,29 @@ void Awake()
 			GameObject.Find("Checkbox_diamond").transform.parent = GameObject.Find("Checkbox"+(HOEngine.currentProfile+1)).transform; 
 			GameObject.Find("Checkbox_diamond").transform.localPosition = new Vector3(0,0, -0.01f);
 			
-			TextMesh text = GameObject.Find("Profile01_name_text").GetComponent<TextMesh>();
-			text.text = HOEngine.profileList[0].profileName;
-			if(text.text == "null")
+			TextMesh profile1Text = GameObject.Find("Profile01_name_text").GetComponent<TextMesh>();
+			profile1Text.text = HOEngine.profileList[0].profileName;
+			if(profile1Text.text == "null")
 			{
-				text.text = TranslationManager.GetTranslatedName("Profile01_name_text");
+				profile1Text.text = TranslationManager.GetTranslatedName("Profile01_name_text");
 			}
 			
 			
-			TextMesh text2 = GameObject.Find("Profile02_name_text").GetComponent<TextMesh>();
-			text2.text = HOEngine.profileList[1].profileName;
+			TextMesh profile2Text = GameObject.Find("Profile02_name_text").GetComponent<TextMesh>();
+			profile2Text.text = HOEngine.profileList[1].profileName;
 			
-			if(text2.text == "null")
+			if(profile2Text.text == "null")
 			{
-				text2.text = TranslationManager.GetTranslatedName("Profile02_name_text");
+				profile2Text.text = TranslationManager.GetTranslatedName("Profile02_name_text");
 			}
 			
 			
-			TextMesh text3 = GameObject.Find("Profile03_name_text").GetComponent<TextMesh>();
-			text3.text = HOEngine.profileList[2].profileName;
+			TextMesh profile3Text = GameObject.Find("Profile03_name_text").GetComponent<TextMesh>();
+			profile3Text.text = HOEngine.profileList[2].profileName;
 			
-			if(text3.text == "null")
+			if(profile3Text.text == "null")
 			{
-				text3.text = TranslationManager.GetTranslatedName("Profile03_name_text");
+				profile3Text.text = TranslationManager.GetTranslatedName("Profile03_name_text");
 			}
 			
 			profileText2.text = HOEngine.profileList[HOEngine.currentProfile].profileName;
@@ -441,19 +441,19 @@ void Awake()
 				// limits (0.15 and 0.1 inside the bar at full size, as in Update) are scaled alike.
 				float scale = wOptions.transform.localScale.x;
 				
-				float deltaPos = sliderBackground.transform.position.x;
+				float knobX = sliderBackground.transform.position.x;
 				// Each knob is placed at its stored value on its own bar's track.
-				deltaPos = Mathf.Lerp(goSliderBar.renderer.bounds.min.x + 0.15f*scale, goSliderBar.renderer.bounds.max.x - 0.1f*scale, Ariel.GetVolume(Ariel.SoundType.BACK));
-				sliderBackground.transform.position = new Vector3(deltaPos, sliderBackground.transform.position.y, sliderBackground.transform.position.z);
+				knobX = Mathf.Lerp(goSliderBar.renderer.bounds.min.x + 0.15f*scale, goSliderBar.renderer.bounds.max.x - 0.1f*scale, Ariel.GetVolume(Ariel.SoundType.BACK));
+				sliderBackground.transform.position = new Vector3(knobX, sliderBackground.transform.position.y, sliderBackground.transform.position.z);
 				
 				
 				goSliderBar = sliderSfx.transform.parent.gameObject;
-				deltaPos = Mathf.Lerp(goSliderBar.renderer.bounds.min.x + 0.15f*scale, goSliderBar.renderer.bounds.max.x - 0.1f*scale, Ariel.GetVolume(Ariel.SoundType.SFX));
-				sliderSfx.transform.position = new Vector3(deltaPos, sliderSfx.transform.position.y, sliderSfx.transform.position.z);
+				knobX = Mathf.Lerp(goSliderBar.renderer.bounds.min.x + 0.15f*scale, goSliderBar.renderer.bounds.max.x - 0.1f*scale, Ariel.GetVolume(Ariel.SoundType.SFX));
+				sliderSfx.transform.position = new Vector3(knobX, sliderSfx.transform.position.y, sliderSfx.transform.position.z);
 				
 				goSliderBar = sliderVoice.transform.parent.gameObject;
-				deltaPos = Mathf.Lerp(goSliderBar.renderer.bounds.min.x + 0.15f*scale, goSliderBar.renderer.bounds.max.x - 0.1f*scale, HOEngine.gammaCorrection);
-				sliderVoice.transform.position = new Vector3(deltaPos, sliderVoice.transform.position.y, sliderVoice.transform.position.z);
+				knobX = Mathf.Lerp(goSliderBar.renderer.bounds.min.x + 0.15f*scale, goSliderBar.renderer.bounds.max.x - 0.1f*scale, HOEngine.gammaCorrection);
+				sliderVoice.transform.position = new Vector3(knobX, sliderVoice.transform.position.y, sliderVoice.transform.position.z);
 				
 				GameObject.Find("Checkbox_diamond_mute").renderer.enabled = Ariel._mute;
 			}
@@ -464,17 +464,17 @@ void Awake()
 				// opens.
 				if(HOEngine.profileList[HOEngine.currentProfile].profileAct != "null")
 				{
-					Difficulty temp = Difficulty.EASY;
+					Difficulty difficulty = Difficulty.EASY;
 					// A missing or unknown difficulty string falls back to EASY.
 					string read = PlayerPrefs.GetString("profile0"+(HOEngine.currentProfile+1)+"Difficulty", "Easy");
 						if(read == "Easy")
-							temp = Difficulty.EASY;
+							difficulty = Difficulty.EASY;
 						else if(read == "Normal")
-							temp = Difficulty.NORMAL;
+							difficulty = Difficulty.NORMAL;
 						else if(read == "Hard")
-							temp = Difficulty.HARD;
-					HOEngine.difficulty = temp; 
-					HOEngine._instance.SetDifficilty(temp);
+							difficulty = Difficulty.HARD;
+					HOEngine.difficulty = difficulty; 
+					HOEngine._instance.SetDifficilty(difficulty);
 					HOEngine.LoadGame();
 				}
 				else
@@ -492,30 +492,30 @@ void Awake()
 				GameObject.Find("Checkbox_diamond").transform.parent = GameObject.Find("Checkbox"+(HOEngine.currentProfile+1)).transform;
 				GameObject.Find("Checkbox_diamond").transform.localPosition = new Vector3(0,0, -0.01f);
 			
-				TextMesh text = GameObject.Find("Profile01_name_text").GetComponent<TextMesh>();
-				text.text = HOEngine.profileList[0].profileName;
+				TextMesh profile1Text = GameObject.Find("Profile01_name_text").GetComponent<TextMesh>();
+				profile1Text.text = HOEngine.profileList[0].profileName;
 			
-				if(text.text == "null")
+				if(profile1Text.text == "null")
 				{
-					text.text = TranslationManager.GetTranslatedName("Profile01_name_text");
+					profile1Text.text = TranslationManager.GetTranslatedName("Profile01_name_text");
 				}
 			
 			
-				TextMesh text2 = GameObject.Find("Profile02_name_text").GetComponent<TextMesh>();
-				text2.text = HOEngine.profileList[1].profileName;
+				TextMesh profile2Text = GameObject.Find("Profile02_name_text").GetComponent<TextMesh>();
+				profile2Text.text = HOEngine.profileList[1].profileName;
 			
-				if(text2.text == "null")
+				if(profile2Text.text == "null")
 				{
-					text2.text = TranslationManager.GetTranslatedName("Profile02_name_text");
+					profile2Text.text = TranslationManager.GetTranslatedName("Profile02_name_text");
 				}
 			
 			
-				TextMesh text3 = GameObject.Find("Profile03_name_text").GetComponent<TextMesh>();
-				text3.text = HOEngine.profileList[2].profileName;
+				TextMesh profile3Text = GameObject.Find("Profile03_name_text").GetComponent<TextMesh>();
+				profile3Text.text = HOEngine.profileList[2].profileName;
 			
-				if(text3.text == "null")
+				if(profile3Text.text == "null")
 				{
-					text3.text = TranslationManager.GetTranslatedName("Profile03_name_text");
+					profile3Text.text = TranslationManager.GetTranslatedName("Profile03_name_text");
 				}
 			}
 			else if(e.hit_obj == okPlay)
@@ -785,11 +785,11 @@ void Awake()
 			
 			
 			
-			Vector3 temp = e.hit_obj.transform.position;
+			Vector3 checkPos = e.hit_obj.transform.position;
 			// The check mark is pulled 0.01 toward the camera so it draws in front of the
 			// checkbox.
-			temp.z -= 0.01f;
-			checkDiamond.transform.position = temp;
+			checkPos.z -= 0.01f;
+			checkDiamond.transform.position = checkPos;
 			
 			Instantiate(ckeckParticle, new Vector3(checkDiamond.transform.position.x, checkDiamond.transform.position.y, checkDiamond.transform.position.z-0.25f), checkDiamond.transform.rotation);
 			
