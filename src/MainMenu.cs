@@ -119,7 +119,7 @@ void Awake()
 			}
 		}
 		
-		GameObject ariel = GameObject.Find("Ariel") as GameObject;
+		GameObject ariel = GameObject.Find("Ariel");
 		if (ariel.audio != null)
 		{
 			GameObject.Find("Ariel").audio.Stop();
