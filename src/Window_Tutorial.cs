@@ -56,27 +56,27 @@ public class Window_Tutorial : MonoBehaviour
 	
 	string RecursivelySplitText (string s)
 	{
-		string[] splitts = s.Split(' ');
-		string t1 = string.Empty;
-		string t2 = string.Empty;
+		string[] words = s.Split(' ');
+		string line = string.Empty;
+		string rest = string.Empty;
 		
-		t1 = string.Empty;
-		t2 = string.Empty;
-		bool OneIsOk = false;
-		for(int i=0; i<splitts.Length; i++)
+		line = string.Empty;
+		rest = string.Empty;
+		bool lineIsFull = false;
+		for(int i=0; i<words.Length; i++)
 		{
-			if (!OneIsOk && (t1 == string.Empty || ( t1.Length + splitts[i].Length ) < MAXRAWLENGHT))
+			if (!lineIsFull && (line == string.Empty || ( line.Length + words[i].Length ) < MAXRAWLENGHT))
 			{
-				t1 += splitts[i] + " ";
+				line += words[i] + " ";
 			}
 			else
 			{
-				OneIsOk = true;
-				t2 += splitts[i] + " ";		
+				lineIsFull = true;
+				rest += words[i] + " ";		
 			}
 		}
-		tempTextList.Add (t1);
-		return t2;
+		tempTextList.Add (line);
+		return rest;
 	}
 	
 	// Update is called once per frame
