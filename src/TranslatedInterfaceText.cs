@@ -40,40 +40,40 @@ public class TranslatedInterfaceText : MonoBehaviour {
         textMesh.text = TranslationManager.GetTranslatedInterfaceName(id);
     }
 
-    private string RecursivelySplitText(string f, int lines)
+    private string RecursivelySplitText(string text, int lines)
     {
-        string[] pieces = f.Split(' ');
+        string[] pieces = text.Split(' ');
         string resultStr = string.Empty;
-        string resultStr2 = string.Empty;
-        string rest1 = string.Empty;
+        string wrapped = string.Empty;
+        string rest = string.Empty;
 
         for (int i = 0; i < lines; i++)
         {
-            rest1 = string.Empty;
+            rest = string.Empty;
             bool end = false;
             for (int j = 0; j < pieces.Length; j++)
             {
                 // Each pass's limit is the whole input length over the remaining lines. It is
                 // compared with all output so far, earlier lines included. The last pass never
                 // adds a newline. "aa bb cc dd" in 2 lines gives "aa \nbb cc dd  ".
-                if (!end && (resultStr2.Length + pieces[j].Length) < (f.Length / (lines - i) ))
+                if (!end && (wrapped.Length + pieces[j].Length) < (text.Length / (lines - i) ))
                 {
-                    resultStr2 = resultStr2 + pieces[j] + " ";
+                    wrapped = wrapped + pieces[j] + " ";
                 }
                 else
                 {
                     if (!end &&  i != (lines - 1))
                     {
-                        resultStr2 += "\n";
+                        wrapped += "\n";
                     }
                     end = true;
-                    rest1 = rest1 + pieces[j] + " ";
+                    rest = rest + pieces[j] + " ";
                 }
             }
-            pieces = rest1.Split(' ');
+            pieces = rest.Split(' ');
 
         }
-        return resultStr2 + rest1;
+        return wrapped + rest;
     
 
     }
