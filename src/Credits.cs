@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Credits : MonoBehaviour {
 	
-	Vector3 goalvector;
+	Vector3 scrollVelocity;
 	float goalY = 73;
 	
 	Vector3 lastMousePos = Vector3.zero;
@@ -18,7 +18,7 @@ public class Credits : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		goalvector = new Vector3(0, 0.75f, 0);
+		scrollVelocity = new Vector3(0, 0.75f, 0);
 		
 		//Setup pulsanti
 		back = GameObject.Find("Back");
@@ -68,7 +68,7 @@ public class Credits : MonoBehaviour {
 			
 		}else
 		if(gameObject.transform.position.y < goalY )
-			gameObject.transform.position = gameObject.transform.position + goalvector * Time.deltaTime;
+			gameObject.transform.position = gameObject.transform.position + scrollVelocity * Time.deltaTime;
 		
 		
 		
