@@ -659,15 +659,15 @@ public class HOEngine : MonoBehaviour
 		
 		List<LogicElement> list = new List<LogicElement> ();
 		
-		LogicElement tempLE = null;
+		LogicElement element = null;
 		
 		foreach (GameObject tempgo in tempgosTrigger) {
 			// Triggers count only when their collider and their Trigger_AM component are both
 			// enabled and they resolve to a logic element.
 			if (tempgo.collider != null && tempgo.collider.enabled && tempgo.GetComponent<Trigger_AM>() != null && tempgo.GetComponent<Trigger_AM>().enabled)
 			{
-				tempLE=LogicManager.FindLeInLogic (tempgo.name);
-				if(tempLE!=null){
+				element=LogicManager.FindLeInLogic (tempgo.name);
+				if(element!=null){
 					list.Add (LogicManager.FindLeInLogic (tempgo.name));
 				}
 			}
@@ -681,8 +681,8 @@ public class HOEngine : MonoBehaviour
 		}
 
 		foreach (GameObject tempgo in tempgosMgTrigger) {
-			tempLE=LogicManager.FindLeInLogic (tempgo.name);
-			if(tempLE!=null){
+			element=LogicManager.FindLeInLogic (tempgo.name);
+			if(element!=null){
 				if(tempgo.collider != null && tempgo.collider.enabled && LogicManager.FindLeInLogic (tempgo.name).active) {
 					list.Add (LogicManager.FindLeInLogic (tempgo.name));
 				}
@@ -692,9 +692,9 @@ public class HOEngine : MonoBehaviour
 		foreach (GameObject tempgo in tempgosVrTrigger) {
 			// Close-view triggers are registered in the logic under the current ambiente id plus
 			// "_" plus the object name, so the bare object name would not match.
-			tempLE=LogicManager.FindLeInLogic (LogicManager.currentAct.currentAmbiente.id + "_" + tempgo.name);
-			if(tempLE!=null){
-				if(tempgo.collider != null && tempgo.collider.enabled && tempLE.active) {
+			element=LogicManager.FindLeInLogic (LogicManager.currentAct.currentAmbiente.id + "_" + tempgo.name);
+			if(element!=null){
+				if(tempgo.collider != null && tempgo.collider.enabled && element.active) {
 					list.Add (LogicManager.FindLeInLogic (LogicManager.currentAct.currentAmbiente.id + "_" + tempgo.name));
 				}
 			}
@@ -716,16 +716,16 @@ public class HOEngine : MonoBehaviour
 				_timer = Time.time;
 				return;
 			}
-			string[] tempArr;
+			string[] idParts;
 			int ind=UnityEngine.Random.Range (0, list.Count);
 			// Entries whose id contains "_VR" were built as "<ambiente id>_<object name>". The
 			// scene object is looked up by the second underscore-separated token, so that token
 			// must be the object's name.
 			if (list[ind]!=null && list [ind].id.Contains("_VR")) {
-				tempArr=list [ind].id.Split ("_".ToCharArray ());
+				idParts=list [ind].id.Split ("_".ToCharArray ());
 				
-				UnityEngine.Debug.Log (tempArr[1]);
-				objectFound = GameObject.Find (tempArr[1]);
+				UnityEngine.Debug.Log (idParts[1]);
+				objectFound = GameObject.Find (idParts[1]);
 				
 			} else if(list[ind]!=null) {
 				objectFound = GameObject.Find (list [ind].id);
