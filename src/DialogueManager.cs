@@ -540,7 +540,7 @@ public class DialogueManager : MonoBehaviour
 		Debug.Log("Stop monologue in " + 0.5f);
 		yield return new WaitForSeconds(0.5f);
 		
-		Hashtable hashy2 = iTween.Hash("name","textend","color", new Color(1f,1f,1f,0f), "time", 1, "delay", (int) 0);
+		Hashtable hashy2 = iTween.Hash("name","textend","color", new Color(1f,1f,1f,0f), "time", 1, "delay", 0);
 		iTween.ColorTo( GuiText_text.gameObject, hashy2);
 		
 		if( currentChars.ContainsKey(currentMonologueChar) && currentChars[currentMonologueChar] != null){
