@@ -81,8 +81,7 @@ public class DialogueManager : MonoBehaviour
 		
 		// Starts fully transparent so the textstart tween fades the text in from zero alpha.
 		GuiText_text.renderer.material.color = new Color(1f,1f,1f,0f);
-		string text = TextUtils.ToUnicode(_text);
-		GuiText_text.text = text;
+		GuiText_text.text = TextUtils.ToUnicode(_text);
 		GuiText_text.renderer.enabled = true;
 		
 		iTween.ColorTo( GuiText_text.gameObject, hashx);
@@ -96,16 +95,14 @@ public class DialogueManager : MonoBehaviour
 		iTween.StopByName("textend");
 		
 		// Reading time grows 0.12 s per character, clamped to 2.5..6 s; e.g. 30 chars gives 3.6 s.
-		float delay = Mathf.Clamp( _text.Length * 0.12f, 2.5f, 6f);
-		timer_delay = delay;
+		timer_delay = Mathf.Clamp( _text.Length * 0.12f, 2.5f, 6f);
 		
 		Hashtable hashx = iTween.Hash("name","textstart","color", new Color(1f,1f,1f,1f), "time", 1, "delay", 0.1f);
 		
 		Hashtable hashx2 = iTween.Hash("name","textstartshadow","color", new Color(0f,0f,0f,0.5f), "time", 0.75f, "delay", 0f);
 		
 		GuiText_text.renderer.material.color = new Color(1f,1f,1f,0f);
-		string text = TextUtils.ToUnicode(_text);
-		GuiText_text.text = text;
+		GuiText_text.text = TextUtils.ToUnicode(_text);
 		GuiText_text.renderer.enabled = true;
 		
 		iTween.ColorTo( GuiText_text.gameObject, hashx);
