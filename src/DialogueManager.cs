@@ -71,22 +71,22 @@ public class DialogueManager : MonoBehaviour
 		
 		Debug.Log(	"Lunghezza dialogo / " + counter + " = " + timer_delay );
 		
-		Hashtable hashx = iTween.Hash("name","textstart","color", new Color(1f,1f,1f,1f), "time", 1, "delay", 0.1f);
+		Hashtable textFadeIn = iTween.Hash("name","textstart","color", new Color(1f,1f,1f,1f), "time", 1, "delay", 0.1f);
 		
-		Hashtable hashy = iTween.Hash("name","textend","color", new Color(1f,1f,1f,0f), "time", 1, "delay", timer_delay);
+		Hashtable textFadeOut = iTween.Hash("name","textend","color", new Color(1f,1f,1f,0f), "time", 1, "delay", timer_delay);
 		
-		Hashtable hashx2 = iTween.Hash("name","textstartshadow","color", new Color(0f,0f,0f,0.5f), "time", 0.75f, "delay", 0f);
+		Hashtable shadowFadeIn = iTween.Hash("name","textstartshadow","color", new Color(0f,0f,0f,0.5f), "time", 0.75f, "delay", 0f);
 		
-		Hashtable hashy2 = iTween.Hash("name","textendshadow","color", new Color(0f,0f,0f,0f), "time", 1f, "delay", timer_delay + 0.1f);
+		Hashtable shadowFadeOut = iTween.Hash("name","textendshadow","color", new Color(0f,0f,0f,0f), "time", 1f, "delay", timer_delay + 0.1f);
 		
 		// Starts fully transparent so the textstart tween fades the text in from zero alpha.
 		GuiText_text.renderer.material.color = new Color(1f,1f,1f,0f);
 		GuiText_text.text = TextUtils.ToUnicode(_text);
 		GuiText_text.renderer.enabled = true;
 		
-		iTween.ColorTo( GuiText_text.gameObject, hashx);
+		iTween.ColorTo( GuiText_text.gameObject, textFadeIn);
 		
-		iTween.ColorTo( GuiText_text.gameObject, hashy);
+		iTween.ColorTo( GuiText_text.gameObject, textFadeOut);
 	}
 	
 	public void PrintMonologueText(string _text){
@@ -97,15 +97,15 @@ public class DialogueManager : MonoBehaviour
 		// Reading time grows 0.12 s per character, clamped to 2.5..6 s; e.g. 30 chars gives 3.6 s.
 		timer_delay = Mathf.Clamp( _text.Length * 0.12f, 2.5f, 6f);
 		
-		Hashtable hashx = iTween.Hash("name","textstart","color", new Color(1f,1f,1f,1f), "time", 1, "delay", 0.1f);
+		Hashtable textFadeIn = iTween.Hash("name","textstart","color", new Color(1f,1f,1f,1f), "time", 1, "delay", 0.1f);
 		
-		Hashtable hashx2 = iTween.Hash("name","textstartshadow","color", new Color(0f,0f,0f,0.5f), "time", 0.75f, "delay", 0f);
+		Hashtable shadowFadeIn = iTween.Hash("name","textstartshadow","color", new Color(0f,0f,0f,0.5f), "time", 0.75f, "delay", 0f);
 		
 		GuiText_text.renderer.material.color = new Color(1f,1f,1f,0f);
 		GuiText_text.text = TextUtils.ToUnicode(_text);
 		GuiText_text.renderer.enabled = true;
 		
-		iTween.ColorTo( GuiText_text.gameObject, hashx);
+		iTween.ColorTo( GuiText_text.gameObject, textFadeIn);
 	}
 	
 	#region Monologues
@@ -537,8 +537,8 @@ public class DialogueManager : MonoBehaviour
 		Debug.Log("Stop monologue in " + 0.5f);
 		yield return new WaitForSeconds(0.5f);
 		
-		Hashtable hashy2 = iTween.Hash("name","textend","color", new Color(1f,1f,1f,0f), "time", 1, "delay", 0);
-		iTween.ColorTo( GuiText_text.gameObject, hashy2);
+		Hashtable textFadeOut = iTween.Hash("name","textend","color", new Color(1f,1f,1f,0f), "time", 1, "delay", 0);
+		iTween.ColorTo( GuiText_text.gameObject, textFadeOut);
 		
 		if( currentChars.ContainsKey(currentMonologueChar) && currentChars[currentMonologueChar] != null){
 			currentChars[currentMonologueChar].GetComponent<FadeObject>().FadeOut(1f, true);
