@@ -35,7 +35,6 @@ public class CutSceneState_dialogue : CutSceneState {
 	/// </summary>
 	string RecursivelySplitText(string f, int lines){
 		string[] words = f.Split(' ');
-		string temp1 = string.Empty;
 		string temp2 = string.Empty;
 		string temp3 = string.Empty;
 
