@@ -35,30 +35,30 @@ public class CutSceneState_dialogue : CutSceneState {
 	/// </summary>
 	string RecursivelySplitText(string f, int lines){
 		string[] words = f.Split(' ');
-		string temp2 = string.Empty;
-		string temp3 = string.Empty;
+		string splitText = string.Empty;
+		string rest = string.Empty;
 
 
 		for(int i = 0; i < lines; i++){
-			temp3 =string.Empty;
+			rest =string.Empty;
 			bool linebreak= false;
 			for( int j=0; j< words.Length;j++){
-				if(!linebreak && temp2.Length+ words[j].Length< f.Length/ (lines - i)){
-					temp2 += words[j]+" ";
+				if(!linebreak && splitText.Length+ words[j].Length< f.Length/ (lines - i)){
+					splitText += words[j]+" ";
 				}
 				else{
 					if(!linebreak && i!= lines -1){
-						temp2 += "\n";
+						splitText += "\n";
 					}
 					linebreak= true;
 
-					temp3 += words[j]+" ";
+					rest += words[j]+" ";
 				}
 			}
-			words = temp3.Split(' ');
+			words = rest.Split(' ');
 
 		}
 
-		return temp2+temp3;
+		return splitText+rest;
 	}
 }
