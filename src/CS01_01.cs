@@ -14,7 +14,7 @@ public class CS01_01 : MonoBehaviour
 	private Camera _cam;
   
 	public GameObject curs;
-    private GameObject curs2;
+    private GameObject mouseCursor;
     private float _timer;
 
     private bool enable;
@@ -25,7 +25,7 @@ public class CS01_01 : MonoBehaviour
      
         _cs = GameObject.Find("CS01").GetComponent<CS01>();
         _input = GameObject.Find("InputManager").GetComponent<InputManager>();
-        curs2 = GameObject.Find("Cursor");
+        mouseCursor = GameObject.Find("Cursor");
         _timer = Time.time;
     }
 
@@ -54,11 +54,11 @@ public class CS01_01 : MonoBehaviour
 
         if (e.new_over_obj == oggetti)
         {
-            curs2.GetComponent<tk2dSprite>().SetSprite("cursor_action01");
+            mouseCursor.GetComponent<tk2dSprite>().SetSprite("cursor_action01");
         }
         else if (e.prev_over_obj == oggetti)
         {
-            curs2.GetComponent<tk2dSprite>().SetSprite("cursor_default");
+            mouseCursor.GetComponent<tk2dSprite>().SetSprite("cursor_default");
         }
 	}
 

@@ -21,7 +21,7 @@ public class CS01_02 : MonoBehaviour
     private Camera _cam;
 
     public GameObject curs;
-    private GameObject curs2;
+    private GameObject mouseCursor;
     private float _timer;
     private bool phoneIsRinging;
     private bool isCallUp;
@@ -36,9 +36,9 @@ public class CS01_02 : MonoBehaviour
         // Answer and decline stay unclickable until the first ring begins.
         rispondi.collider.enabled = false;
         annulla.collider.enabled = false;
-        curs2 = GameObject.Find("Cursor");
+        mouseCursor = GameObject.Find("Cursor");
         curs.GetComponent<tk2dSprite>().SetSprite("cursor_default");
-        curs2.GetComponent<tk2dSprite>().SetSprite("cursor_default");
+        mouseCursor.GetComponent<tk2dSprite>().SetSprite("cursor_default");
     }
 
     void OnClick(InputEventArgs e)
@@ -97,11 +97,11 @@ public class CS01_02 : MonoBehaviour
 
         if (e.new_over_obj == rispondi)
         {
-            curs2.GetComponent<tk2dSprite>().SetSprite("cursor_action01");
+            mouseCursor.GetComponent<tk2dSprite>().SetSprite("cursor_action01");
         }
         else if (e.prev_over_obj == rispondi)
         {
-            curs2.GetComponent<tk2dSprite>().SetSprite("cursor_default");
+            mouseCursor.GetComponent<tk2dSprite>().SetSprite("cursor_default");
         }
 
         if (e.new_over_obj == annulla)
@@ -115,11 +115,11 @@ public class CS01_02 : MonoBehaviour
 
         if (e.new_over_obj == annulla)
         {
-            curs2.GetComponent<tk2dSprite>().SetSprite("cursor_action01");
+            mouseCursor.GetComponent<tk2dSprite>().SetSprite("cursor_action01");
         }
         else if (e.prev_over_obj == annulla)
         {
-            curs2.GetComponent<tk2dSprite>().SetSprite("cursor_default");
+            mouseCursor.GetComponent<tk2dSprite>().SetSprite("cursor_default");
         }
     }
 
