@@ -52,19 +52,19 @@ public class Char : MonoBehaviour {
 
     void TalkOnce()
     {
-        float speed = Random.Range(0.1f, 0.5f);        
-        talk.FadeIn(speed);
+        float fadeTime = Random.Range(0.1f, 0.5f);        
+        talk.FadeIn(fadeTime);
         // Waiting 1.1 times the fade lets the fade finish first.
-        Invoke("EndTalkOnce", speed*1.1f);
+        Invoke("EndTalkOnce", fadeTime*1.1f);
     }
 
     void EndTalkOnce()
     {
-        float speed = Random.Range(0.1f, 0.5f);            
-        talk.FadeOut(speed, false);
+        float fadeTime = Random.Range(0.1f, 0.5f);            
+        talk.FadeOut(fadeTime, false);
         if (iTalk > 0)
         {
-            Invoke("TalkOnce", speed * 1.1f);
+            Invoke("TalkOnce", fadeTime * 1.1f);
             iTalk--;
         }
     }
