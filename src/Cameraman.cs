@@ -140,7 +140,7 @@ public class Cameraman : MonoBehaviour {
     /// the same time.
     /// </summary>
     public void SE_FlashBang(float time) {
-		Hashtable arguments1 = iTween.Hash(
+		Hashtable intensityArguments = iTween.Hash(
             "from", 20.0f,
             "to", 1.0f,
             "time", time,
@@ -148,7 +148,7 @@ public class Cameraman : MonoBehaviour {
             "easetype", iTween.EaseType.easeInOutQuad);
 			
 		BloomAndLensFlares flare = gameObject.GetComponent<BloomAndLensFlares>();
-		Hashtable arguments2 = iTween.Hash(
+		Hashtable thresholdArguments = iTween.Hash(
             "from", 0.1f,
             "to", 0.7f,
             "time", time,
@@ -158,8 +158,8 @@ public class Cameraman : MonoBehaviour {
 		if(!flare.enabled) {
 			flare.enabled = true;
 		}
-		iTween.ValueTo(gameObject,arguments1);
-		iTween.ValueTo(gameObject,arguments2);
+		iTween.ValueTo(gameObject,intensityArguments);
+		iTween.ValueTo(gameObject,thresholdArguments);
 	}
 	
     public void OnBloomFlashUpdate(float bloomValue) {
