@@ -270,25 +270,25 @@ public class Window_Data : MonoBehaviour
     string RecursivelySplitDialogue(string f)
     {
         string[] words = f.Split(' ');
-        string str = string.Empty;
-        string temp = string.Empty;
+        string line = string.Empty;
+        string rest = string.Empty;
         bool stringPared = false;
 
         for (int i = 0; i < words.Length; i++)
         {
-            if(!stringPared && (str == string.Empty || str.Length + words[i].Length < MAXRAWLENGHT))
+            if(!stringPared && (line == string.Empty || line.Length + words[i].Length < MAXRAWLENGHT))
             {
-                str += words[i] + " ";
+                line += words[i] + " ";
             }
             else
             {
                 stringPared = true;
-                temp += words[i] + " ";
+                rest += words[i] + " ";
 
             }
         }
-        tempDialogo.Add(str);
-        return temp;
+        tempDialogo.Add(line);
+        return rest;
     }
 
     private void FirstPage()
