@@ -18,11 +18,11 @@ public class CutSceneState_enablePostProcess : CutSceneState {
 	/// intensity is always reset to 1.
 	/// </summary>
 	public override void Execute() {
-		BloomAndLensFlares b = Camera.mainCamera.GetComponent<BloomAndLensFlares>();
-		b.bloomIntensity = 1;
-		b.bloomThreshhold = _threashhold;
-		b.enabled = _enable;
-		b.lensflareThreshhold = _lensthreashhold;
+		BloomAndLensFlares bloom = Camera.mainCamera.GetComponent<BloomAndLensFlares>();
+		bloom.bloomIntensity = 1;
+		bloom.bloomThreshhold = _threashhold;
+		bloom.enabled = _enable;
+		bloom.lensflareThreshhold = _lensthreashhold;
 
 	}
 
