@@ -35,12 +35,12 @@ public class CS_NOO : MonoBehaviour
         iTween.ShakeRotation(gameObject, hash_rotate);
         iTween.PunchPosition(gameObject, hash_shake);
 
-        Hashtable hash_textshadowstart = iTween.Hash("name", "textstartshadow", "color", new Color(0f, 0f, 0f, 0.0f), "time", 5.0f, "delay", 0f);
+        Hashtable hash_textfade = iTween.Hash("name", "textstartshadow", "color", new Color(0f, 0f, 0f, 0.0f), "time", 5.0f, "delay", 0f);
         // The shadow fade starts 0.1 s after the text fade, so the two are slightly out of step.
-        Hashtable hash_textshadowend = iTween.Hash("name", "textendshadow", "color", new Color(0f, 0f, 0f, 0.0f), "time", 5.0f, "delay", 0.1f);
+        Hashtable hash_shadowfade = iTween.Hash("name", "textendshadow", "color", new Color(0f, 0f, 0f, 0.0f), "time", 5.0f, "delay", 0.1f);
 
-        iTween.ColorTo(GuiText_text.gameObject, hash_textshadowstart);
-        iTween.ColorTo(textShadow, hash_textshadowend);
+        iTween.ColorTo(GuiText_text.gameObject, hash_textfade);
+        iTween.ColorTo(textShadow, hash_shadowfade);
     }
 
     // Update is called once per frame
