@@ -44,7 +44,6 @@ public void Start ()
     }
 
     //-----------------------------------------------------------------
-    // tag: CLIPS
     //using this to find the same type of button on the other column
     //-----------------------------------------------------------------
     public int GetArrayIndex(tk2dSprite sprite)
@@ -64,7 +63,6 @@ public void Start ()
     }
 
     //-----------------------------------------------------------------
-    // tag: CLIPS
     //using this to get the button
     //-----------------------------------------------------------------
     public ButtonColor GetButton(tk2dSprite sprite)

@@ -71,7 +71,6 @@ public class AMCEN04_MG01 : MonoBehaviour
         InputManager.MouseOverDetach(OnOver);
     }
 
-    // tag: FUNCTIONS
     public void AssignAllPiecesToFloatingPos()
     {
         for (int i = 0; i < 8; i++)
@@ -81,7 +80,6 @@ public class AMCEN04_MG01 : MonoBehaviour
         }
     }
 
-     // tag: EVENTS
     /// <summary>
     /// Esempio di controllo su evento del genere click
     /// </summary>
