@@ -108,8 +108,7 @@ public void Start ()
         
         // Shuffling by random keys only changes which sprite gets which colour and symbol; the
         // first six sprites form group 1 and the last six form group 2.
-        var ShuffledList = ButtonsList.OrderBy(x => rnd.Next()).ToList();
-        ButtonsList = ShuffledList;
+        ButtonsList = ButtonsList.OrderBy(x => rnd.Next()).ToList();
         //COLORE BOTTONE 1
         Colori01[0]._color = new Color32(255, 0, 0, 125); //rosso
         ButtonsList[0].transform.Find("ButtonSymbol").GetComponent<tk2dSprite>().SetSprite("AMCEN02N_MG01_SYMBOL01");

@@ -43,8 +43,7 @@ public class AMIND02_MG02 : MonoBehaviour {
 		// Holding the revolver already lets the player skip the scene.
 		if(LogicManager.InstanceLogicManager().FindItemIninventory("ITEM_REVOLVER"))
 		{
-			GameObject mg = GameObject.Find("MinigameWindow");
-			mg.GetComponent<MinigameWindow>().EnableSkipButton();
+			GameObject.Find("MinigameWindow").GetComponent<MinigameWindow>().EnableSkipButton();
 		}
 	}
 	
@@ -86,9 +85,8 @@ public class AMIND02_MG02 : MonoBehaviour {
 				waitForObject = true;
 				AMIND02_MG02_waitForObj.done = true;
 				
-				LogicElement AMIND02_TRREVOLVER = LogicManager.FindLeInLogic("AMIND02_TRREVOLVER");
 				// Activates the revolver logic element when the prisoner gives his item.
-				AMIND02_TRREVOLVER.active = true;
+				LogicManager.FindLeInLogic("AMIND02_TRREVOLVER").active = true;
 				
 				isAnimating = true;
 				prigioniero_anim.animation.Play ("PRIGIONIERO_consegnaoggetto_anim");
@@ -106,9 +104,8 @@ public class AMIND02_MG02 : MonoBehaviour {
 				if(waitForObject == true)
 				{
 					Interface.DragSuccess(e.drag_obj);
-					GameObject go = GameObject.Find("AMIND02_MG03");
 					// Enables the collider of the next scene object before reporting success.
-					go.collider.enabled = true;
+					GameObject.Find("AMIND02_MG03").collider.enabled = true;
 					
 					LogicManager.MinigameSuccess();
 				}

@@ -40,8 +40,7 @@ public class AMIND02_MG03 : MonoBehaviour {
 		// Holding the potion already lets the player skip the scene.
 		if(LogicManager.InstanceLogicManager().FindItemIninventory("ITEM_POZIONEPRIGIONIERO"))
 		{
-			GameObject mg = GameObject.Find("MinigameWindow");
-			mg.GetComponent<MinigameWindow>().EnableSkipButton();
+			GameObject.Find("MinigameWindow").GetComponent<MinigameWindow>().EnableSkipButton();
 		}
 	}
 	

@@ -109,9 +109,7 @@ public class AMIND05_MG01 : MonoBehaviour
                 PowerList1[count].transform.position = new Vector3(-0.47f, -1.78f, -0.457f);
             }
 
-            Hashtable ht;
-            ht = iTween.Hash("position", PowerList1Pos[count].transform.position, "time", 1f, "delay", delayCounter);
-            iTween.MoveTo(PowerList1[count].gameObject, ht);
+            iTween.MoveTo(PowerList1[count].gameObject, iTween.Hash("position", PowerList1Pos[count].transform.position, "time", 1f, "delay", delayCounter));
             PowerList1[count].renderer.enabled = true;
             count++;
             delayCounter += 0.25f;
@@ -128,9 +126,7 @@ public class AMIND05_MG01 : MonoBehaviour
                 item.text = (UnityEngine.Random.Range(1, 5) * 10).ToString();
                 PowerList2[count].transform.position = new Vector3(0.48f, -1.78f, -0.457f);
             }
-            Hashtable ht;
-            ht = iTween.Hash("position", PowerList2Pos[count].transform.position, "time", 1f, "delay", delayCounter);
-            iTween.MoveTo(PowerList2[count].gameObject, ht);
+            iTween.MoveTo(PowerList2[count].gameObject, iTween.Hash("position", PowerList2Pos[count].transform.position, "time", 1f, "delay", delayCounter));
             PowerList2[count].renderer.enabled = true;
             count++;
             delayCounter += 0.25f;
@@ -164,9 +160,7 @@ public class AMIND05_MG01 : MonoBehaviour
 
             PowerList1[count].transform.position = new Vector3(-0.47f, -1.78f, -0.457f);
 
-            Hashtable ht;
-            ht = iTween.Hash("position", PowerList1Pos[count].transform.position, "time", 1f, "delay", delayCounter);
-            iTween.MoveTo(PowerList1[count].gameObject, ht);
+            iTween.MoveTo(PowerList1[count].gameObject, iTween.Hash("position", PowerList1Pos[count].transform.position, "time", 1f, "delay", delayCounter));
             PowerList1[count].renderer.enabled = true;
             count++;
             delayCounter += 0.25f;
@@ -195,9 +189,7 @@ public class AMIND05_MG01 : MonoBehaviour
 
             }
             PowerList2[count].transform.position = new Vector3(0.48f, -1.78f, -0.457f);
-            Hashtable ht;
-            ht = iTween.Hash("position", PowerList2Pos[count].transform.position, "time", 1f, "delay", delayCounter);
-            iTween.MoveTo(PowerList2[count].gameObject, ht);
+            iTween.MoveTo(PowerList2[count].gameObject, iTween.Hash("position", PowerList2Pos[count].transform.position, "time", 1f, "delay", delayCounter));
             PowerList2[count].renderer.enabled = true;
             count++;
             delayCounter += 0.25f;
