@@ -50,7 +50,7 @@ public class AMIND04_MG01 : MonoBehaviour {
 		{
 			currentState.Destroy();
 		}
-		currentState = (AMIND04_MG01_State) System.Activator.CreateInstance(typeof(T)) as T;
+		currentState = System.Activator.CreateInstance(typeof(T)) as T;
 		currentState.Initialize(this);
 		return (T) currentState;
 	}
