@@ -376,9 +376,9 @@ public class AMIND04_MG01Board
 	/// Returns true when no swap of any tile with any orthogonal neighbour would create a match,
 	/// meaning the board is stuck.
 	/// </summary>
-	public bool CheckMiao()
+	public bool IsStuck()
 	{
-		bool success = true;		
+		bool stuck = true;		
 		for(int r=0;r<nTilesR;r++)
 		{
 			for(int c=0;c<nTilesC;c++)
@@ -387,7 +387,7 @@ public class AMIND04_MG01Board
 				if(r>0)
 				{
 					if(CheckStep(r, c, r-1, c)) {
-						success = false;
+						stuck = false;
 						// Break leaves only the column loop; the row loop keeps going, but the
 						// result is already false.
 						break;
@@ -396,28 +396,28 @@ public class AMIND04_MG01Board
 				if(r<nTilesR-1)
 				{
 					if(CheckStep(r, c, r+1, c)) {
-						success = false;
+						stuck = false;
 						break;
 					}
 				}
 				if(c>0)
 				{
 					if(CheckStep(r, c, r, c-1)) {
-						success = false;
+						stuck = false;
 						break;
 					}
 				}
 				if(c<nTilesC-1)
 				{
 					if(CheckStep(r, c, r, c+1)) {
-						success = false;
+						stuck = false;
 						break;
 					}
 				}
 			}
 		}
 		
-		return success;
+		return stuck;
 	}
 	
 	/// <summary>

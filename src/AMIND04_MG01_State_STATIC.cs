@@ -13,7 +13,7 @@ public class AMIND04_MG01_State_STATIC : AMIND04_MG01_State {
 		base.Initialize(context);
 		
 		// A board with no possible match forces the minigame to reset.
-		if(_context.board.CheckMiao())
+		if(_context.board.IsStuck())
 		{
 			Interface._instance.ResetMinigame();
 			Debug.Log("CRASHA MALEDETTO!!!");
