@@ -240,7 +240,7 @@ public class AMIND04_MG01Board
 	/// <summary>
 	/// Same scan as Check but with no changes to the board, so a hypothetical swap can be tested.
 	/// </summary>
-	public bool CheckBau()
+	public bool CheckDryRun()
 	{
 		bool match = false;
 		
@@ -250,7 +250,7 @@ public class AMIND04_MG01Board
 			_lastVal = -1;
 			for(int ic=0; ic<nTilesC; ic++)
 			{	
-				match |= CheckBauStep(ir, ic, 0);	
+				match |= CheckDryRunStep(ir, ic, 0);	
 			}
 		}
 
@@ -259,13 +259,13 @@ public class AMIND04_MG01Board
 			_lastVal = -1;
 			for(int ir=0; ir<nTilesR; ir++)
 			{	
-				match |= CheckBauStep(ir, ic, 1);	
+				match |= CheckDryRunStep(ir, ic, 1);	
 			}
 		}
 		return match;
 	}
 	
-	public bool CheckBauStep(int r, int c, int dir)
+	public bool CheckDryRunStep(int r, int c, int dir)
 	{
 		bool match = false;
 		
@@ -386,7 +386,7 @@ public class AMIND04_MG01Board
 				
 				if(r>0)
 				{
-					if(CheckStep(r, c, r-1, c)) {
+					if(CheckSwap(r, c, r-1, c)) {
 						stuck = false;
 						// Break leaves only the column loop; the row loop keeps going, but the
 						// result is already false.
@@ -395,21 +395,21 @@ public class AMIND04_MG01Board
 				}
 				if(r<nTilesR-1)
 				{
-					if(CheckStep(r, c, r+1, c)) {
+					if(CheckSwap(r, c, r+1, c)) {
 						stuck = false;
 						break;
 					}
 				}
 				if(c>0)
 				{
-					if(CheckStep(r, c, r, c-1)) {
+					if(CheckSwap(r, c, r, c-1)) {
 						stuck = false;
 						break;
 					}
 				}
 				if(c<nTilesC-1)
 				{
-					if(CheckStep(r, c, r, c+1)) {
+					if(CheckSwap(r, c, r, c+1)) {
 						stuck = false;
 						break;
 					}
@@ -421,9 +421,9 @@ public class AMIND04_MG01Board
 	}
 	
 	/// <summary>
-	/// Swaps the two cells, tests with CheckBau, and restores them, so the board is left unchanged.
+	/// Swaps the two cells, tests with CheckDryRun, and restores them, so the board is left unchanged.
 	/// </summary>
-	public bool CheckStep(int ar, int ac, int br, int bc)
+	public bool CheckSwap(int ar, int ac, int br, int bc)
 	{
 		int aa = tiles[ar, ac];
 		int bb = tiles[br, bc];
@@ -432,7 +432,7 @@ public class AMIND04_MG01Board
 		SetTile(ar, ac, bb);
 		SetTile(br, bc, aa);
 		
-		bool localsuccess = CheckBau();
+		bool localsuccess = CheckDryRun();
 		
 		SetTile(ar, ac, aa);
 		SetTile(br, bc, bb);

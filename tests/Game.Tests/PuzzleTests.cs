@@ -51,7 +51,7 @@ public class PuzzleTests : GameTest
 
 		// (0,0)=1 with (0,1)=5 makes no run: the swap is put back.
 		int[,] before = Tiles(game.board);
-		Assert.False(game.board.CheckStep(0, 0, 0, 1));
+		Assert.False(game.board.CheckSwap(0, 0, 0, 1));
 		Swap(0, 0, 0, 1);
 		Assert.Equal(before, Tiles(game.board));
 		Assert.IsType<AMIND04_MG01_State_SELECTA>(game.currentState);
@@ -63,10 +63,10 @@ public class PuzzleTests : GameTest
 			bool moved = false;
 			for (int r = 0; r < 6 && !moved; r++)
 				for (int c = 0; c < 5 && !moved; c++)
-					if (game.board.CheckStep(r, c, r, c + 1)) { Swap(r, c, r, c + 1); moved = true; }
+					if (game.board.CheckSwap(r, c, r, c + 1)) { Swap(r, c, r, c + 1); moved = true; }
 			for (int r = 0; r < 5 && !moved; r++)
 				for (int c = 0; c < 6 && !moved; c++)
-					if (game.board.CheckStep(r, c, r + 1, c)) { Swap(r, c, r + 1, c); moved = true; }
+					if (game.board.CheckSwap(r, c, r + 1, c)) { Swap(r, c, r + 1, c); moved = true; }
 			Assert.True(moved || !game, "the board has no move left");
 		}
 		Assert.True(element.done);
