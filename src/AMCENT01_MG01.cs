@@ -109,14 +109,14 @@ public class AMCENT01_MG01: MonoBehaviour {
 	{
 		// The mouse delta is taken every frame, even when not dragging, so a drag starting later
 		// never sees a stale jump; hDown also resets _lastMousePos.
-		Vector3 mps = Input.mousePosition-_lastMousePos;
+		Vector3 mouseDelta = Input.mousePosition-_lastMousePos;
 		_lastMousePos = Input.mousePosition;
 		if(dragging && draggingArea != null)
 		{
 			// Screen pixels are doubled into grid units, and y is inverted because the grid's y
 			// grows downward.
-			draggingArea.rect.x += mps.x*2f;
-			draggingArea.rect.y -= mps.y*2f;
+			draggingArea.rect.x += mouseDelta.x*2f;
+			draggingArea.rect.y -= mouseDelta.y*2f;
 			// dist grows as the picture nears circle01 and drives the HUD scale and fade below; at
 			// distance 0 it is 2, and at distance 2 or more it is zero or negative.
 			dist = 2-Vector3.Distance(circle01.transform.position, draggingArea.pic.position);

@@ -206,18 +206,18 @@ public class PadPiece
 	public Transform spin;
 	public void SetY(float y)
 	{
-		Vector3 v3 = pin.transform.localPosition;
+		Vector3 pinPos = pin.transform.localPosition;
 
-		pin.transform.localPosition = Vector3.Lerp(pin.transform.localPosition, new Vector3(v3.x, (padOffsetY+((y)/1)) ,v3.z), 10*Time.deltaTime);
+		pin.transform.localPosition = Vector3.Lerp(pin.transform.localPosition, new Vector3(pinPos.x, (padOffsetY+((y)/1)) ,pinPos.z), 10*Time.deltaTime);
 		// The spin length shrinks as the pin rises above padOffsetY.
 		spin.transform.localScale =
 			new Vector3(1,8.5f-((pin.transform.localPosition.y-padOffsetY)*4-8)  ,1);
 	}
 	public void Lock()
 	{
-		foreach(Transform go in pin)
+		foreach(Transform child in pin)
 		{
-			go.GetComponent<tk2dSprite>().color = Color.gray;
+			child.GetComponent<tk2dSprite>().color = Color.gray;
 		}
 	}
 }

@@ -103,10 +103,10 @@ public class AMIND04_MG01View
 		
 		if(liquidTransform != null)
 		{
-			Vector3 distToSur = liquidTransform.transform.localPosition;
+			Vector3 liquidPos = liquidTransform.transform.localPosition;
 			liquidTransform.transform.localPosition = Vector3.Lerp(
-				distToSur, 
-				new Vector3(distToSur.x, currentLiquidValue, distToSur.z),
+				liquidPos, 
+				new Vector3(liquidPos.x, currentLiquidValue, liquidPos.z),
 				10 * Time.deltaTime
 			);
 		}
