@@ -122,18 +122,18 @@ public class AMIND04_MG01Board
 		// Counts how often each value occurs in grid plus queue and logs it; index 0 is unused
 		// because values start at 1.
 		int[] totals = new int[7];
-		for(int c2=0; c2<nTilesC; c2++)
+		for(int c=0; c<nTilesC; c++)
 		{
-			for(int r2=0; r2<nTilesR; r2++)
+			for(int r=0; r<nTilesR; r++)
 			{
-				totals[tiles[r2, c2]]++;
+				totals[tiles[r, c]]++;
 			}
 		}
-		for(int c2=0; c2<nTilesC; c2++)
+		for(int c=0; c<nTilesC; c++)
 		{
-			for(int r2=0; r2<queue.GetLength(0); r2++)
+			for(int r=0; r<queue.GetLength(0); r++)
 			{
-				totals[queue[r2, c2]]++;
+				totals[queue[r, c]]++;
 			}
 		}
 		for(int val=1; val<7; val++)
