@@ -50,7 +50,7 @@ public class AMIND04_MG01 : MonoBehaviour {
 		{
 			currentState.Destroy();
 		}
-		currentState = (AMIND04_MG01_State) System.Activator.CreateInstance(typeof(T)) as T;
+		currentState = System.Activator.CreateInstance(typeof(T)) as T;
 		currentState.Initialize(this);
 		return (T) currentState;
 	}
@@ -122,18 +122,18 @@ public class AMIND04_MG01Board
 		// Counts how often each value occurs in grid plus queue and logs it; index 0 is unused
 		// because values start at 1.
 		int[] totals = new int[7];
-		for(int c2=0; c2<nTilesC; c2++)
+		for(int c=0; c<nTilesC; c++)
 		{
-			for(int r2=0; r2<nTilesR; r2++)
+			for(int r=0; r<nTilesR; r++)
 			{
-				totals[tiles[r2, c2]]++;
+				totals[tiles[r, c]]++;
 			}
 		}
-		for(int c2=0; c2<nTilesC; c2++)
+		for(int c=0; c<nTilesC; c++)
 		{
-			for(int r2=0; r2<queue.GetLength(0); r2++)
+			for(int r=0; r<queue.GetLength(0); r++)
 			{
-				totals[queue[r2, c2]]++;
+				totals[queue[r, c]]++;
 			}
 		}
 		for(int val=1; val<7; val++)
@@ -240,7 +240,7 @@ public class AMIND04_MG01Board
 	/// <summary>
 	/// Same scan as Check but with no changes to the board, so a hypothetical swap can be tested.
 	/// </summary>
-	public bool CheckBau()
+	public bool CheckDryRun()
 	{
 		bool match = false;
 		
@@ -250,7 +250,7 @@ public class AMIND04_MG01Board
 			_lastVal = -1;
 			for(int ic=0; ic<nTilesC; ic++)
 			{	
-				match |= CheckBauStep(ir, ic, 0);	
+				match |= CheckDryRunStep(ir, ic, 0);	
 			}
 		}
 
@@ -259,13 +259,13 @@ public class AMIND04_MG01Board
 			_lastVal = -1;
 			for(int ir=0; ir<nTilesR; ir++)
 			{	
-				match |= CheckBauStep(ir, ic, 1);	
+				match |= CheckDryRunStep(ir, ic, 1);	
 			}
 		}
 		return match;
 	}
 	
-	public bool CheckBauStep(int r, int c, int dir)
+	public bool CheckDryRunStep(int r, int c, int dir)
 	{
 		bool match = false;
 		
@@ -376,9 +376,9 @@ public class AMIND04_MG01Board
 	/// Returns true when no swap of any tile with any orthogonal neighbour would create a match,
 	/// meaning the board is stuck.
 	/// </summary>
-	public bool CheckMiao()
+	public bool IsStuck()
 	{
-		bool success = true;		
+		bool stuck = true;		
 		for(int r=0;r<nTilesR;r++)
 		{
 			for(int c=0;c<nTilesC;c++)
@@ -386,8 +386,8 @@ public class AMIND04_MG01Board
 				
 				if(r>0)
 				{
-					if(CheckStep(r, c, r-1, c)) {
-						success = false;
+					if(CheckSwap(r, c, r-1, c)) {
+						stuck = false;
 						// Break leaves only the column loop; the row loop keeps going, but the
 						// result is already false.
 						break;
@@ -395,35 +395,35 @@ public class AMIND04_MG01Board
 				}
 				if(r<nTilesR-1)
 				{
-					if(CheckStep(r, c, r+1, c)) {
-						success = false;
+					if(CheckSwap(r, c, r+1, c)) {
+						stuck = false;
 						break;
 					}
 				}
 				if(c>0)
 				{
-					if(CheckStep(r, c, r, c-1)) {
-						success = false;
+					if(CheckSwap(r, c, r, c-1)) {
+						stuck = false;
 						break;
 					}
 				}
 				if(c<nTilesC-1)
 				{
-					if(CheckStep(r, c, r, c+1)) {
-						success = false;
+					if(CheckSwap(r, c, r, c+1)) {
+						stuck = false;
 						break;
 					}
 				}
 			}
 		}
 		
-		return success;
+		return stuck;
 	}
 	
 	/// <summary>
-	/// Swaps the two cells, tests with CheckBau, and restores them, so the board is left unchanged.
+	/// Swaps the two cells, tests with CheckDryRun, and restores them, so the board is left unchanged.
 	/// </summary>
-	public bool CheckStep(int ar, int ac, int br, int bc)
+	public bool CheckSwap(int ar, int ac, int br, int bc)
 	{
 		int aa = tiles[ar, ac];
 		int bb = tiles[br, bc];
@@ -432,7 +432,7 @@ public class AMIND04_MG01Board
 		SetTile(ar, ac, bb);
 		SetTile(br, bc, aa);
 		
-		bool localsuccess = CheckBau();
+		bool localsuccess = CheckDryRun();
 		
 		SetTile(ar, ac, aa);
 		SetTile(br, bc, bb);
