@@ -81,32 +81,32 @@ public class AMTAN01_MG01 : MonoBehaviour
 		// With the default 4096 atlas and 256 pictures: 1 / (16 / 2) / 4 = 0.03125.
 		offsetOfOnePic			= 1f /((atlasSize /basePicSize) /2f) /4f;
 
-        int num 				= 0;
-        foreach (Transform transform in picContainer)
+        int spriteOffset 		= 0;
+        foreach (Transform pic in picContainer)
         {
        		Area area 			= new Area(128, 128);
 			
-			area.pic			= transform;
+			area.pic			= pic;
 			
             // Sprite ids start at 47 and step by two for each picture; a slot whose sprite name
             // lacks "img" is skipped by moving ahead one more step.
-            transform.GetComponent<tk2dSprite>().spriteId = num +47;
-			if(!transform.GetComponent<tk2dSprite>().GetCurrentSpriteDef().name.Contains("img"))
+            pic.GetComponent<tk2dSprite>().spriteId = spriteOffset +47;
+			if(!pic.GetComponent<tk2dSprite>().GetCurrentSpriteDef().name.Contains("img"))
 			{
-				num += 2;
-				transform.GetComponent<tk2dSprite>().spriteId 				= num +47;
+				spriteOffset += 2;
+				pic.GetComponent<tk2dSprite>().spriteId 					= spriteOffset +47;
 			}
 			
-		 	transform.renderer.material									= picMaterial;
-			transform.renderer.material.SetFloat("_OffsetX",				transform.GetComponent<tk2dSprite>().GetUvs()[0].x);
-		 	transform.renderer.material.SetFloat("_OffsetY",				transform.GetComponent<tk2dSprite>().GetUvs()[0].y);
-			transform.renderer.material.SetFloat("_OffsetScale",			offsetOfOnePic);
+		 	pic.renderer.material										= picMaterial;
+			pic.renderer.material.SetFloat("_OffsetX",						pic.GetComponent<tk2dSprite>().GetUvs()[0].x);
+		 	pic.renderer.material.SetFloat("_OffsetY",						pic.GetComponent<tk2dSprite>().GetUvs()[0].y);
+			pic.renderer.material.SetFloat("_OffsetScale",					offsetOfOnePic);
 
-			transform.renderer.material.SetFloat("_Scale",					2f);
+			pic.renderer.material.SetFloat("_Scale",						2f);
 	            
             areas.Add(area);
             
-			num += 2;
+			spriteOffset += 2;
         }
         circle01								= GameObject.Find("HudCircle01").transform;
         circle01.renderer.material 				= hudMaterial;
@@ -148,14 +148,14 @@ public class AMTAN01_MG01 : MonoBehaviour
         InputManager.currentLayer.value = LayerMask.NameToLayer("MG");
         // The delta is taken every frame, even when nothing is dragged, so the first drag frame
         // never jumps; hDown also resets it.
-        Vector3 vector 							= Input.mousePosition - _lastMousePos;
+        Vector3 mouseDelta 						= Input.mousePosition - _lastMousePos;
         _lastMousePos 							= Input.mousePosition;
         if (dragging && draggingArea != null)
         {
             // Screen y grows upward and rect y grows downward, so the two axes are applied with
             // opposite signs, both doubled.
-            draggingArea.rect.x 				+= vector.x *2f;
-            draggingArea.rect.y 				-= vector.y *2f;
+            draggingArea.rect.x 				+= mouseDelta.x *2f;
+            draggingArea.rect.y 				-= mouseDelta.y *2f;
             // Equals 2 when the picture sits on the scanner circle and falls off with distance; at
             // two units or more it reaches zero or goes negative.
             dist 								= 2f - Vector3.Distance(circle01.transform.position, draggingArea.pic.position);
@@ -193,8 +193,8 @@ public class AMTAN01_MG01 : MonoBehaviour
             {
                 continue;
             }
-            bool flag = IsEmpty(area);
-            if (!flag)
+            bool fits = IsEmpty(area);
+            if (!fits)
             {
                 // An overlapping area is moved to the first free slot, scanning column by column
                 // from the top left; if none is found it keeps the last slot it tried and
@@ -207,11 +207,11 @@ public class AMTAN01_MG01 : MonoBehaviour
                         area.rect.y = k * tileSize;
                         if (IsEmpty(area))
                         {
-                            flag = true;
+                            fits = true;
                             break;
                         }
                     }
-                    if (flag)
+                    if (fits)
                     {
                         break;
                     }
