@@ -20,7 +20,7 @@ public class AMTAN01_MG01 : MonoBehaviour
 
     public List<Area> areas = new List<Area>();
 
-    public bool[,] grid = new bool[16, 10];
+    public bool[,] grid = new bool[nTileX, nTileY];
 
 	private float offsetOfOnePic;
 
