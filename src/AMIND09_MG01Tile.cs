@@ -25,8 +25,8 @@ public class AMIND09_MG01Tile
 		// Offsets are multiples of 0.125, an eight-by-eight atlas; the idle frame comes from
 		// columns 0 to 7 and rows 4 to 7.
 		textureOffset = new Vector2(
-		                    (int)UnityEngine.Random.Range(0,8)*0.125f,
-		                    (int)UnityEngine.Random.Range(4,8)*0.125f
+		                    UnityEngine.Random.Range(0,8)*0.125f,
+		                    UnityEngine.Random.Range(4,8)*0.125f
 		);
 		
 		transform.renderer.material.SetTextureOffset("_MainTex", textureOffset);

@@ -165,7 +165,7 @@ public class AMOCT09_MG01 : MonoBehaviour
     public void hClick(InputEventArgs e)
     {
         // Find position difference from center of screen
-        float dist = Vector2.Distance((Vector2)Input.mousePosition, this.center) / (float)Screen.height;
+        float dist = Vector2.Distance((Vector2)Input.mousePosition, this.center) / Screen.height;
         // Each ring covers 5% of screen height starting at 13%: dist 0.20 gives ceil(1.4) = 2;
         // 0.33 or more is clamped to 5 and ignored.
         int index = Mathf.Clamp((int)Mathf.Ceil((dist * 100 - 13) / 5), 0, 5);
