@@ -301,10 +301,10 @@ public class AMIND10_MG01 : MonoBehaviour
 		selected = slots[0];
 		// Both positions are read before either draw, because DrawSlotToPosition replaces
 		// Position.
-		var tmpPosition = slot2.Position;
-		var tmpPosition1 = slot1.Position;
-		DrawSlotToPosition(slot1, tmpPosition);
-		DrawSlotToPosition(slot2, tmpPosition1);
+		var slot2Position = slot2.Position;
+		var slot1Position = slot1.Position;
+		DrawSlotToPosition(slot1, slot2Position);
+		DrawSlotToPosition(slot2, slot1Position);
 	}
 	
 	void DrawSlotToPosition(Slot slot, Point to)
