@@ -40,12 +40,12 @@ public class AMIND09_MG01 : MonoBehaviour
     /// </summary>
     void InitPairs()
     {
-        List<AMIND09_MG01Tile> _tiles = new List<AMIND09_MG01Tile>(tiles.ToArray());
+        List<AMIND09_MG01Tile> freeTiles = new List<AMIND09_MG01Tile>(tiles.ToArray());
         for (int i = 0; i < nSymbols * 2; i++)
         {
-            int index = Random.Range(0, _tiles.Count);
-            _tiles[index].SetConnectedIndex(i / 2);
-            _tiles.Remove(_tiles[index]);
+            int index = Random.Range(0, freeTiles.Count);
+            freeTiles[index].SetConnectedIndex(i / 2);
+            freeTiles.Remove(freeTiles[index]);
         }
     }
     
