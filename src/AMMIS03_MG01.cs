@@ -69,122 +69,122 @@ public class AMMIS03_MG01 : MonoBehaviour {
 		// flag. A correctly placed leg therefore stops even if the rest of the statue is still
 		// wrong.
 		if (statue4.Leg != StatueComponents.bt_Leg4) {
-			GameObject gameObject = GameObject.Find(statue4.Leg.ToString());
-			gameObject.animation.Play();
+			GameObject part = GameObject.Find(statue4.Leg.ToString());
+			part.animation.Play();
 		} else {
-			GameObject gameObject = GameObject.Find(statue4.Leg.ToString());
-			gameObject.animation.Stop();
+			GameObject part = GameObject.Find(statue4.Leg.ToString());
+			part.animation.Stop();
 			// This sets an all-zero quaternion, not Quaternion.identity, to clear the tilt left by
 			// the stopped tremble.
-			gameObject.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+			part.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
 		}
 		if (statue4ok) {
-			GameObject gameObject = GameObject.Find(statue4.Head.ToString());
-			gameObject.animation.Rewind();
-			gameObject.animation.Stop();				
-			gameObject.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
-			gameObject = GameObject.Find(statue4.Arm.ToString());
-			gameObject.animation.Rewind();
-			gameObject.animation.Stop();					
-			gameObject.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
-			gameObject = GameObject.Find(statue4.Body.ToString());
-			gameObject.animation.Rewind();
-			gameObject.animation.Stop();
-			gameObject.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+			GameObject part = GameObject.Find(statue4.Head.ToString());
+			part.animation.Rewind();
+			part.animation.Stop();				
+			part.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+			part = GameObject.Find(statue4.Arm.ToString());
+			part.animation.Rewind();
+			part.animation.Stop();					
+			part.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+			part = GameObject.Find(statue4.Body.ToString());
+			part.animation.Rewind();
+			part.animation.Stop();
+			part.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
 		} else {
-			GameObject gameObject = GameObject.Find(statue4.Head.ToString());
-			gameObject.animation.Play();				
-			gameObject = GameObject.Find(statue4.Arm.ToString());
-			gameObject.animation.Play();					
-			gameObject = GameObject.Find(statue4.Body.ToString());
-			gameObject.animation.Play();
+			GameObject part = GameObject.Find(statue4.Head.ToString());
+			part.animation.Play();				
+			part = GameObject.Find(statue4.Arm.ToString());
+			part.animation.Play();					
+			part = GameObject.Find(statue4.Body.ToString());
+			part.animation.Play();
 		}
 	}
 	void CheckStatue3Tremble()
 	{
 		if (statue3.Leg != StatueComponents.bt_Leg3) {
-			GameObject gameObject = GameObject.Find(statue3.Leg.ToString());
-			gameObject.animation.Play();
+			GameObject part = GameObject.Find(statue3.Leg.ToString());
+			part.animation.Play();
 		} else {
-			GameObject gameObject = GameObject.Find(statue3.Leg.ToString());
-			gameObject.animation.Stop();
-			gameObject.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+			GameObject part = GameObject.Find(statue3.Leg.ToString());
+			part.animation.Stop();
+			part.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
 		}
 		if (statue3ok) {
-			GameObject gameObject = GameObject.Find(statue3.Head.ToString());
-			gameObject.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
-			gameObject.animation.Stop();				
-			gameObject = GameObject.Find(statue3.Arm.ToString());
-			gameObject.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
-			gameObject.animation.Stop();					
-			gameObject = GameObject.Find(statue3.Body.ToString());
-			gameObject.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
-			gameObject.animation.Stop();
+			GameObject part = GameObject.Find(statue3.Head.ToString());
+			part.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+			part.animation.Stop();				
+			part = GameObject.Find(statue3.Arm.ToString());
+			part.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+			part.animation.Stop();					
+			part = GameObject.Find(statue3.Body.ToString());
+			part.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+			part.animation.Stop();
 		} else {
-			GameObject gameObject = GameObject.Find(statue3.Head.ToString());
-			gameObject.animation.Play();				
-			gameObject = GameObject.Find(statue3.Arm.ToString());
-			gameObject.animation.Play();					
-			gameObject = GameObject.Find(statue3.Body.ToString());
-			gameObject.animation.Play();
+			GameObject part = GameObject.Find(statue3.Head.ToString());
+			part.animation.Play();				
+			part = GameObject.Find(statue3.Arm.ToString());
+			part.animation.Play();					
+			part = GameObject.Find(statue3.Body.ToString());
+			part.animation.Play();
 		}
 	}
 	void CheckStatue2Tremble()
 	{
 		if (statue2.Leg != StatueComponents.bt_Leg2) {
-			GameObject gameObject = GameObject.Find(statue2.Leg.ToString());
-			gameObject.animation.Play();
+			GameObject part = GameObject.Find(statue2.Leg.ToString());
+			part.animation.Play();
 		} else {
-			GameObject gameObject = GameObject.Find(statue2.Leg.ToString());
-			gameObject.animation.Stop();
-			gameObject.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+			GameObject part = GameObject.Find(statue2.Leg.ToString());
+			part.animation.Stop();
+			part.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
 		}
 		if (statue2ok) {
-			GameObject gameObject = GameObject.Find(statue2.Head.ToString());
-			gameObject.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
-			gameObject.animation.Stop();				
-			gameObject = GameObject.Find(statue2.Arm.ToString());
-			gameObject.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
-			gameObject.animation.Stop();					
-			gameObject = GameObject.Find(statue2.Body.ToString());
-			gameObject.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
-			gameObject.animation.Stop();
+			GameObject part = GameObject.Find(statue2.Head.ToString());
+			part.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+			part.animation.Stop();				
+			part = GameObject.Find(statue2.Arm.ToString());
+			part.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+			part.animation.Stop();					
+			part = GameObject.Find(statue2.Body.ToString());
+			part.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+			part.animation.Stop();
 		} else {
-			GameObject gameObject = GameObject.Find(statue2.Head.ToString());
-			gameObject.animation.Play();				
-			gameObject = GameObject.Find(statue2.Arm.ToString());
-			gameObject.animation.Play();					
-			gameObject = GameObject.Find(statue2.Body.ToString());
-			gameObject.animation.Play();
+			GameObject part = GameObject.Find(statue2.Head.ToString());
+			part.animation.Play();				
+			part = GameObject.Find(statue2.Arm.ToString());
+			part.animation.Play();					
+			part = GameObject.Find(statue2.Body.ToString());
+			part.animation.Play();
 		}
 	}
 	void CheckStatue1Tremble()
 	{
 		if (statue1.Leg != StatueComponents.bt_Leg1) {
-			GameObject gameObject = GameObject.Find(statue1.Leg.ToString());
-			gameObject.animation.Play();
+			GameObject part = GameObject.Find(statue1.Leg.ToString());
+			part.animation.Play();
 		} else {
-			GameObject gameObject = GameObject.Find(statue1.Leg.ToString());
-			gameObject.animation.Stop();
-			gameObject.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+			GameObject part = GameObject.Find(statue1.Leg.ToString());
+			part.animation.Stop();
+			part.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
 		}
 		if (statue1ok) {
-			GameObject gameObject = GameObject.Find(statue1.Head.ToString());
-			gameObject.animation.Stop();
-			gameObject.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
-			gameObject = GameObject.Find(statue1.Arm.ToString());
-			gameObject.animation.Stop();
-			gameObject.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
-			gameObject = GameObject.Find(statue1.Body.ToString());
-			gameObject.animation.Stop();
-			gameObject.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+			GameObject part = GameObject.Find(statue1.Head.ToString());
+			part.animation.Stop();
+			part.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+			part = GameObject.Find(statue1.Arm.ToString());
+			part.animation.Stop();
+			part.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+			part = GameObject.Find(statue1.Body.ToString());
+			part.animation.Stop();
+			part.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
 		} else {
-			GameObject gameObject = GameObject.Find(statue1.Head.ToString());
-			gameObject.animation.Play();
-			gameObject = GameObject.Find(statue1.Arm.ToString());
-			gameObject.animation.Play();
-			gameObject = GameObject.Find(statue1.Body.ToString());
-			gameObject.animation.Play();
+			GameObject part = GameObject.Find(statue1.Head.ToString());
+			part.animation.Play();
+			part = GameObject.Find(statue1.Arm.ToString());
+			part.animation.Play();
+			part = GameObject.Find(statue1.Body.ToString());
+			part.animation.Play();
 		}
 	}
 	void RandmizeStatues(List<StatueComponents> HeadList, List<StatueComponents> ArmsList, List<StatueComponents> BodyList, List<StatueComponents> LegsList){
