@@ -16,7 +16,7 @@ public class SHNO01_SCENE01_01_C : MonoBehaviour {
 
 	void Start () {
 
-		_distortion = Camera.mainCamera.GetComponent<VortexEffect>() as VortexEffect;
+		_distortion = Camera.mainCamera.GetComponent<VortexEffect>();
 		_distortion.enabled = true;
 		_timer = Time.time;
 		// distortionUp starts false, so the first goal is -25.
@@ -27,7 +27,7 @@ public class SHNO01_SCENE01_01_C : MonoBehaviour {
 	/// Switches the vortex on again when this object is shown again, as Start does the first time.
 	/// </summary>
 	void OnEnable () {
-		_distortion = Camera.mainCamera.GetComponent<VortexEffect>() as VortexEffect;
+		_distortion = Camera.mainCamera.GetComponent<VortexEffect>();
 		_distortion.enabled = true;
 	}
 
