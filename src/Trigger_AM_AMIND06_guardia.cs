@@ -57,10 +57,10 @@ public class Trigger_AM_AMIND06_guardia : Trigger_AM
 				{
 					guardia.spriteId = chinato;
 					isSmoking = true;
-					LogicElement le0 = LogicManager.FindLeInLogic("ACT04_DL06");
-					if (le0!= null && !le0.done)
+					LogicElement leDialogue = LogicManager.FindLeInLogic("ACT04_DL06");
+					if (leDialogue!= null && !leDialogue.done)
 					{
-						le0.active = true;
+						leDialogue.active = true;
 						LogicManager.InstanceLogicManager().LoadDialogueNonStatic();
 					}					
 				}
@@ -81,17 +81,17 @@ public class Trigger_AM_AMIND06_guardia : Trigger_AM
 			if(_timer+12.0f < Time.time && !isSpeaking)
 			{
 				isSpeaking = true;
-				LogicElement le0 = LogicManager.FindLeInLogic("ACT04_DL06");
-				if (le0!= null)
+				LogicElement leDialogue = LogicManager.FindLeInLogic("ACT04_DL06");
+				if (leDialogue!= null)
 				{
-					le0.done = true;
-					le0.active = false;
+					leDialogue.done = true;
+					leDialogue.active = false;
 				}
-				le0 = LogicManager.FindLeInLogic("ACT04_DL07");
-				if (le0!= null && !le0.done)
+				leDialogue = LogicManager.FindLeInLogic("ACT04_DL07");
+				if (leDialogue!= null && !leDialogue.done)
 				{
 					Debug.Log("Death dialogue");
-					le0.active = true;
+					leDialogue.active = true;
 					LogicManager.InstanceLogicManager().LoadDialogueNonStatic();
 				}
 			}
