@@ -21,9 +21,9 @@ public class AMOCT08_Effects : MonoBehaviour {
 	{
 		// Reading renderer.material gives each object its own instance, so changing the shader
 		// does not alter shared materials.
-		foreach(GameObject obj in SpritesForShaders)
+		foreach(GameObject sprite in SpritesForShaders)
 		{
-			obj.renderer.material.shader = spriteShader;
+			sprite.renderer.material.shader = spriteShader;
 		}
 
 		_bloom = Camera.main.GetComponent<BloomAndLensFlares>();
