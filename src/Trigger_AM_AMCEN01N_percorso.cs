@@ -16,19 +16,19 @@ public class Trigger_AM_AMCEN01N_percorso : Trigger_AM
     /// <summary>
     /// Rows and columns count from 1; the path starts at row 1, column 6.
     /// </summary>
-    int currentRaw = 1;
+    int currentRow = 1;
     int currentColumn = 6;
-    int nextRaw;
+    int nextRow;
     int nextColumn;
 	
 	/// <summary>
 	/// Index 0 'Z' is padding so that row numbers 1 to 9 map straight to letters A to I.
 	/// </summary>
-	char[] RawsName = {'Z','A','B','C','D','E','F','G','H','I'};
+	char[] RowNames = {'Z','A','B','C','D','E','F','G','H','I'};
     LogicElement lePercorsoPre;
     LogicElement lePercorso;
 
-    bool changeRaw,changeColumn;
+    bool changeRow,changeColumn;
 	
 	Vector3 mousePos;
 	Vector3 tempAngle;
@@ -67,31 +67,31 @@ public class Trigger_AM_AMCEN01N_percorso : Trigger_AM
 		tempAngle = mousePos - currentExagon.transform.position;
 		
 		// 0.1 world units is the dead zone; inside it on both axes no neighbour is picked.
-		if( Mathf.Abs(tempAngle.y) > 0.1f ) changeRaw = true;
-		else changeRaw = false;
+		if( Mathf.Abs(tempAngle.y) > 0.1f ) changeRow = true;
+		else changeRow = false;
 		if( Mathf.Abs(tempAngle.x) > 0.1f) changeColumn = true;
 		else changeColumn = false;
 		
-		if(!changeColumn && !changeRaw) return;
+		if(!changeColumn && !changeRow) return;
 		
-		if(!changeColumn && changeRaw)
+		if(!changeColumn && changeRow)
 		{
 			Debug.Log("RIGAAAA");
 			nextColumn = currentColumn;
 			if(tempAngle.y < 0.0f)
 			{
-				nextRaw = currentRaw-1;
+				nextRow = currentRow-1;
 
 			}
 			else if(tempAngle.y > 0.0f)
 			{
-				nextRaw = currentRaw+1;
+				nextRow = currentRow+1;
 			}
 		}
-		else if(changeColumn && !changeRaw)
+		else if(changeColumn && !changeRow)
 		{
 			Debug.Log("COLONNAAAA");
-			nextRaw = currentRaw;
+			nextRow = currentRow;
 			if(tempAngle.x < 0.0f)
 			{
 				nextColumn = currentColumn-1;
@@ -101,39 +101,39 @@ public class Trigger_AM_AMCEN01N_percorso : Trigger_AM
 				nextColumn = currentColumn+1;
 			}
 		}
-		else if(changeColumn && changeRaw)
+		else if(changeColumn && changeRow)
 		{
 			
 			if(tempAngle.y < 0.0f && tempAngle.x <0.0f)
 			{
-				nextRaw = currentRaw-1;
+				nextRow = currentRow-1;
 				// Diagonal steps change the column by parity: from an odd row going left the
 				// column drops by one, from an even row going right it rises by one; for example
 				// row 1 col 6 down-left gives row 0 col 5.
-				nextColumn = currentColumn + (currentRaw%2 != 0 ? -1 : 0);
+				nextColumn = currentColumn + (currentRow%2 != 0 ? -1 : 0);
 			}
 			else if(tempAngle.y > 0.0f && tempAngle.x <0.0f)
 			{
-				nextRaw = currentRaw+1;
-				nextColumn = currentColumn + (currentRaw%2 != 0 ? -1 : 0);
+				nextRow = currentRow+1;
+				nextColumn = currentColumn + (currentRow%2 != 0 ? -1 : 0);
 			}
 			else if(tempAngle.y < 0.0f && tempAngle.x >0.0f)
 			{
-				nextRaw = currentRaw-1;
-				nextColumn = currentColumn + (currentRaw%2 != 0 ? 0 : 1);
+				nextRow = currentRow-1;
+				nextColumn = currentColumn + (currentRow%2 != 0 ? 0 : 1);
 			}
 			else if(tempAngle.y > 0.0f && tempAngle.x >0.0f)
 			{
-				nextRaw = currentRaw+1;
-				nextColumn = currentColumn + (currentRaw%2 != 0 ? 0 : 1);
+				nextRow = currentRow+1;
+				nextColumn = currentColumn + (currentRow%2 != 0 ? 0 : 1);
 			}
 		}
 		// Only rows 1 to 9 and columns 1 to 10 are looked up, and a name with no scene object is
 		// ignored.
 		nextExagon = null;
-		if(nextRaw > 0 && nextRaw <10 && nextColumn > 0 && nextColumn < 11)
+		if(nextRow > 0 && nextRow <10 && nextColumn > 0 && nextColumn < 11)
 		{
-			tempNextExagonName = "EXAGON_" + RawsName[nextRaw] + nextColumn;
+			tempNextExagonName = "EXAGON_" + RowNames[nextRow] + nextColumn;
 			tempNextExagon = GameObject.Find( tempNextExagonName );
 			if(tempNextExagon != null)
 			{
@@ -170,7 +170,7 @@ public class Trigger_AM_AMCEN01N_percorso : Trigger_AM
 					currentExagon.color = tempColor;
 					
 					currentExagon = nextExagon;
-					currentRaw =  nextRaw;
+					currentRow =  nextRow;
 					currentColumn = nextColumn;
 					prevExagon = null;
 				}
