@@ -5,7 +5,7 @@ using Xunit;
 public class ActTests : GameTest
 {
 	[Fact]
-	public void J08_StartAct_LoadsTheActItsDataAndHud_AndOpensTheStartingLocation()
+	public void StartAct_LoadsTheActItsDataAndHud_AndOpensTheStartingLocation()
 	{
 		Act.Start();
 
@@ -25,7 +25,7 @@ public class ActTests : GameTest
 	}
 
 	[Fact]
-	public void J09_Locations_AnExitClickMovesThere_AndUnlockTokensDriveTheLogicToTheActEnd()
+	public void Locations_AnExitClickMovesThere_AndUnlockTokensDriveTheLogicToTheActEnd()
 	{
 		Act.Start();
 		Click(GameObject.Find("AMCEN01NToAMCEN02N"));
@@ -54,7 +54,7 @@ public class ActTests : GameTest
 	}
 
 	[Fact]
-	public void J11_Items_PickingUpAnItemPutsItInTheInventory_AndUnlocksItsLogic()
+	public void Items_PickingUpAnItemPutsItInTheInventory_AndUnlocksItsLogic()
 	{
 		Act.Start();
 		Click(GameObject.Find("ITEM_CHIAVE"));
@@ -67,7 +67,7 @@ public class ActTests : GameTest
 	}
 
 	[Fact]
-	public void J11_Items_TheNameShowsOnHover_AndAnItemDroppedOnNothingGoesBack()
+	public void Items_TheNameShowsOnHover_AndAnItemDroppedOnNothingGoesBack()
 	{
 		Act.Start();
 		LogicManager.InstanceLogicManager().GiveItem("ITEM_FOTO");
@@ -96,7 +96,7 @@ public class ActTests : GameTest
 	}
 
 	[Fact]
-	public void J12_Triggers_TheDoorOpensOnlyWithItsItem_AndCombiningItemsRunsATrigger()
+	public void Triggers_TheDoorOpensOnlyWithItsItem_AndCombiningItemsRunsATrigger()
 	{
 		Act.Start();
 		LogicElement door = LogicManager.FindLeInLogic("Trigger_AMCEN01N_porta");
@@ -117,7 +117,7 @@ public class ActTests : GameTest
 	}
 
 	[Fact]
-	public void J12_Triggers_HoldingEveryItemOfACombinationRunsIt()
+	public void Triggers_HoldingEveryItemOfACombinationRunsIt()
 	{
 		Act.Start();
 		LE_Trigger safe = new LE_Trigger { id = "Trigger_cassaforte", unlockLogic = new[] { "AMCEN02N_HO01" } };
@@ -143,7 +143,7 @@ public class ActTests : GameTest
 	}
 
 	[Fact]
-	public void J10_HiddenObjects_ObjectProfileAndMaskSearchesRunInTurn_ThenGiveTheirReward()
+	public void HiddenObjects_ObjectProfileAndMaskSearchesRunInTurn_ThenGiveTheirReward()
 	{
 		Act.Start();
 		LogicManager logic = LogicManager.InstanceLogicManager();
@@ -184,7 +184,7 @@ public class ActTests : GameTest
 	}
 
 	[Fact]
-	public void J10_HiddenObjects_ClicksOnNothingInQuickSuccessionArePenalised()
+	public void HiddenObjects_ClicksOnNothingInQuickSuccessionArePenalised()
 	{
 		Act.Start();
 		LogicManager.InstanceLogicManager().UnlockLogic("AMCEN02N_HO01");
@@ -204,7 +204,7 @@ public class ActTests : GameTest
 	}
 
 	[Fact]
-	public void J19_SaveAndContinue_AFreshStartContinuesTheSavedAct()
+	public void SaveAndContinue_AFreshStartContinuesTheSavedAct()
 	{
 		PlayerPrefs.SetString("profile01Name", "Anna");
 		PlayerPrefs.Save();
@@ -249,7 +249,7 @@ public class ActTests : GameTest
 	}
 
 	[Fact]
-	public void J09_Logic_AnActionStartedOnceIsNotStartedAgainByTheNextPass()
+	public void Logic_AnActionStartedOnceIsNotStartedAgainByTheNextPass()
 	{
 		Act.Start();
 		Boot.Spawn("AMCEN01N_AC01", GameObject.Find("AMCEN01N"), go => go.AddComponent<AMCEN01N_AC01>());
@@ -268,7 +268,7 @@ public class ActTests : GameTest
 	}
 
 	[Fact]
-	public void J08_StartAct_AnUnknownElementInTheActFileIsSkipped()
+	public void StartAct_AnUnknownElementInTheActFileIsSkipped()
 	{
 		Resources.Add("Data/Act/ACT01", new TextAsset("<atto starting=\"AMCEN01N\" time=\"night\"><scene id=\"AMCEN01N\"><exit id=\"AMCEN01NToAMCEN02N\" active=\"true\"/><lamp id=\"x\"/></scene><scene id=\"AMCEN02N\"/></atto>"));
 		Act.Start();
@@ -278,7 +278,7 @@ public class ActTests : GameTest
 	}
 
 	[Fact]
-	public void J12_Triggers_TheLightsOutTriggerDarkensTheRoomWhenTheLogicRunsIt()
+	public void Triggers_TheLightsOutTriggerDarkensTheRoomWhenTheLogicRunsIt()
 	{
 		Act.Start();
 		LE_Trigger lights = new LE_Trigger { id = "Trigger_AMMIS06_luci", active = true };

@@ -12,7 +12,7 @@ public class BootTests : GameTest
 	}
 
 	[Fact]
-	public void J01_Boot_ReadsConfigProfilesAndUnlocks_ThenReachesTheMenuInTheConfiguredLanguage()
+	public void Boot_ReadsConfigProfilesAndUnlocks_ThenReachesTheMenuInTheConfiguredLanguage()
 	{
 		PlayerPrefs.SetString("profile02Name", "Anna");
 		PlayerPrefs.SetInt("currentProfile", 1);
@@ -36,7 +36,7 @@ public class BootTests : GameTest
 	}
 
 	[Fact]
-	public void J01_Boot_WithoutAConfigFileKeepsTheSystemLanguage()
+	public void Boot_WithoutAConfigFileKeepsTheSystemLanguage()
 	{
 		Application.systemLanguage = SystemLanguage.German;
 		Assert.True(Boot.Run(Path.Combine(saveDir, "none.txt"), 3000));
@@ -45,7 +45,7 @@ public class BootTests : GameTest
 	}
 
 	[Fact]
-	public void J01_DebugScene_PicksTheLanguageByButton()
+	public void DebugScene_PicksTheLanguageByButton()
 	{
 		Application.StartAt("_Splash");
 		Scene.Make("Main Camera", typeof(Camera)).tag = "MainCamera";
@@ -59,7 +59,7 @@ public class BootTests : GameTest
 	}
 
 	[Fact]
-	public void J02_ObbCheck_NotAndroidShowsTheError_StreamingSplashShowsTheImageThenMovesOn()
+	public void ObbCheck_NotAndroidShowsTheError_StreamingSplashShowsTheImageThenMovesOn()
 	{
 		Application.StartAt("_DownloadObb");
 		Renderer[] states = new Renderer[4];
@@ -98,7 +98,7 @@ public class BootTests : GameTest
 	}
 
 	[Fact]
-	public void J07_Language_NamesReachTranslatedTexts_AndLongOnesSplitIntoLines()
+	public void Language_NamesReachTranslatedTexts_AndLongOnesSplitIntoLines()
 	{
 		Scene.Make("XMLReader", typeof(XMLReader));
 		HOEngine.lang = "GER";

@@ -71,7 +71,7 @@ public class CutsceneCameraTests : GameTest
 	}
 
 	[Fact]
-	public void J16_Actions_RunOneAfterTheOtherToEndAction_AndAContinuedGameRestoresTheEnd()
+	public void Actions_RunOneAfterTheOtherToEndAction_AndAContinuedGameRestoresTheEnd()
 	{
 		LE_Action gasLe = new LE_Action { id = "AMIND01_AC01", active = true }, fadeLe = new LE_Action { id = "AMMIS01_AC01", active = true };
 		GameObject location = ActLocation("AMIND01", gasLe, fadeLe);
@@ -99,7 +99,7 @@ public class CutsceneCameraTests : GameTest
 	}
 
 	[Fact]
-	public void J20_CutScene_HoldsReleasedByClicks_PlaysToTheNextActWithSubtitleAndUnlock_AndAnExtraIsSkippedToTheMenu()
+	public void CutScene_HoldsReleasedByClicks_PlaysToTheNextActWithSubtitleAndUnlock_AndAnExtraIsSkippedToTheMenu()
 	{
 		// CS01: the pool (CS01_01) holds the timeline until its object is clicked, the phone (CS01_02) until it is answered.
 		Scene.Prefab("Prefabs/Cutscenes/CS01/CS01_01", p => p.AddComponent<CS01_01>().oggetti = Scene.Clickable(p, "Oggetto", "AM", new Vector3(0, -0.5f, 0), 0.5f));
@@ -184,7 +184,7 @@ public class CutsceneCameraTests : GameTest
 	}
 
 	[Fact]
-	public void J21_Camera_PinchZoomsInAndPansAndBackOut_AndAnObjectIsAdaptedForTwoRatios()
+	public void Camera_PinchZoomsInAndPansAndBackOut_AndAnObjectIsAdaptedForTwoRatios()
 	{
 		Cameraman cameraman = PinchCamera(AspectRatioType.Aspect_16_9);
 		// The zoom goes to the world point under the pinch.
@@ -223,7 +223,7 @@ public class CutsceneCameraTests : GameTest
 	}
 
 	[Fact]
-	public void J23_Ambience_ALocationSetsTheBloomAndSwingsIt_ALightFlickers_AndACharacterFadesOutWithItsParts()
+	public void Ambience_ALocationSetsTheBloomAndSwingsIt_ALightFlickers_AndACharacterFadesOutWithItsParts()
 	{
 		GameObject location = ActLocation("AMCEN03");
 		BloomAndLensFlares bloom = Camera.main.gameObject.AddComponent<BloomAndLensFlares>();
@@ -257,7 +257,7 @@ public class CutsceneCameraTests : GameTest
 	}
 
 	[Fact]
-	public void J20_DialogueCutScene_ShowsItsLinesInTurn_AndEndsAfterThem()
+	public void DialogueCutScene_ShowsItsLinesInTurn_AndEndsAfterThem()
 	{
 		// The prison cut-scene's dialogue, its two portraits and its voice clips of 2 s each.
 		foreach (string c in new[] { "Lee", "Sophia" }) Scene.Prefab("Prefabs/Characters/char_" + c, p => p.AddComponent<tk2dSprite>());
@@ -280,7 +280,7 @@ public class CutsceneCameraTests : GameTest
 	}
 
 	[Fact]
-	public void J21_AZoomByLerpEnds_SoThePinchWorksAgain()
+	public void AZoomByLerpEnds_SoThePinchWorksAgain()
 	{
 		Cameraman cameraman = PinchCamera(AspectRatioType.Aspect_16_9);
 		// As AMCEN06_AC01 zooms in on a detail and back.
@@ -295,7 +295,7 @@ public class CutsceneCameraTests : GameTest
 	}
 
 	[Fact]
-	public void J21_RatioRules_PanStopsAtThe5to4Edge_AndA43CopyTakesItsHint()
+	public void RatioRules_PanStopsAtThe5to4Edge_AndA43CopyTakesItsHint()
 	{
 		PinchCamera(AspectRatioType.Aspect_5_4);
 		Pinch(new Vector2(512, 384), 20);
@@ -312,7 +312,7 @@ public class CutsceneCameraTests : GameTest
 	}
 
 	[Fact]
-	public void J23_LightRules_AFlickerStaysBetweenItsColours_AndAFlareBrightensAsItsObjectComesClose()
+	public void LightRules_AFlickerStaysBetweenItsColours_AndAFlareBrightensAsItsObjectComesClose()
 	{
 		LightTremble2 tremble = Scene.Make("Neon", typeof(Light)).AddComponent<LightTremble2>();
 		tremble.startColor = new Color(1f, 0.8f, 0.2f);
@@ -353,7 +353,7 @@ public class CutsceneCameraTests : GameTest
 	}
 
 	[Fact]
-	public void J23_FadeRules_AFadeStartedOnCompletionKeepsItsCallback_AndAColourFadeEndsOnItsGoal()
+	public void FadeRules_AFadeStartedOnCompletionKeepsItsCallback_AndAColourFadeEndsOnItsGoal()
 	{
 		FadeObject fade = Scene.Make("Sign", typeof(tk2dSprite), typeof(FadeObject)).GetComponent<FadeObject>();
 		tk2dSprite sprite = fade.GetComponent<tk2dSprite>();
@@ -374,7 +374,7 @@ public class CutsceneCameraTests : GameTest
 	}
 
 	[Fact]
-	public void J12_ThePrototypeTrigger_ShowsItsBrokenPartsWithTheirSparks()
+	public void ThePrototypeTrigger_ShowsItsBrokenPartsWithTheirSparks()
 	{
 		GameObject location = ActLocation("AMIND05", new LE_Trigger { id = "AMIND05_PROTOTIPO", active = true });
 		GameObject whole = Scene.Child(location, "Prototipo", typeof(MeshRenderer));

@@ -16,7 +16,7 @@ public class HudTests : GameTest
 	static GameObject Part(string path) { return GameObject.Find(path); }
 
 	[Fact]
-	public void J13_Minigame_OpensItsPrefab_SkipComesAfterTheDifficultysTime_ResetRestartsIt_SkipSucceeds()
+	public void Minigame_OpensItsPrefab_SkipComesAfterTheDifficultysTime_ResetRestartsIt_SkipSucceeds()
 	{
 		Act.Start();
 		Unlock("AMCEN03_MG01");
@@ -66,7 +66,7 @@ public class HudTests : GameTest
 	}
 
 	[Fact]
-	public void J13_InputEvents_AClientDisabledNoLongerHearsADragEnd()
+	public void InputEvents_AClientDisabledNoLongerHearsADragEnd()
 	{
 		Act.Start();
 		GameObject piece = Scene.Clickable(Part("AMCEN01N"), "Piece", "AM", new Vector3(0, 0.2f, 0), 0.2f);
@@ -91,7 +91,7 @@ public class HudTests : GameTest
 	}
 
 	[Fact]
-	public void J14_CloseUps_ADropAndAClickSucceed_GivingTheirItemsOnce_AndQuitLeavesOneOpenToReturn()
+	public void CloseUps_ADropAndAClickSucceed_GivingTheirItemsOnce_AndQuitLeavesOneOpenToReturn()
 	{
 		Act.Start();
 		Unlock("AMCEN01N_Scrivania", "AMCEN01N_Cassaforte");
@@ -131,7 +131,7 @@ public class HudTests : GameTest
 	}
 
 	[Fact]
-	public void J14_CloseUps_AVaultContinuedAtItsLastStageOpensThere_AndCanBeFinished()
+	public void CloseUps_AVaultContinuedAtItsLastStageOpensThere_AndCanBeFinished()
 	{
 		Act.Start();
 		foreach (string done in new[] { "AMOCT02_ML03", "AMOCT02_VR02_STATE1", "AMOCT02_VR02_STATE2", "AMOCT02_VR02_STATE3" })
@@ -146,7 +146,7 @@ public class HudTests : GameTest
 	}
 
 	[Fact]
-	public void J14_CloseUps_TheCellTakenIsNotThereToTakeAgainBeforeTheSafeCloses()
+	public void CloseUps_TheCellTakenIsNotThereToTakeAgainBeforeTheSafeCloses()
 	{
 		Act.Start();
 		Unlock("AMCEN01N_Cassaforte");
@@ -162,7 +162,7 @@ public class HudTests : GameTest
 	}
 
 	[Fact]
-	public void J14_CloseUps_AClickOnEmptySpaceInTheLaptopCloseUpChangesNothing()
+	public void CloseUps_AClickOnEmptySpaceInTheLaptopCloseUpChangesNothing()
 	{
 		// The laptop close-up opened past its password stage.
 		Act.Start();
@@ -186,7 +186,7 @@ public class HudTests : GameTest
 	}
 
 	[Fact]
-	public void J15_Dialogues_ADialoguePlaysToItsEndByClicks_AMonologueToo_AndTheJournalShowsTheDoneMonologue()
+	public void Dialogues_ADialoguePlaysToItsEndByClicks_AMonologueToo_AndTheJournalShowsTheDoneMonologue()
 	{
 		Act.Start();
 		DialogueManager dialogues = Part("DialogueManager").GetComponent<DialogueManager>();
@@ -241,7 +241,7 @@ public class HudTests : GameTest
 	static int Shots() { return Enumerable.Range(1, 7).Count(i => Part("GUI_DDx_proiettile" + i).renderer.enabled); }
 
 	[Fact]
-	public void J17_Hints_AHintRoutesThroughAnExit_TheShotRechargesByDifficulty_AndTheHelpSparkleShows()
+	public void Hints_AHintRoutesThroughAnExit_TheShotRechargesByDifficulty_AndTheHelpSparkleShows()
 	{
 		Act.Start();
 		HOEngine._instance.SetDifficilty(Difficulty.NORMAL);
@@ -268,7 +268,7 @@ public class HudTests : GameTest
 	}
 
 	[Fact]
-	public void J17_Hints_ALastObserveHintOrAnUnreachableOneShootsNothing_AndTheRouteIsFoundOnceTheWayOpens()
+	public void Hints_ALastObserveHintOrAnUnreachableOneShootsNothing_AndTheRouteIsFoundOnceTheWayOpens()
 	{
 		Act.Start();
 		Click(Part("Hint_gui"), GuiCamera);
@@ -292,7 +292,7 @@ public class HudTests : GameTest
 	}
 
 	[Fact]
-	public void J17_Hints_InASearchTheShotMarksAListedObjectThatTheLocationHolds()
+	public void Hints_InASearchTheShotMarksAListedObjectThatTheLocationHolds()
 	{
 		Act.Start();
 		Logic.UnlockLogic("AMCEN02N_HO01");
@@ -306,7 +306,7 @@ public class HudTests : GameTest
 	}
 
 	[Fact]
-	public void J18_InGameMenu_EscapeOpensIt_ContinueGoesBack_TheMenuButtonOpensIt_AndSaveGoesToTheMenu()
+	public void InGameMenu_EscapeOpensIt_ContinueGoesBack_TheMenuButtonOpensIt_AndSaveGoesToTheMenu()
 	{
 		Act.Start();
 		Input.TapKey(KeyCode.Escape);

@@ -22,7 +22,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J03_Profiles_CreateSelectDelete_AndARestartReadsWhatIsLeft()
+	public void Profiles_CreateSelectDelete_AndARestartReadsWhatIsLeft()
 	{
 		Menu.Start();
 		Assert.True(HOEngine.firstPlay);
@@ -80,7 +80,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J04_Play_ANewGameOnHardStartsTheIntro_ASavedOneContinuesItsAct()
+	public void Play_ANewGameOnHardStartsTheIntro_ASavedOneContinuesItsAct()
 	{
 		Profile("Anna", "null", "Easy");
 		Menu.Start();
@@ -123,7 +123,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J05_Options_SlidersSetTheVolumesAndBrightness_MuteSilences()
+	public void Options_SlidersSetTheVolumesAndBrightness_MuteSilences()
 	{
 		Profile("Anna", "null", "Easy");
 		Menu.Start();
@@ -175,7 +175,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J22_Sound_MusicEffectsAndVoicesPlayAtTheirVolumes_AndFade()
+	public void Sound_MusicEffectsAndVoicesPlayAtTheirVolumes_AndFade()
 	{
 		// Muted before any sound has played: the menu music starts silent.
 		Ariel.SetMute(true);
@@ -224,7 +224,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J06_Extras_UnlockedCutScenesReplay_LockedOnesDoNot_CreditsGoBackToTheExtras()
+	public void Extras_UnlockedCutScenesReplay_LockedOnesDoNot_CreditsGoBackToTheExtras()
 	{
 		Profile("Anna", "null", "Easy");
 		PlayerPrefs.SetString("CS02_unlocked", "true");
@@ -253,7 +253,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J06_Links_OpenOnlyWhenTheConfigAllowsThem_AndExitQuits()
+	public void Links_OpenOnlyWhenTheConfigAllowsThem_AndExitQuits()
 	{
 		Profile("Anna", "null", "Easy");
 		Menu.Start();

@@ -43,7 +43,7 @@ public class PuzzleTests : GameTest
 	}
 
 	[Fact]
-	public void J30_MatchThree_WrongSwapIsUndone_RightSwapsFillTheLiquidToSuccess()
+	public void MatchThree_WrongSwapIsUndone_RightSwapsFillTheLiquidToSuccess()
 	{
 		AMIND04_MG01 game = OpenMatchThree();
 		Assert.NotNull(game);
@@ -75,7 +75,7 @@ public class PuzzleTests : GameTest
 	}
 
 	[Fact]
-	public void J30_MatchThree_RunsClearOnceEach_AndAnLShapeKeepsBothArms()
+	public void MatchThree_RunsClearOnceEach_AndAnLShapeKeepsBothArms()
 	{
 		AMIND04_MG01Board board = new AMIND04_MG01Board();
 		board.Initialize();

@@ -36,7 +36,7 @@ public class PuzzlesPartOneTests : GameTest
 	static string SpriteName(tk2dSprite sprite) { return sprite.GetCurrentSpriteDef().name; }
 
 	[Fact]
-	public void J24_SymbolPairs_AWrongPairReshuffles_SixRightPairsSucceed()
+	public void SymbolPairs_AWrongPairReshuffles_SixRightPairsSucceed()
 	{
 		LE_Minigame element = new LE_Minigame { id = "AMCEN02N_MG01", active = true };
 		Scene.Location(element);
@@ -76,7 +76,7 @@ public class PuzzlesPartOneTests : GameTest
 	}
 
 	[Fact]
-	public void J25_AMCEN03_HasNoRules_SkipIsRefusedUntilItsTime_ThenFinishesIt()
+	public void AMCEN03_HasNoRules_SkipIsRefusedUntilItsTime_ThenFinishesIt()
 	{
 		LE_Minigame element = new LE_Minigame { id = "AMCEN03_MG01", active = true };
 		Scene.Location(element);
@@ -110,7 +110,7 @@ public class PuzzlesPartOneTests : GameTest
 	}
 
 	[Fact]
-	public void J26_Reassemble_APieceDroppedOffItsGoalFloatsBack_EightPlacedSucceed()
+	public void Reassemble_APieceDroppedOffItsGoalFloatsBack_EightPlacedSucceed()
 	{
 		LE_Minigame element = new LE_Minigame { id = "AMCEN04_MG01", active = true };
 		Scene.Location(element);
@@ -157,7 +157,7 @@ public class PuzzlesPartOneTests : GameTest
 	}
 
 	[Fact]
-	public void J27_PhotoScanner_OnlyEvidencePicturesAreFound_FindingAllSucceeds()
+	public void PhotoScanner_OnlyEvidencePicturesAreFound_FindingAllSucceeds()
 	{
 		LE_Minigame element = new LE_Minigame { id = "AMCENT01_MG01", active = true };
 		Scene.Location(element);
@@ -225,7 +225,7 @@ public class PuzzlesPartOneTests : GameTest
 	}
 
 	[Fact]
-	public void J28_ClipAndPins_MovesPastTheLimitsDoNothing_EveryPieceAtItsGoalSucceeds()
+	public void ClipAndPins_MovesPastTheLimitsDoNothing_EveryPieceAtItsGoalSucceeds()
 	{
 		LE_Minigame element = new LE_Minigame { id = "AMIND01_MG01", active = true };
 		Scene.Location(element);
@@ -283,7 +283,7 @@ public class PuzzlesPartOneTests : GameTest
 	}
 
 	[Fact]
-	public void J31_LaserPower_AShotOffTargetResetsBoth_BothAt90Or100DestroysIt()
+	public void LaserPower_AShotOffTargetResetsBoth_BothAt90Or100DestroysIt()
 	{
 		LE_Minigame element = new LE_Minigame { id = "AMIND05_MG01", active = true, unlockItem = new[] { "ITEM_PROTOTIPO" } };
 		Scene.Location(element, new InventoryItem { id = "ITEM_PROTOTIPO" });
@@ -372,7 +372,7 @@ public class PuzzlesPartOneTests : GameTest
 	}
 
 	[Fact]
-	public void J29_PrisonerExchanges_AnItemBeforeTheHandoverIsRefused_EachExchangeSucceedsAndOpensTheNext()
+	public void PrisonerExchanges_AnItemBeforeTheHandoverIsRefused_EachExchangeSucceedsAndOpensTheNext()
 	{
 		string[] ids = { "AMIND02_MG01", "AMIND02_MG02", "AMIND02_MG03" };
 		string[] items = { "ITEM_CASACCA", "ITEM_REVOLVER", "ITEM_POZIONEPRIGIONIERO" };
@@ -447,7 +447,7 @@ public class PuzzlesPartOneTests : GameTest
 	}
 
 	[Fact]
-	public void J45_HexagonPath_BlockedOrMissingHexagonsAreNotEntered_ReachingTheGoalRunsTheTrigger()
+	public void HexagonPath_BlockedOrMissingHexagonsAreNotEntered_ReachingTheGoalRunsTheTrigger()
 	{
 		LE_Trigger element = new LE_Trigger { id = "AMCEN01N_TR_PERCORSO" };
 		Scene.Location(element, new LE_Trigger { id = "AMCEN01N_TR_PERCORSOpre", done = true });
@@ -487,7 +487,7 @@ public class PuzzlesPartOneTests : GameTest
 	}
 
 	[Fact]
-	public void J46_NumberSequence_AWrongNumberStartsAgain_OneToFiveInOrderRunsTheTrigger()
+	public void NumberSequence_AWrongNumberStartsAgain_OneToFiveInOrderRunsTheTrigger()
 	{
 		LE_Trigger element = new LE_Trigger { id = "AMIND03_TR_NUMERI" };
 		LogicElement video = new LE_VistaRavvicinata { id = "AMIND04_VR01", active = true };
@@ -512,7 +512,7 @@ public class PuzzlesPartOneTests : GameTest
 	}
 
 	[Fact]
-	public void J47_GuardAndCigarettes_PutDownWhileHeLooksAwayOnly_ThenHeSmokesDiesAndTheTriggerRuns()
+	public void GuardAndCigarettes_PutDownWhileHeLooksAwayOnly_ThenHeSmokesDiesAndTheTriggerRuns()
 	{
 		LE_Trigger element = new LE_Trigger { id = "AMIND06_TR_GUARDIA" };
 		LogicElement monologue = new LE_Monologue { id = "AMIND06_ML10" };

@@ -50,7 +50,7 @@ public class PuzzlesPartTwoTests : GameTest
 	// ---- Minigames ----
 
 	[Fact]
-	public void J32_NumberGrid_CellsCycleOneToFive_ALatinSquareSolvesIt()
+	public void NumberGrid_CellsCycleOneToFive_ALatinSquareSolvesIt()
 	{
 		Scene.Location();
 		int[,] start = { { 1, 1, 1, 1, 1 }, { 1, 4, 5, 2, 1 }, { 1, 1, 1, 5, 1 }, { 1, 2, 4, 1, 1 }, { 1, 1, 2, 1, 1 } };
@@ -81,7 +81,7 @@ public class PuzzlesPartTwoTests : GameTest
 	}
 
 	[Fact]
-	public void J33_MemoryPairs_AMismatchTurnsBack_SevenPairsSolveIt()
+	public void MemoryPairs_AMismatchTurnsBack_SevenPairsSolveIt()
 	{
 		Scene.Location();
 		Scene.OpenMinigame("AMIND09_MG01", root =>
@@ -119,7 +119,7 @@ public class PuzzlesPartTwoTests : GameTest
 	}
 
 	[Fact]
-	public void J34_SwapPuzzle_ClickingThePickedPieceDropsIt_SwapsPutEveryPieceHome()
+	public void SwapPuzzle_ClickingThePickedPieceDropsIt_SwapsPutEveryPieceHome()
 	{
 		Scene.Location();
 		Scene.OpenMinigame("AMIND10_MG01", root =>
@@ -161,7 +161,7 @@ public class PuzzlesPartTwoTests : GameTest
 	}
 
 	[Fact]
-	public void J35_PartsSwap_OnlyLikeKindsSwap_EveryPartUnderItsSocketSolvesIt()
+	public void PartsSwap_OnlyLikeKindsSwap_EveryPartUnderItsSocketSolvesIt()
 	{
 		Scene.Location();
 		string[] sockets = { "EXT01", "EXT02", "EXT03", "EXT04", "EXT05", "EXT06", "INT01", "INT02", "INT03", "INT04", "INT05", "INT06" };
@@ -198,7 +198,7 @@ public class PuzzlesPartTwoTests : GameTest
 	}
 
 	[Fact]
-	public void J36_FingerprintSlide_PiecesFollowThePointerInSteps_AllBackInPlaceSolvesIt()
+	public void FingerprintSlide_PiecesFollowThePointerInSteps_AllBackInPlaceSolvesIt()
 	{
 		Scene.Location();
 		int[] offX = { 0, 1, 0, -1, 0, 0, 0 }, offY = { 2, -3, 1, 2, -2, 3, -1 };
@@ -254,7 +254,7 @@ public class PuzzlesPartTwoTests : GameTest
 	}
 
 	[Fact]
-	public void J37_Disguise_ArrowsCycleEachFeatureWithWrap_TheRightTripleSolvesIt()
+	public void Disguise_ArrowsCycleEachFeatureWithWrap_TheRightTripleSolvesIt()
 	{
 		Scene.Location();
 		Scene.OpenMinigame("AMIND14_MG01", root =>
@@ -292,7 +292,7 @@ public class PuzzlesPartTwoTests : GameTest
 	}
 
 	[Fact]
-	public void J38_Statues_PartsSwapWithinTheirKind_AWholeStatueStopsTrembling_FourWholeStatuesSolveIt()
+	public void Statues_PartsSwapWithinTheirKind_AWholeStatueStopsTrembling_FourWholeStatuesSolveIt()
 	{
 		Scene.Location();
 		string[] kinds = { "Leg", "Body", "Arms", "Head" };
@@ -348,7 +348,7 @@ public class PuzzlesPartTwoTests : GameTest
 	}
 
 	[Fact]
-	public void J39_LighterAndPassword_AfterTheMonologue_GoalsOnlyInOrderWhileLit_TheFifthSolvesIt()
+	public void LighterAndPassword_AfterTheMonologue_GoalsOnlyInOrderWhileLit_TheFifthSolvesIt()
 	{
 		LogicElement monologue = new LE_Monologue { id = "AMMIS06_ML06" };
 		Scene.Location(monologue, new LE_Minigame { id = "AMMIS06_MG01", active = true, unlockItem = new[] { "ITEM_HDD" } }, new InventoryItem { id = "ITEM_HDD" });
@@ -405,7 +405,7 @@ public class PuzzlesPartTwoTests : GameTest
 	}
 
 	[Fact]
-	public void J40_SlidingTiles_OnlyTilesNextToTheHoleMove_AllHomeSolvesIt()
+	public void SlidingTiles_OnlyTilesNextToTheHoleMove_AllHomeSolvesIt()
 	{
 		Scene.Location();
 		Scene.OpenMinigame("AMOCT01N_MG01", root =>
@@ -460,7 +460,7 @@ public class PuzzlesPartTwoTests : GameTest
 	}
 
 	[Fact]
-	public void J41_Cylinders_EachClickTurnsNinety_AllOnTheirGoalSolvesIt()
+	public void Cylinders_EachClickTurnsNinety_AllOnTheirGoalSolvesIt()
 	{
 		Scene.Location();
 		int[] from = { 0, 90, 180 }, goal = { 90, 90, 0 };
@@ -502,7 +502,7 @@ public class PuzzlesPartTwoTests : GameTest
 	}
 
 	[Fact]
-	public void J42_RingsAndKeys_ALockedRingStays_TheKeyOnItsLockFreesIt_AllRingsAtZeroSolveIt()
+	public void RingsAndKeys_ALockedRingStays_TheKeyOnItsLockFreesIt_AllRingsAtZeroSolveIt()
 	{
 		List<LogicElement> logic = new List<LogicElement> { new LogicElement { id = "AMOCT08_ML02", done = true }, new InventoryItem { id = "ITEM_IRONMAIDENKEY1", active = true } };
 		// Keys 2 to 5 were used on an earlier visit.
@@ -545,7 +545,7 @@ public class PuzzlesPartTwoTests : GameTest
 	}
 
 	[Fact]
-	public void J43_GlobeCities_OnlyTheNextCityCounts_TheLastNameTypedSolvesIt()
+	public void GlobeCities_OnlyTheNextCityCounts_TheLastNameTypedSolvesIt()
 	{
 		Scene.Location();
 		string[] names = { "LONDON", "CAIRO", "TOKYO" };
@@ -582,7 +582,7 @@ public class PuzzlesPartTwoTests : GameTest
 	}
 
 	[Fact]
-	public void J44_EvidenceBoard_ADropShortOfTheFrameAndABoardClickDoNothing_AWrongPictureIsSentBack_BothEvidencesSolveIt()
+	public void EvidenceBoard_ADropShortOfTheFrameAndABoardClickDoNothing_AWrongPictureIsSentBack_BothEvidencesSolveIt()
 	{
 		Scene.Location();
 		Scene.OpenMinigame("AMTAN01_MG01", root =>
@@ -655,7 +655,7 @@ public class PuzzlesPartTwoTests : GameTest
 	// ---- Triggers ----
 
 	[Fact]
-	public void J48_ColouredKeys_AKeyDroppedElsewhereStays_TheLastLampLitEndsTheTrigger()
+	public void ColouredKeys_AKeyDroppedElsewhereStays_TheLastLampLitEndsTheTrigger()
 	{
 		string[] colours = { "Blu", "Arancio", "Rosso", "Verde", "Magenta", "Ciano", "Giallo" };
 		LE_Trigger le = new LE_Trigger { id = "AMIND08_TR_COBRA" };
@@ -693,7 +693,7 @@ public class PuzzlesPartTwoTests : GameTest
 	}
 
 	[Fact]
-	public void J49_Candles_TheWrongButtonPutsThemBackAndTheHintsOnce_SixBlueCandlesEndTheTrigger()
+	public void Candles_TheWrongButtonPutsThemBackAndTheHintsOnce_SixBlueCandlesEndTheTrigger()
 	{
 		LE_Trigger le = new LE_Trigger { id = "AMIND13_TR_CANDELE" };
 		Scene.Location(le);
@@ -739,7 +739,7 @@ public class PuzzlesPartTwoTests : GameTest
 	}
 
 	[Fact]
-	public void J50_FiveLights_AClickFlipsItsNeighboursAndASecondUndoesIt_AllFiveLitEndTheTrigger()
+	public void FiveLights_AClickFlipsItsNeighboursAndASecondUndoesIt_AllFiveLitEndTheTrigger()
 	{
 		LE_Trigger le = new LE_Trigger { id = "AMOCT10_TR_PENTACOLO" };
 		Scene.Location(le);
