@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J32–J44, J48–J50: each puzzle opened as the game opens it, played by clicks and drags through Interface.Update.
-public class PuzzlesPartTwoTests : GameTest
+// Locations AMIND08 to AMTAN01: each puzzle opened as the game opens it, played by clicks and drags through Interface.Update.
+public class PuzzlesAMIND08ToAMTANTests : GameTest
 {
 	// ---- The player's hand ----
 

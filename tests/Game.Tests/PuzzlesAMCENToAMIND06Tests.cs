@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J24–J29, J31, J45–J47: each puzzle opened as the game opens it, played through Interface.Update, and its success
+// Locations AMCEN01N to AMIND06: each puzzle opened as the game opens it, played through Interface.Update, and its success
 // followed to LogicManager.
-public class PuzzlesPartOneTests : GameTest
+public class PuzzlesAMCENToAMIND06Tests : GameTest
 {
 	static T Part<T>(GameObject parent, string name, Vector3 localPosition) where T : Component
 	{
