@@ -5,24 +5,24 @@ using UnityEngine;
 /// </summary>
 public class MaskCamera_Light : MaskCamera
 {
-		GameObject maskSphere;
+		GameObject maskLight;
 		// Use this for initialization
 		void Start ()
 		{
 				// Found by name once; if the scene has no "MaskLight", this is null and
 				// Enable/Disable throw.
-				maskSphere = GameObject.Find ("MaskLight");
+				maskLight = GameObject.Find ("MaskLight");
 		}
 		
 		public override void EnableMask ()
 		{
-				maskSphere.light.enabled = true;
+				maskLight.light.enabled = true;
 				Ariel.Play ("powerOn_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
 		}
 		
 		public override void DisableMask ()
 		{
-				maskSphere.light.enabled = false;
+				maskLight.light.enabled = false;
 				Ariel.Play ("powerOff_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
 		}
 }

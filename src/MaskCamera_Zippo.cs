@@ -7,8 +7,8 @@ using UnityEngine;
 public class MaskCamera_Zippo : MaskCamera
 {
 		
-		GameObject maskSphere;
-		GameObject maskSphere2;
+		GameObject maskLight;
+		GameObject maskLight2;
 		public GameObject zippo;
 		
 		public ParticleSystem smoke;
@@ -23,8 +23,8 @@ public class MaskCamera_Zippo : MaskCamera
 		// Use this for initialization
 		void Start ()
 		{
-				maskSphere = GameObject.Find ("MaskLight");
-				maskSphere2 = GameObject.Find ("MaskLight2");
+				maskLight = GameObject.Find ("MaskLight");
+				maskLight2 = GameObject.Find ("MaskLight2");
 		}
 		
 		public override void EnableMask ()
@@ -43,8 +43,8 @@ public class MaskCamera_Zippo : MaskCamera
 				smoke.Stop ();
 				fire.Stop ();
 				fireDust.Stop ();
-				maskSphere.light.enabled = false;
-				maskSphere2.light.enabled = false;
+				maskLight.light.enabled = false;
+				maskLight2.light.enabled = false;
 		}
 		
 		void AccendiAccendino ()
@@ -55,8 +55,8 @@ public class MaskCamera_Zippo : MaskCamera
 						return;
 				
 				Ariel.Play ("zippo_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
-				maskSphere.light.enabled = true;
-				maskSphere2.light.enabled = true;
+				maskLight.light.enabled = true;
+				maskLight2.light.enabled = true;
 				scintille.Emit (50);
 				// A zero delay still defers the flame to a later frame. The acceso check there
 				// stops a double start.
