@@ -83,29 +83,29 @@ public class WarDrone : MonoBehaviour
 	
 	public IEnumerator DelayedDestroyBoat01()
 	{
-		GameObject fireCopter = GameObject.Find("FireBoat1");
+		GameObject fireBoat = GameObject.Find("FireBoat1");
 		Ariel.Play ("nearExplosion_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
 		GameObject particlePrefab = Resources.Load("Prefabs/Particles/ExplosionSimple") as GameObject;
-		GameObject particle = Instantiate(particlePrefab, new Vector3(fireCopter.transform.position.x + 0.05f , fireCopter.transform.position.y - 0.05f , 9), new Quaternion(0,0,0,0)) as GameObject; 
+		GameObject particle = Instantiate(particlePrefab, new Vector3(fireBoat.transform.position.x + 0.05f , fireBoat.transform.position.y - 0.05f , 9), new Quaternion(0,0,0,0)) as GameObject; 
 
 		GameObject.Find("LightBoat01").GetComponent<LensFlare>().enabled = false;
 		
 		yield return new WaitForSeconds(2);
 		
-		Renderer[] renderers = fireCopter.GetComponentsInChildren<Renderer>();
+		Renderer[] renderers = fireBoat.GetComponentsInChildren<Renderer>();
 		foreach(Renderer re in renderers)
 		{
 			re.enabled = true;
 		}
 		
-		ParticleSystem[] particles = fireCopter.GetComponentsInChildren<ParticleSystem>();
+		ParticleSystem[] particles = fireBoat.GetComponentsInChildren<ParticleSystem>();
 		foreach(ParticleSystem pa in particles)
 		{
 			pa.enableEmission = true;
 			pa.Play();
 		}
 		
-		ParticleEmitter[] particlesEm = fireCopter.GetComponentsInChildren<ParticleEmitter>();
+		ParticleEmitter[] particlesEm = fireBoat.GetComponentsInChildren<ParticleEmitter>();
 		foreach(ParticleEmitter pa in particlesEm)
 		{
 			pa.emit = true;
@@ -119,30 +119,30 @@ public class WarDrone : MonoBehaviour
 	
 	public IEnumerator DelayedDestroyBoat02()
 	{
-		GameObject fireCopter = GameObject.Find("FireBoat2");
+		GameObject fireBoat = GameObject.Find("FireBoat2");
 		Ariel.Play ("nearExplosion_sfx", Ariel.SoundType.SFX, "OneshotSound", false, true);
 		GameObject particlePrefab = Resources.Load("Prefabs/Particles/ExplosionSimple") as GameObject;
-		GameObject particle = Instantiate(particlePrefab, new Vector3(fireCopter.transform.position.x , fireCopter.transform.position.y - 0.1f , 8), new Quaternion(0,0,0,0)) as GameObject; 
+		GameObject particle = Instantiate(particlePrefab, new Vector3(fireBoat.transform.position.x , fireBoat.transform.position.y - 0.1f , 8), new Quaternion(0,0,0,0)) as GameObject; 
 		
 		GameObject.Find("LightBoat02_01").GetComponent<LensFlare>().enabled = false;
 		GameObject.Find("LightBoat02_02").GetComponent<LensFlare>().enabled = false;
 		
 		yield return new WaitForSeconds(2);
 		
-		Renderer[] renderers = fireCopter.GetComponentsInChildren<Renderer>();
+		Renderer[] renderers = fireBoat.GetComponentsInChildren<Renderer>();
 		foreach(Renderer re in renderers)
 		{
 			re.enabled = true;
 		}
 		
-		ParticleSystem[] particles = fireCopter.GetComponentsInChildren<ParticleSystem>();
+		ParticleSystem[] particles = fireBoat.GetComponentsInChildren<ParticleSystem>();
 		foreach(ParticleSystem pa in particles)
 		{
 			pa.enableEmission = true;
 			pa.Play();
 		}
 		
-		ParticleEmitter[] particlesEm = fireCopter.GetComponentsInChildren<ParticleEmitter>();
+		ParticleEmitter[] particlesEm = fireBoat.GetComponentsInChildren<ParticleEmitter>();
 		foreach(ParticleEmitter pa in particlesEm)
 		{
 			pa.emit = true;
