@@ -132,21 +132,21 @@ public class LightTremble2 : MonoBehaviour
 		else
 		{
 			
-			float rG = UnityEngine.Random.Range( 0f, 1f);
+			float fraction = UnityEngine.Random.Range( 0f, 1f);
 			
 			sColor = eColor;
 			
 			// The new end color is always startColor plus a random fraction of the way to
 			// endColor, on each channel, clamped to 0..1.
-			float danglaluce = (endColor.r - startColor.r) * rG;
-			float distanglaluce = (endColor.g - startColor.g) * rG;
-			float erdistanglaluce = (endColor.b - startColor.b) * rG;
+			float red = (endColor.r - startColor.r) * fraction;
+			float green = (endColor.g - startColor.g) * fraction;
+			float blue = (endColor.b - startColor.b) * fraction;
 			
-			danglaluce = Mathf.Clamp(startColor.r + danglaluce, 0, 1);
-			distanglaluce = Mathf.Clamp(startColor.g + distanglaluce, 0, 1);
-			erdistanglaluce = Mathf.Clamp(startColor.b + erdistanglaluce, 0, 1);
+			red = Mathf.Clamp(startColor.r + red, 0, 1);
+			green = Mathf.Clamp(startColor.g + green, 0, 1);
+			blue = Mathf.Clamp(startColor.b + blue, 0, 1);
 			
-			eColor = new Color(danglaluce, distanglaluce, erdistanglaluce);
+			eColor = new Color(red, green, blue);
 		}
 	}
 	
