@@ -13,12 +13,12 @@ public class LensProximity : MonoBehaviour {
 	public float minDistance = 0;
 	public float maxValue = 1;
 	public float minValue = 0;
-	float offset;
+	float slope;
 	
 	void Start () {
 		_fade = gameObject.GetComponent<LensFlare>();
 		//max-min/max-min
-		offset = (maxValue - minValue) / (maxDistance - minDistance);
+		slope = (maxValue - minValue) / (maxDistance - minDistance);
 	}
 	
 	private float GetAlpha(){
@@ -27,7 +27,7 @@ public class LensProximity : MonoBehaviour {
 		if(dist < minDistance)		return maxValue;
 		if(dist > maxDistance)		return minValue;
 		// Falls from maxValue at minDistance to minValue at maxDistance.
-		return maxValue - offset * (dist - minDistance);
+		return maxValue - slope * (dist - minDistance);
 	}
 	
 	// Update is called once per frame
