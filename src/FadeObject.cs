@@ -24,7 +24,7 @@ public class FadeObject : MonoBehaviour {
 	private float _fadeStartTime;
 	private Color _tempColor;
 	private Color _goalColor;
-	private Color _tempGoalColor;
+	private Color _colorDelta;
 	
 	void Start () {
 		// The no-op handler keeps the delegate non-null so completion can invoke it without a
@@ -153,7 +153,7 @@ public class FadeObject : MonoBehaviour {
 		_tempColor = gameObject.GetComponent<tk2dSprite>().color;
 		// Stores the per-channel difference; each frame adds a share of it, about one full
 		// difference per time seconds.
-		_tempGoalColor = _goalColor - _tempColor;
+		_colorDelta = _goalColor - _tempColor;
 		
 		_fadeStartTime = time;
 		_fadeSpeed *= 0.025f;
@@ -227,7 +227,7 @@ public class FadeObject : MonoBehaviour {
 				_tempColor = gameObject.GetComponent<tk2dSprite>().color;
 				float step = Mathf.Min(Time.deltaTime, _fadeStartTime);
 				_fadeStartTime -= step;
-				_tempColor += (_tempGoalColor * _fadeSpeed * step);
+				_tempColor += (_colorDelta * _fadeSpeed * step);
 				gameObject.GetComponent<tk2dSprite>().color = _tempColor;
 			}
 			
