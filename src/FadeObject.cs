@@ -21,7 +21,7 @@ public class FadeObject : MonoBehaviour {
 	private bool _fadeColor;
 	private bool _fadeHierarchy;
 	private float _fadeSpeed;
-	private float _fadeStartTime;
+	private float _fadeTimeLeft;
 	private Color _tempColor;
 	private Color _goalColor;
 	private Color _colorDelta;
@@ -53,11 +53,11 @@ public class FadeObject : MonoBehaviour {
 			_fadeSpeed = 100;
 		}
 		
-		_fadeStartTime = time;
+		_fadeTimeLeft = time;
 		
 		_fadeSpeed *= 0.025f;
 		// Example: time 2 gives 0.5 alpha per second, so a full fade lasts about two seconds.
-		_fadeSpeed = 1.0f / _fadeStartTime;
+		_fadeSpeed = 1.0f / _fadeTimeLeft;
 	}
 	
 	public void FadeIn(float time) {
@@ -80,10 +80,10 @@ public class FadeObject : MonoBehaviour {
 		
 		gameObject.renderer.enabled = true;
 		
-		_fadeStartTime = time;
+		_fadeTimeLeft = time;
 		
 		_fadeSpeed *= 0.025f;
-		_fadeSpeed = 1.0f / _fadeStartTime;
+		_fadeSpeed = 1.0f / _fadeTimeLeft;
 	}
 	
 	
@@ -106,10 +106,10 @@ public class FadeObject : MonoBehaviour {
 			_fadeSpeed = 100;
 		}
 		
-		_fadeStartTime = time;
+		_fadeTimeLeft = time;
 		
 		_fadeSpeed *= 0.025f;
-		_fadeSpeed = 1.0f / _fadeStartTime;
+		_fadeSpeed = 1.0f / _fadeTimeLeft;
 		
 	}
 
@@ -129,8 +129,8 @@ public class FadeObject : MonoBehaviour {
 		
 		_tempColor = gameObject.GetComponent<tk2dSprite>().color;
 		
-		_fadeStartTime = time;
-		_fadeSpeed = 1.0f / _fadeStartTime;
+		_fadeTimeLeft = time;
+		_fadeSpeed = 1.0f / _fadeTimeLeft;
 	}
 	
 	
@@ -155,9 +155,9 @@ public class FadeObject : MonoBehaviour {
 		// difference per time seconds.
 		_colorDelta = _goalColor - _tempColor;
 		
-		_fadeStartTime = time;
+		_fadeTimeLeft = time;
 		_fadeSpeed *= 0.025f;
-		_fadeSpeed = 1.0f / _fadeStartTime;
+		_fadeSpeed = 1.0f / _fadeTimeLeft;
 		
 	}
 	
@@ -212,9 +212,9 @@ public class FadeObject : MonoBehaviour {
 		
 		else if(_fadeColor) {
 			
-			// Completes once time seconds of steps have added the whole difference; _fadeStartTime
+			// Completes once time seconds of steps have added the whole difference; _fadeTimeLeft
 			// counts the time left, and the last step takes only that, so the colour stops on the goal.
-			if(_fadeStartTime <= 0) {
+			if(_fadeTimeLeft <= 0) {
 				
 				_fadeColor = false;
 				
@@ -225,8 +225,8 @@ public class FadeObject : MonoBehaviour {
 			}
 			else {
 				_tempColor = gameObject.GetComponent<tk2dSprite>().color;
-				float step = Mathf.Min(Time.deltaTime, _fadeStartTime);
-				_fadeStartTime -= step;
+				float step = Mathf.Min(Time.deltaTime, _fadeTimeLeft);
+				_fadeTimeLeft -= step;
 				_tempColor += (_colorDelta * _fadeSpeed * step);
 				gameObject.GetComponent<tk2dSprite>().color = _tempColor;
 			}
