@@ -153,14 +153,11 @@ public class Ariel : MonoBehaviour {
         
         // The subscriber keeps this source's volume tied to its category and the mute state.
         if (type == SoundType.BACK) {
-            AudioBackgroundSubscriber background = sound.GetComponent<AudioBackgroundSubscriber>();
-            if (background == null) sound.AddComponent<AudioBackgroundSubscriber>();
+            if (sound.GetComponent<AudioBackgroundSubscriber>() == null) sound.AddComponent<AudioBackgroundSubscriber>();
         } else if (type == SoundType.SFX) {
-            AudioSfxSubscriber sfx = sound.GetComponent<AudioSfxSubscriber>();
-            if (sfx == null) sound.AddComponent<AudioSfxSubscriber>();
+            if (sound.GetComponent<AudioSfxSubscriber>() == null) sound.AddComponent<AudioSfxSubscriber>();
         } else if (type == SoundType.VOICE) {
-            AudioVoiceSubscriber voice = sound.GetComponent<AudioVoiceSubscriber>();
-            if (voice == null) sound.AddComponent<AudioVoiceSubscriber>();
+            if (sound.GetComponent<AudioVoiceSubscriber>() == null) sound.AddComponent<AudioVoiceSubscriber>();
         }
 		
         AudioClip clip = GetClip(clipName, type);
@@ -192,8 +189,7 @@ public class Ariel : MonoBehaviour {
         sound.audio.rolloffMode = AudioRolloffMode.Linear;
         sound.audio.loop = false;
         
-        AudioVoiceSubscriber voice = sound.GetComponent<AudioVoiceSubscriber>();
-        if (voice == null) sound.AddComponent<AudioVoiceSubscriber>();
+        if (sound.GetComponent<AudioVoiceSubscriber>() == null) sound.AddComponent<AudioVoiceSubscriber>();
         
 		string path = "Audio/Voice/ENG/DL/";
 		if(HOEngine.lang == "ITA"){
@@ -235,8 +231,7 @@ public class Ariel : MonoBehaviour {
         sound.audio.rolloffMode = AudioRolloffMode.Linear;
         sound.audio.loop = false;
         
-        AudioVoiceSubscriber voice = sound.GetComponent<AudioVoiceSubscriber>();
-        if (voice == null) sound.AddComponent<AudioVoiceSubscriber>();
+        if (sound.GetComponent<AudioVoiceSubscriber>() == null) sound.AddComponent<AudioVoiceSubscriber>();
         
 		string path = "Audio/Voice/ENG/DL/";
 		if(HOEngine.lang == "ITA"){
@@ -269,8 +264,7 @@ public class Ariel : MonoBehaviour {
         sound.audio.rolloffMode = AudioRolloffMode.Linear;
         sound.audio.loop = false;
         
-        AudioVoiceSubscriber voice = sound.GetComponent<AudioVoiceSubscriber>();
-        if (voice == null) sound.AddComponent<AudioVoiceSubscriber>();
+        if (sound.GetComponent<AudioVoiceSubscriber>() == null) sound.AddComponent<AudioVoiceSubscriber>();
         
 		string path = "Audio/Voice/ENG/ML/";
 		if(HOEngine.lang == "ITA"){
