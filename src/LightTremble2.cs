@@ -180,13 +180,13 @@ public class LightTremble2 : MonoBehaviour
 		}
 		else
 		{
-			float rangeZ = UnityEngine.Random.Range(-rangeVariation , rangeVariation);
+			float rangeDelta = UnityEngine.Random.Range(-rangeVariation , rangeVariation);
 			
 			sRange = eRange;
 			
 			// The lower bound stops the range from going negative. For example startRange 1.5 plus
-			// rangeZ -1.7 gives 0.
-			eRange = Mathf.Clamp(startRange + rangeZ, 0, startRange + rangeZ);
+			// rangeDelta -1.7 gives 0.
+			eRange = Mathf.Clamp(startRange + rangeDelta, 0, startRange + rangeDelta);
 		}
 
 		luce.range = sRange;
@@ -218,12 +218,12 @@ public class LightTremble2 : MonoBehaviour
 		}
 		else
 		{
-			float intensityZ = UnityEngine.Random.Range(-intensityVariation , intensityVariation);
+			float intensityDelta = UnityEngine.Random.Range(-intensityVariation , intensityVariation);
 			
 			sIntensity = eIntensity;
 			
 			// Works like the range clamp: intensity is never less than 0.
-			eIntensity = Mathf.Clamp(startIntensity + intensityZ, 0, startIntensity + intensityZ);
+			eIntensity = Mathf.Clamp(startIntensity + intensityDelta, 0, startIntensity + intensityDelta);
 		}
 		
 		luce.intensity = sIntensity;
