@@ -132,21 +132,21 @@ public class LightTremble2 : MonoBehaviour
 		else
 		{
 			
-			float rG = UnityEngine.Random.Range( 0f, 1f);
+			float fraction = UnityEngine.Random.Range( 0f, 1f);
 			
 			sColor = eColor;
 			
 			// The new end color is always startColor plus a random fraction of the way to
 			// endColor, on each channel, clamped to 0..1.
-			float danglaluce = (endColor.r - startColor.r) * rG;
-			float distanglaluce = (endColor.g - startColor.g) * rG;
-			float erdistanglaluce = (endColor.b - startColor.b) * rG;
+			float red = (endColor.r - startColor.r) * fraction;
+			float green = (endColor.g - startColor.g) * fraction;
+			float blue = (endColor.b - startColor.b) * fraction;
 			
-			danglaluce = Mathf.Clamp(startColor.r + danglaluce, 0, 1);
-			distanglaluce = Mathf.Clamp(startColor.g + distanglaluce, 0, 1);
-			erdistanglaluce = Mathf.Clamp(startColor.b + erdistanglaluce, 0, 1);
+			red = Mathf.Clamp(startColor.r + red, 0, 1);
+			green = Mathf.Clamp(startColor.g + green, 0, 1);
+			blue = Mathf.Clamp(startColor.b + blue, 0, 1);
 			
-			eColor = new Color(danglaluce, distanglaluce, erdistanglaluce);
+			eColor = new Color(red, green, blue);
 		}
 	}
 	
@@ -180,13 +180,13 @@ public class LightTremble2 : MonoBehaviour
 		}
 		else
 		{
-			float rangeZ = UnityEngine.Random.Range(-rangeVariation , rangeVariation);
+			float rangeDelta = UnityEngine.Random.Range(-rangeVariation , rangeVariation);
 			
 			sRange = eRange;
 			
 			// The lower bound stops the range from going negative. For example startRange 1.5 plus
-			// rangeZ -1.7 gives 0.
-			eRange = Mathf.Clamp(startRange + rangeZ, 0, startRange + rangeZ);
+			// rangeDelta -1.7 gives 0.
+			eRange = Mathf.Clamp(startRange + rangeDelta, 0, startRange + rangeDelta);
 		}
 
 		luce.range = sRange;
@@ -218,12 +218,12 @@ public class LightTremble2 : MonoBehaviour
 		}
 		else
 		{
-			float intensityZ = UnityEngine.Random.Range(-intensityVariation , intensityVariation);
+			float intensityDelta = UnityEngine.Random.Range(-intensityVariation , intensityVariation);
 			
 			sIntensity = eIntensity;
 			
 			// Works like the range clamp: intensity is never less than 0.
-			eIntensity = Mathf.Clamp(startIntensity + intensityZ, 0, startIntensity + intensityZ);
+			eIntensity = Mathf.Clamp(startIntensity + intensityDelta, 0, startIntensity + intensityDelta);
 		}
 		
 		luce.intensity = sIntensity;
