@@ -3,8 +3,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-	static Camera GuiCamera { get { return GameObject.Find("_GUI_camera").camera; } }
-
 	// A click on a window's control, on the GUI layer; the window's opening animation is let finish first.
 	static void Press(string window, string control)
 	{
